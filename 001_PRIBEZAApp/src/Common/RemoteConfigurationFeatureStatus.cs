@@ -1,0 +1,13 @@
+namespace PRIBEZA.App.Common
+{
+    /// <summary>
+    /// UpdateRequired is a separate outcome from Disabled, so code switching on this must handle
+    /// all three.
+    /// </summary>
+    public enum RemoteConfigurationFeatureStatus
+    {
+        Disabled,
+        Enabled,
+        UpdateRequired
+    }
+}

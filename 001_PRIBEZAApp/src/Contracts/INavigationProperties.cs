@@ -1,0 +1,10 @@
+namespace PRIBEZA.App.Contracts
+{
+    public interface INavigationProperties
+    {
+        /// <summary>
+        /// Indicates whether back navigation is offered.
+        /// </summary>
+        bool CanNavigateBack { get; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace PRIBEZA.App.Models
+{
+    public enum DirectionsStatus
+    {
+        /// <summary>
+        /// OK is the zero value, so an unset status reads as success.
+        /// </summary>
+        OK,
+        NotFound,
+        Failed
+    }
+}

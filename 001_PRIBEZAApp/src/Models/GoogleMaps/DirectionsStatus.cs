@@ -1,0 +1,31 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+using System.Runtime.Serialization;
+
+namespace PRIBEZA.App.Models.GoogleMaps
+{
+    /// <summary>
+    /// Strings map through EnumMember; an unknown string throws. The zero default is
+    /// InvalidRequest, not OK.
+    /// </summary>
+    [JsonConverter(typeof(StringEnumConverter))]
+    public enum DirectionsStatus
+    {
+        [EnumMember(Value = "INVALID_REQUEST")]
+        InvalidRequest,
+        [EnumMember(Value = "MAX_WAYPOINTS_EXCEEDED")]
+        MaxWaypointsExceeded,
+        [EnumMember(Value = "NOT_FOUND")]
+        NotFound,
+        [EnumMember(Value = "OK")]
+        OK,
+        [EnumMember(Value = "OVER_QUERY_LIMIT")]
+        OverQueryLimit,
+        [EnumMember(Value = "REQUEST_DENIED")]
+        RequestDenied,
+        [EnumMember(Value = "UNKNOWN_ERROR")]
+        UnknownError,
+        [EnumMember(Value = "ZERO_RESULTS")]
+        ZeroResults
+    }
+}

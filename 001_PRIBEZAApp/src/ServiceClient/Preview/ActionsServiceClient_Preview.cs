@@ -1,0 +1,44 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using PRIBEZA.App.ServiceClient.Interfaces;
+using PRIBEZA.App.Utilities;
+using PRIBEZA.App.Extensions;
+using static PRIBEZA.App.Extensions.IntegerExtensions;
+using System.Net.Http;
+
+namespace PRIBEZA.App.ServiceClient.Preview
+{
+    public class ActionsServiceClient_Preview : BaseServiceClient_Preview, IActionsServiceClient
+    {
+        public async Task<HttpResponseMessage> GetLodgmentViews()
+        {
+            // Placeholders are computed from the current financial year so the sample lodgments
+            // always refer to the year just finished.
+            int currentFinancialYear = DateUtilities.DateTime.Now.FinancialYear();
+            return await GetResponse("Actions.lodgment_views.json", new Dictionary<string, string>
+            {
+                { "START_OF_PREV_FINANCIAL_YEAR", (currentFinancialYear - 1).GetStartOfFinancialYearDateTime().ToFormattedDateTime(DateTimeFormat.ISODate) },
+                { "END_OF_PREV_FINANCIAL_YEAR", (currentFinancialYear - 1).GetEndOfFinancialYearDateTime().ToFormattedDateTime(DateTimeFormat.ISODate) },
+
+                { "PREVIOUS_FINANCIAL_YEAR", (currentFinancialYear - 1).ToString() },
+                { "CURRENT_FINANCIAL_YEAR", (currentFinancialYear).ToString() }
+            });
+        }
+
+        public async Task<HttpResponseMessage> GetAccountBalanceSummaries(int recordStartNumber = 1)
+        {
+            // Paged like the accounts preview: one bundled file per record start number.
+            return await GetResponse(string.Format("Actions.account_balance_summaries_{0}.json", recordStartNumber));
+        }
+
+        public async Task<HttpResponseMessage> GetAccountSummaries(int recordStartNumber = 1)
+        {
+            return await GetResponse(string.Format("Actions.account_summaries_{0}.json", recordStartNumber));
+        }
+
+        public async Task<HttpResponseMessage> GetRoleSummaries(string clientAccountIdentifier)
+        {
+            return await GetResponse($"Actions.role_summaries_{clientAccountIdentifier}.json");
+        }
+    }
+}

@@ -1,0 +1,109 @@
+using System.ComponentModel;
+using System.Threading.Tasks;
+using PRIBEZA.App.Attributes;
+using PRIBEZA.App.Common;
+using PRIBEZA.App.Resources;
+using PRIBEZA.App.ViewModels.Accounts;
+using PRIBEZA.App.Views.Common;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using PRIBEZA.App.Contracts;
+
+namespace PRIBEZA.App.Views.Accounts
+{
+    [RemoteConfiguration(RemoteConfigurationFeature.Accounts)]
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class LandingView : BaseContentPage<LandingViewModel>, IDataInitialisation
+    {
+        public LandingView()
+        {
+            InitializeComponent();
+            // OnPageLoaded runs on a background task that is not awaited, so BindData below may
+            // see data that isn't loaded yet. HandlePropertyChanged rebinds once the account
+            // properties change.
+            Task.Factory.StartNew(() => ViewModel.OnPageLoaded()).ConfigureAwait(false);
+            BindData();
+        }
+
+        protected override void OnAppearing()
+        {
+            // TopLayout stays hidden until the next BindData shows it again.
+            TopLayout.IsVisible = false;
+            NavigationPage.SetBackButtonTitle(this, AppResources.AccountsTabTitle);
+            base.OnAppearing();
+        }
+
+        private void BindData()
+        {
+            ResetApp();
+            TopLayout.IsVisible = true;
+            var accounts = new AccountsData { Accounts = ViewModel.TaxAccounts };
+            accounts.AddData(AccountType.CriticalResponse, AppResources.CriticalResponse_AccountsMessage, ViewModel.CriticalResponseAccounts);
+            accounts.AddData(AccountType.SuperGuarantee, AppResources.SG_AccountsMessage, ViewModel.SuperGuaranteeAccounts);
+            accounts.AddData(AccountType.Excise, AppResources.Excise_AccountsMessage, ViewModel.ExciseAccounts);
+            accounts.AddData(AccountType.ResourceRent, AppResources.ResourceRent_AccountsMessage, ViewModel.ResourceRentAccounts);
+            accounts.AddData(AccountType.SuperAccountSplit, AppResources.OverpaidSuperAccounts_AccountsMessage, ViewModel.OverpaidSuperAccounts);
+            accounts.AddData(AccountType.Loan, AppResources.Loan_AccountsMessage, ViewModel.LoanAccounts);
+            // A null or empty TaxAccounts leaves slot 2 empty, even if the special account groups
+            // hold data.
+            if (accounts.Accounts != null && accounts.Accounts.Count > 0)
+            {
+                var accountsList = new AccountsList();
+                accountsList.HasAccounts = ViewModel.HasAccounts;
+                accountsList.DisplayData(accounts);
+                accountsList.BindingContext = ViewModel;
+                AddContentToIndex(accountsList, 2);
+            }
+            // ResetApp set HasAccounts to false, so the fallback section shows unless something
+            // during this bind sets it back to true.
+            BottomLayout.IsVisible = !ViewModel.HasAccounts;
+        }
+
+        private void ResetApp()
+        {
+            TopLayout.IsVisible = false;
+            BottomLayout.IsVisible = false;
+            ViewModel.HasAccounts = false;
+            // Index 2 is the slot BindData fills. Removing it first keeps repeated binds from
+            // stacking more than one AccountsList.
+            TryRemoveChildAt(2);
+        }
+
+        public void InitData()
+        {
+            ViewModel.RefreshCommand.Execute(null);
+        }
+
+        #region Lifecycle Event Handlers
+        protected override void OnDisappearing()
+        {
+        }
+
+        public void HandlePropertyChanging(object sender, PropertyChangingEventArgs e)
+        {
+
+        }
+
+        public void HandlePropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            // A change to any one of these collections rebuilds the whole list.
+            if (e.PropertyName == nameof(ViewModel.TaxAccounts) ||
+                e.PropertyName == nameof(ViewModel.CriticalResponseAccounts) ||
+                e.PropertyName == nameof(ViewModel.SuperGuaranteeAccounts) ||
+                e.PropertyName == nameof(ViewModel.ExciseAccounts) ||
+                e.PropertyName == nameof(ViewModel.ResourceRentAccounts) ||
+                e.PropertyName == nameof(ViewModel.OverpaidSuperAccounts) ||
+                e.PropertyName == nameof(ViewModel.LoanAccounts))
+            {
+                BindData();
+            }
+        }
+
+        public void HandleLongRunningOperation(object sender, bool e)
+        {
+
+        }
+        #endregion
+
+    }
+}

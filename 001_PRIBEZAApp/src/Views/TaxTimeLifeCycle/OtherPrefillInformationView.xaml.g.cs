@@ -1,0 +1,33 @@
+namespace PRIBEZA.App.Views.TaxTimeLifeCycle {
+    using PRIBEZA.App.Components;
+    using Xamarin.Forms;
+    
+    
+    public partial class OtherPrefillInformationView {
+
+        private static DataTemplate CreateValueWithSeparatorTemplate() {
+            return new DataTemplate(() => {
+                var valueLabel = new Label {
+                    Padding = new Thickness(14, 15, 0, 10)
+                };
+                valueLabel.SetBinding(Label.TextProperty, "Value");
+                var itemLayout = new StackLayout {
+                    Padding = new Thickness(0, 0, 0, 0)
+                };
+                itemLayout.Children.Add(valueLabel);
+                itemLayout.Children.Add(new SeparatorLineComponent());
+                return itemLayout;
+            });
+        }
+
+        private static DataTemplate CreateValueTemplate() {
+            return new DataTemplate(() => {
+                var valueLabel = new Label {
+                    Padding = new Thickness(14, 15, 0, 10)
+                };
+                valueLabel.SetBinding(Label.TextProperty, "Value");
+                return valueLabel;
+            });
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace PRIBEZA.App.Auth.Controls
+{
+    #region Internal Enums
+    /// <summary>
+    /// Default comes first, so it has the value 0 and is what an uninitialised field holds.
+    /// </summary>
+    internal enum SwitchType
+    {
+        Default,
+        Question
+    }
+    #endregion
+}

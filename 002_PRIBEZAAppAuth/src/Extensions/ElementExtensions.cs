@@ -1,0 +1,29 @@
+namespace PRIBEZA.App.Auth.Extensions
+{
+    using System;
+    using PRIBEZA.App.Auth.Utilities.ServiceUtilities;
+    using Xamarin.Forms;
+
+    internal static class ElementExtensions
+    {
+        internal static ContentPage GetPage(this Element element)
+        {
+            try
+            {
+                // Parent types are compared exactly, so subclasses of ContentPage do not stop the
+                // walk. Any error, including a null element, is logged and gives null.
+                while (element.Parent != null && element.Parent.GetType() != typeof(ContentPage))
+                {
+                    element = element.Parent;
+                }
+            }
+            catch (Exception ex)
+            {
+                Logging.LogError(ex);
+                return null;
+            }
+
+            return element as ContentPage;
+        }
+    }
+}
