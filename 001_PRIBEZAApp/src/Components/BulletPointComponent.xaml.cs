@@ -1,5 +1,5 @@
 using PRIBEZA.App.Extensions;
-using PRIBEZA.App.Utilities.ServiceUtilities;
+using static PRIBEZA.App.Utilities.ServiceUtilities;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -7,7 +7,7 @@ using PRIBEZA.App.Controls;
 using PRIBEZA.App.Extensions;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.Utilities;
-using PRIBEZA.App.Utilities.ServiceUtilities;
+using static PRIBEZA.App.Utilities.ServiceUtilities;
 
 namespace PRIBEZA.App.Components
 {

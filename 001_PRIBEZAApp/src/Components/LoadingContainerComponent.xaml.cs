@@ -1,6 +1,6 @@
 using PRIBEZA.App.Configuration;
 using PRIBEZA.App.Controls;
-using PRIBEZA.App.Utilities.ServiceUtilities;
+using static PRIBEZA.App.Utilities.ServiceUtilities;
 using System;
 using Xamarin.Forms;
 

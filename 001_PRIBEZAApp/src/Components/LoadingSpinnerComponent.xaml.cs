@@ -1,4 +1,4 @@
-using PRIBEZA.App.Utilities.ServiceUtilities;
+using static PRIBEZA.App.Utilities.ServiceUtilities;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -2,7 +2,7 @@ using System;
 
 using PRIBEZA.App.Common;
 using PRIBEZA.App.Components.Base;
-using PRIBEZA.App.Utilities.ServiceUtilities;
+using static PRIBEZA.App.Utilities.ServiceUtilities;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -8,7 +8,7 @@ using PRIBEZA.App.Extensions;
 using PRIBEZA.App.Models.Deductions;
 using PRIBEZA.App.Models.Messages;
 using PRIBEZA.App.Resources.Strings;
-using PRIBEZA.App.Utilities.ServiceUtilities;
+using static PRIBEZA.App.Utilities.ServiceUtilities;
 using TinyMessenger;
 
 namespace PRIBEZA.App.Managers.Deductions

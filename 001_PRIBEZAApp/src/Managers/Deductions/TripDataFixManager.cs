@@ -3,7 +3,7 @@ using PRIBEZA.App.Extensions;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.Models.Deductions;
 using PRIBEZA.App.Utilities;
-using PRIBEZA.App.Utilities.ServiceUtilities;
+using static PRIBEZA.App.Utilities.ServiceUtilities;
 using Xamarin.Essentials;
 
 namespace PRIBEZA.App.Managers.Deductions

@@ -7,9 +7,9 @@ using PRIBEZA.App.Extensions;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.Models.Accessibility;
 using PRIBEZA.App.Models.Services;
-using PRIBEZA.App.Models.Services.HelpContentModel;
+using static PRIBEZA.App.Models.Services.HelpContentModel;
 using PRIBEZA.App.Utilities;
-using PRIBEZA.App.Utilities.ServiceUtilities;
+using static PRIBEZA.App.Utilities.ServiceUtilities;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

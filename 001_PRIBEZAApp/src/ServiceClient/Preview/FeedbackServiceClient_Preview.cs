@@ -2,7 +2,7 @@ using PRIBEZA.App.Extensions;
 using PRIBEZA.App.Models.Services;
 using PRIBEZA.App.ServiceClient.Interfaces;
 using PRIBEZA.App.Utilities;
-using PRIBEZA.App.Utilities.Constants;
+using static PRIBEZA.App.Utilities.Constants;
 using System.Net.Http;
 using System.Threading.Tasks;
 

@@ -4,7 +4,7 @@ using System.IO;
 using System.IO.Compression;
 
 using PRIBEZA.App.Services.Interfaces;
-using PRIBEZA.App.Utilities.ServiceUtilities;
+using static PRIBEZA.App.Utilities.ServiceUtilities;
 
 namespace PRIBEZA.App.Services.Implementations
 {

@@ -8,7 +8,7 @@ using PRIBEZA.App.Extensions;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.Services.Interfaces;
 using PRIBEZA.App.Utilities;
-using PRIBEZA.App.Utilities.ServiceUtilities;
+using static PRIBEZA.App.Utilities.ServiceUtilities;
 
 namespace PRIBEZA.App.Services.Implementations
 {

@@ -7,7 +7,7 @@ using PRIBEZA.App.Exceptions;
 using PRIBEZA.App.Services.Interfaces;
 using PRIBEZA.App.Session.Exceptions;
 using PRIBEZA.App.Utilities;
-using PRIBEZA.App.Utilities.ServiceUtilities;
+using static PRIBEZA.App.Utilities.ServiceUtilities;
 
 namespace PRIBEZA.App.Services.Implementations
 {

@@ -5,7 +5,7 @@ using PRIBEZA.App.Models;
 using System.Threading.Tasks;
 
 using PRIBEZA.App.Services.Interfaces;
-using PRIBEZA.App.Utilities.ServiceUtilities;
+using static PRIBEZA.App.Utilities.ServiceUtilities;
 
 namespace PRIBEZA.App.Services.Implementations
 {

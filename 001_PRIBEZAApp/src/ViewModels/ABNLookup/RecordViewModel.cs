@@ -7,7 +7,7 @@ using PRIBEZA.App.Extensions;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.Models.ABNLookup;
 using PRIBEZA.App.Utilities;
-using PRIBEZA.App.Utilities.ServiceUtilities;
+using static PRIBEZA.App.Utilities.ServiceUtilities;
 using Xamarin.Forms;
 
 namespace PRIBEZA.App.ViewModels.ABNLookup

@@ -3,7 +3,7 @@ using PRIBEZA.App.Extensions;
 using PRIBEZA.App.Managers.Deductions;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.Resx;
-using PRIBEZA.App.Utilities.ServiceUtilities;
+using static PRIBEZA.App.Utilities.ServiceUtilities;
 using PRIBEZA.App.Views.Dashboard;
 using Microsoft.AppCenter.Crashes;
 using System;

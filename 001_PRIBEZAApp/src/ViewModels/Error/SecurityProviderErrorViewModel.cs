@@ -3,7 +3,7 @@ using PRIBEZA.App.Models;
 using PRIBEZA.App.Resx;
 using PRIBEZA.App.Services.Interfaces;
 using PRIBEZA.App.Utilities;
-using PRIBEZA.App.Utilities.ServiceUtilities;
+using static PRIBEZA.App.Utilities.ServiceUtilities;
 using System;
 using System.Windows.Input;
 using Xamarin.Forms;

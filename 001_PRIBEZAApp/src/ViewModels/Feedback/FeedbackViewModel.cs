@@ -9,7 +9,7 @@ using PRIBEZA.App.Models;
 using PRIBEZA.App.Models.Services;
 using PRIBEZA.App.Resx;
 using PRIBEZA.App.Utilities;
-using PRIBEZA.App.Utilities.ServiceUtilities;
+using static PRIBEZA.App.Utilities.ServiceUtilities;
 using PRIBEZA.App.Utilities.ServiceUtilities.Http;
 using PRIBEZA.App.Views.Feedback;
 using Xamarin.Essentials;

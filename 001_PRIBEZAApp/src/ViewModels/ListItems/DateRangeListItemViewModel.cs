@@ -3,7 +3,7 @@ using System.ComponentModel;
 using PRIBEZA.App.Extensions;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.Resx;
-using PRIBEZA.App.Utilities.ServiceUtilities;
+using static PRIBEZA.App.Utilities.ServiceUtilities;
 using PRIBEZA.App.ViewModels.Deductions.UploadFlow;
 
 namespace PRIBEZA.App.ViewModels.ListItems

@@ -5,7 +5,7 @@ using PRIBEZA.App.Extensions;
 using PRIBEZA.App.Managers;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.Utilities;
-using PRIBEZA.App.Utilities.ServiceUtilities;
+using static PRIBEZA.App.Utilities.ServiceUtilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -10,7 +10,7 @@ using PRIBEZA.App.Managers;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.Services.Interfaces;
 using PRIBEZA.App.Utilities;
-using PRIBEZA.App.Utilities.ServiceUtilities;
+using static PRIBEZA.App.Utilities.ServiceUtilities;
 using PRIBEZA.App.Views.TaxRates;
 using Xamarin.Forms;
 

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using PRIBEZA.App.Common;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.Utilities;
-using MvvmCross;
 using Xamarin.Forms;
 
 namespace PRIBEZA.App.ViewModels.ToolsAndCalculators

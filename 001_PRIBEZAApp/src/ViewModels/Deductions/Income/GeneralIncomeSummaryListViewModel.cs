@@ -6,7 +6,7 @@ using PRIBEZA.App.Models;
 using PRIBEZA.App.Models.Deductions;
 using PRIBEZA.App.Resources;
 using PRIBEZA.App.Utilities;
-using PRIBEZA.App.Utilities.ServiceUtilities;
+using static PRIBEZA.App.Utilities.ServiceUtilities;
 using PRIBEZA.App.Utilities.Theme;
 using PRIBEZA.App.Utilities.Theme.Templates;
 using PRIBEZA.App.Views.Deductions.General;

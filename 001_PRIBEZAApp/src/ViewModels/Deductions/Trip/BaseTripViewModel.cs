@@ -5,7 +5,7 @@ using PRIBEZA.App.Models;
 using PRIBEZA.App.Models.Deductions;
 using PRIBEZA.App.Resx;
 using PRIBEZA.App.Services;
-using PRIBEZA.App.Utilities.ServiceUtilities;
+using static PRIBEZA.App.Utilities.ServiceUtilities;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -14,7 +14,7 @@ using PRIBEZA.App.Models.Deductions;
 using PRIBEZA.App.Models.Deductions.Upload;
 using PRIBEZA.App.Resx;
 using PRIBEZA.App.Utilities;
-using PRIBEZA.App.Utilities.ServiceUtilities;
+using static PRIBEZA.App.Utilities.ServiceUtilities;
 using Xamarin.Forms;
 using DateTime = PRIBEZA.App.Utilities.DateUtilities.DateTime;
 using Location = PRIBEZA.App.Utilities.ServiceUtilities.Location;

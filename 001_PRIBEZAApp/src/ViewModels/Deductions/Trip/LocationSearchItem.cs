@@ -1,7 +1,7 @@
 using System;
 using PRIBEZA.App.Extensions;
 using PRIBEZA.App.Models;
-using PRIBEZA.App.Utilities.ServiceUtilities;
+using static PRIBEZA.App.Utilities.ServiceUtilities;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;

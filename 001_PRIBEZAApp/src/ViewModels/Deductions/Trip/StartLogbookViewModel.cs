@@ -9,7 +9,7 @@ using PRIBEZA.App.Models.Deductions;
 using PRIBEZA.App.Resx;
 using PRIBEZA.App.Utilities;
 using PRIBEZA.App.Utilities.Logger.Contracts;
-using PRIBEZA.App.Utilities.ServiceUtilities;
+using static PRIBEZA.App.Utilities.ServiceUtilities;
 using PRIBEZA.App.Utilities.Spinner.Contracts;
 using System;
 using System.Collections.Generic;

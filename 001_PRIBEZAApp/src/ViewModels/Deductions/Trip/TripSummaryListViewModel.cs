@@ -4,7 +4,7 @@ using PRIBEZA.App.Managers.Deductions;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.Models.Deductions;
 using PRIBEZA.App.Utilities;
-using PRIBEZA.App.Utilities.ServiceUtilities;
+using static PRIBEZA.App.Utilities.ServiceUtilities;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -7,7 +7,7 @@ using PRIBEZA.App.Models;
 using PRIBEZA.App.Models.Deductions;
 using PRIBEZA.App.Resx;
 using PRIBEZA.App.Utilities;
-using PRIBEZA.App.Utilities.ServiceUtilities;
+using static PRIBEZA.App.Utilities.ServiceUtilities;
 using PRIBEZA.App.Views.Deductions.Expense;
 using PRIBEZA.App.Models.Deductions.Upload;
 
