@@ -31,12 +31,12 @@ namespace PRIBEZA.App.Auth
         /// <summary>
         /// Gets the environment that PRIBEZA.App.Auth is currently configured to use.
         /// </summary>
-        public static Common.Environment Environment => Settings.Environment;
+        public static Environment Environment => Settings.Environment;
 
         /// <summary>
         /// Event raised when the Environment property changes.
         /// </summary>
-        public static event EventHandler<Common.Environment> EnvironmentChanged
+        public static event EventHandler<Environment> EnvironmentChanged
         {
             add { Settings.EnvironmentChanged += value; }
             remove { Settings.EnvironmentChanged -= value; }
@@ -73,7 +73,7 @@ namespace PRIBEZA.App.Auth
                 // Clients are registered now and again on every environment change, so later
                 // resolves get instances for the current environment.
                 RegisterServiceClients(Settings.Environment);
-                Settings.EnvironmentChanged += delegate (object sender, Common.Environment environment)
+                Settings.EnvironmentChanged += delegate (object sender, Environment environment)
                 {
                     RegisterServiceClients(environment);
                 };
@@ -157,7 +157,7 @@ namespace PRIBEZA.App.Auth
                     var biometricStatus = ServiceUtilities.Biometric.Status;
                     // Unknown status still prompts, letting the platform prompt decide instead of
                     // assuming hardware is missing.
-                    if (biometricStatus == BiometricStatus.Authenticated || biometricStatus == BiometricStatus.Unknown)
+                    if (biometricStatus == BiometricStatus.Enrolled || biometricStatus == BiometricStatus.Unknown)
                     {
                         var subtitle = DeviceUtilities.OnPlatform("Verify your identity to login", "Verify your biometric");
                         var fallbackButtonTitle = DeviceUtilities.OnPlatform("Login with myGov", "Use myGov");
@@ -294,11 +294,11 @@ namespace PRIBEZA.App.Auth
             }
         }
 
-        private static void RegisterServiceClients(Common.Environment value)
+        private static void RegisterServiceClients(Environment value)
         {
             try
             {
-                if (value.GetEnvironmentType() == EnvironmentType.Live)
+                if (value.GetEnvironmentType() == Attributes.EnvironmentType.Standard)
                 {
                     ServiceContainer.RegisterSingleton<IAuthenticationService>(() => new AuthenticationService());
                     ServiceContainer.RegisterSingleton<ICredentialServiceClient>(() => new CredentialServiceClient());
@@ -309,7 +309,7 @@ namespace PRIBEZA.App.Auth
                 }
                 else
                 {
-                    // Any non-Live environment throws here and is caught below, so its clients
+                    // Any non-Standard environment throws here and is caught below, so its clients
                     // stay as previously registered.
                     throw new NotSupportedException();
                 }

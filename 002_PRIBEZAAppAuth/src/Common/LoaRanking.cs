@@ -26,7 +26,10 @@ namespace PRIBEZA.App.Auth.Common
         NotSet,
 
         [EnumMember(Value = "equal")]
-        Equal
+        Equal,
+
+        [EnumMember(Value = "unknown")]
+        Unknown
     }
     #endregion
 }

@@ -19,7 +19,11 @@ namespace PRIBEZA.App.Auth.Exceptions
         /// <summary>
         /// The "Client IP Level" endpoint type.
         /// </summary>
-        ClientIpLevel
+        ClientIpLevel,
+
+        Invitation,
+
+        SecurityAttributes
     }
     #endregion
 }

@@ -4,7 +4,7 @@ namespace PRIBEZA.App.Auth.Extensions
     using System.Linq;
     using PRIBEZA.App.Auth.Common;
     using PRIBEZA.App.Auth.Models.Accessibility;
-    using PRIBEZA.App.Auth.Utilities.ServiceUtilities;
+    using static PRIBEZA.App.Auth.Utilities.ServiceUtilities;
     using System.Text.RegularExpressions;
     using Xamarin.Essentials;
 

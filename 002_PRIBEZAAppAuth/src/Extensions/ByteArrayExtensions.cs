@@ -1,6 +1,7 @@
 namespace PRIBEZA.App.Auth.Extensions
 {
     using System;
+    using System.Security.Cryptography;
     using Microsoft.IdentityModel.Tokens;
 
     internal static class ByteArrayExtensions
@@ -13,5 +14,13 @@ namespace PRIBEZA.App.Auth.Extensions
         /// </summary>
         internal static string EncodeBase64Url(this byte[] value)
             => Base64UrlEncoder.Encode(value);
+
+        internal static byte[] ComputeSHA256Hash(this byte[] value)
+        {
+            using (var sha256 = SHA256.Create())
+            {
+                return sha256.ComputeHash(value);
+            }
+        }
     }
 }

@@ -1,7 +1,7 @@
 namespace PRIBEZA.App.Auth.Extensions
 {
     using System;
-    using PRIBEZA.App.Auth.Utilities.ServiceUtilities;
+    using static PRIBEZA.App.Auth.Utilities.ServiceUtilities;
     using Xamarin.Forms;
 
     internal static class ElementExtensions

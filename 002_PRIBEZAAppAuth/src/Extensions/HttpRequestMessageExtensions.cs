@@ -4,7 +4,7 @@ namespace PRIBEZA.App.Auth.Extensions
     using System.Text;
     using Newtonsoft.Json;
     using PRIBEZA.App.Auth.Utilities;
-    using PRIBEZA.App.Auth.Utilities.ServiceUtilities;
+    using static PRIBEZA.App.Auth.Utilities.ServiceUtilities;
 
     internal static class HttpRequestMessageExtensions
     {

@@ -9,7 +9,11 @@ namespace PRIBEZA.App.Auth.Extensions
         Default,
         PageWithButton,
         PageWithButtonBottomText,
-        PageWithDisclaimer
+        PageWithDisclaimer,
+        PageWithButtonHelpText,
+        PageWithButtonAndBottomLabel,
+        BottomButtonWithHelpText,
+        Form
     }
     #endregion
 }

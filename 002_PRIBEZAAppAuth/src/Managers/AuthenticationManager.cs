@@ -352,10 +352,10 @@ namespace PRIBEZA.App.Auth.Managers
                 throw new SecurityAttributesException(SecurityAttributesEndpoint.Ranking, response, errorMessage);
             }
 
-            // Only Default and Client entries are considered, and the lowest value wins, so the
+            // Only Identity and Client entries are considered, and the lowest value wins, so the
             // weaker of the two rankings decides. If neither entry is present, Min on the empty
             // sequence throws InvalidOperationException.
-            return securityAttributesResponse.SecurityAttributes.Where(x => x.Name == LoaRankingType.Default || x.Name == LoaRankingType.Client).Select(x => x.Value).Min();
+            return securityAttributesResponse.SecurityAttributes.Where(x => x.Name == LoaRankingType.Identity || x.Name == LoaRankingType.Client).Select(x => x.Value).Min();
         }
 
         private static async Task SetIdentityIpLevel(string accessToken, string identityId, string identityStrength)

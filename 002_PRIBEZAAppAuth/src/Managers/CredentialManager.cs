@@ -13,7 +13,7 @@ namespace PRIBEZA.App.Auth.Managers
     using PRIBEZA.App.Auth.Extensions;
     using PRIBEZA.App.Auth.Models;
     using PRIBEZA.App.Auth.Utilities;
-    using PRIBEZA.App.Auth.Utilities.ServiceUtilities;
+    using static PRIBEZA.App.Auth.Utilities.ServiceUtilities;
 
     /// <summary>
     /// Issues, stores and reads the device and user credentials. Each is kept in Settings as a

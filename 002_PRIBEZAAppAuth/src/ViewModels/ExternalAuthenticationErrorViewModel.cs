@@ -148,7 +148,7 @@ namespace PRIBEZA.App.Auth.ViewModels
                     DisplayServerError();
                     // The stored JSON web keys are deleted after the screen is set up, so the next
                     // sign-in attempt does not validate against the same stored keys.
-                    AuthenticationManager.DeleteJsonWebKeys();
+                    Managers.AuthenticationManager.DeleteJsonWebKeys();
                 }
                 else if (exception is OnlineAccessStrengthException)
                 {

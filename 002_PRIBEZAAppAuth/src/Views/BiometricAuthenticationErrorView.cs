@@ -2,7 +2,6 @@ namespace PRIBEZA.App.Auth.Views
 {
     using System;
     using System.Threading.Tasks;
-    using Common.Base;
     using Components;
     using Converters;
     using Extensions;

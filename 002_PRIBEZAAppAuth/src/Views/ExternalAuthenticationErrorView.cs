@@ -77,7 +77,7 @@ namespace PRIBEZA.App.Auth.Views
                 // The margin is keyed on SecondaryButtonText rather than on a margin property. So
                 // the primary button's bottom gap, 10 or 0, follows whether a second button is
                 // shown below it.
-                _primaryButton.SetBinding(MarginProperty,
+                _primaryButton.SetBinding(View.MarginProperty,
                                           nameof(ExternalAuthenticationErrorViewModel.SecondaryButtonText),
                                           converter: new NotNullOrDefaultToValueConverter(new Thickness(0, 20, 0, 10),
                                                                                           new Thickness(0, 20, 0, 0)));

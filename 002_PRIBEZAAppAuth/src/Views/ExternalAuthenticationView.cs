@@ -84,7 +84,7 @@ namespace PRIBEZA.App.Auth.Views
                         HorizontalOptions = LayoutOptions.Center,
                         VerticalOptions = LayoutOptions.Start,
                         HorizontalTextAlignment = TextAlignment.Center,
-                        Text = $"Don't close the app,{Environment.NewLine}this can take a while...",
+                        Text = $"Don't close the app,{System.Environment.NewLine}this can take a while...",
                         FontSize = ServiceUtilities.Font.GetNamedSize(NamedSize.Medium),
                         TextColor = Color.FromHex("#333333")
                     }, 0, 1);

@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using PRIBEZA.App.Session.Common;
-using PRIBEZA.App.Session.Models.Accessibility;
+using PRIBEZA.App.Auth.Common;
+using PRIBEZA.App.Auth.Models.Accessibility;
 
 namespace PRIBEZA.App.Session.Extensions
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Net;
+using PRIBEZA.App.Auth.Extensions;
 using PRIBEZA.App.Session.Utilities;
 
 namespace PRIBEZA.App.Session.Extensions

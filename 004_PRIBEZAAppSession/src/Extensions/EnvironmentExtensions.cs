@@ -1,5 +1,6 @@
 using System;
-using PRIBEZA.App.Session.Attributes;
+using PRIBEZA.App.Auth.Attributes;
+using PRIBEZA.App.Auth.Extensions;
 using PRIBEZA.App.Session.Common;
 using Environment = PRIBEZA.App.Session.Common.Environment;
 
@@ -16,7 +17,7 @@ namespace PRIBEZA.App.Session.Extensions
         }
         internal static string GetHost(this Environment value)
         {
-            return value.GetAttributeOfType<EnvironmentAttribute>().Host;
+            return value.GetAttributeOfType<EnvironmentAttribute>().AuthenticatedHost;
         }
 
         internal static EnvironmentType GetEnvironmentType(this Environment value)

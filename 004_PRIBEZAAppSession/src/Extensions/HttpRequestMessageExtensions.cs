@@ -1,5 +1,6 @@
 using System.Net.Http;
 using PRIBEZA.App.Session.Utilities;
+using DeviceUtilities = PRIBEZA.App.Auth.Utilities.DeviceUtilities;
 
 namespace PRIBEZA.App.Session.Extensions
 {

@@ -1,6 +1,9 @@
+using PRIBEZA.App.Auth.Services.Interfaces;
 using PRIBEZA.App.Session.Services;
 using PRIBEZA.App.Session.Services.Interfaces;
 using PRIBEZA.App.Session.ServiceClient.Interfaces;
+using IAppPreferencesService = PRIBEZA.App.Session.Services.Interfaces.IAppPreferencesService;
+using ILoggingService = PRIBEZA.App.Session.Services.Interfaces.ILoggingService;
 
 namespace PRIBEZA.App.Session.Utilities
 {

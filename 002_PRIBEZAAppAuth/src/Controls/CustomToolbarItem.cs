@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace PRIBEZA.App.Auth.Controls
+{
+    /// <summary>
+    /// Auth's toolbar item.
+    /// </summary>
+    internal class CustomToolbarItem : ToolbarItem
+    {
+    }
+}

@@ -1,0 +1,38 @@
+// Stands in for the Android app head (005 MainActivity): the start the host and the tests share.
+// What is the app's own (its services and its App class) is in AppStart.App.cs.
+using System;
+using Xamarin.Forms;
+
+namespace PRIBEZA.App.Linux
+{
+    /// <summary>
+    /// Starts the app on the Linux device.
+    /// </summary>
+    public static partial class AppStart
+    {
+        /// <summary>
+        /// Starts the app as MainActivity does, optionally opened with a file to import, and
+        /// returns the running device once its first screen has settled.
+        /// </summary>
+        public static LinuxDevice Start(string importPath = null)
+        {
+            Action register = null;
+            Func<Application> createApp = null;
+            Action<LinuxDevice> started = null;
+            Describe(importPath, ref register, ref createApp, ref started);
+            if (createApp == null)
+            {
+                throw new InvalidOperationException("The app (PRIBEZA.App.App) is not in the build yet.");
+            }
+            var device = LinuxDevice.Start(register, createApp);
+            started?.Invoke(device);
+            device.Settle();
+            return device;
+        }
+
+        /// <summary>
+        /// Names the registrations, the app to create and what follows its start.
+        /// </summary>
+        static partial void Describe(string importPath, ref Action register, ref Func<Application> createApp, ref Action<LinuxDevice> started);
+    }
+}
