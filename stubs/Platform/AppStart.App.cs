@@ -53,15 +53,15 @@ namespace PRIBEZA.App.Linux
 
             // Auth's platform services (003 Platform.OnCreate)
             Auth.Services.ServiceContainer.Setup();
-            Auth.Services.ServiceContainer.RegisterSingleton<Auth.Services.Interfaces.IAccessiblityService>(() => new Auth.AccessibilityService_Linux());
-            Auth.Services.ServiceContainer.RegisterSingleton<Auth.Services.Interfaces.IDeviceSettingsService>(() => new Auth.DeviceSettingsService_Linux());
-            Auth.Services.ServiceContainer.RegisterSingleton<Auth.Services.Interfaces.IBiometricService>(() => new Auth.BiometricService_Linux());
-            Auth.Services.ServiceContainer.RegisterSingleton<Auth.Services.Interfaces.IBrowserService>(() => new Auth.BrowserService_Linux());
-            Auth.Services.ServiceContainer.RegisterSingleton<Auth.Services.Interfaces.ICryptographyService>(new Auth.CryptographyService_Linux());
-            Auth.Services.ServiceContainer.RegisterSingleton<Auth.Services.Interfaces.IDialogService>(() => new Auth.DialogService_Linux());
-            Auth.Services.ServiceContainer.RegisterSingleton<Auth.Services.Interfaces.IFontService>(() => new Auth.FontService_Linux());
-            Auth.Services.ServiceContainer.RegisterSingleton<Auth.Services.Interfaces.IHttpService>(() => new Auth.HttpService_Linux());
-            Auth.Services.ServiceContainer.RegisterSingleton<Auth.Services.Interfaces.IScreenDisplayService>(() => new Auth.ScreenDisplayService_Linux());
+            Auth.Services.ServiceContainer.RegisterSingleton<Auth.Services.Interfaces.IAccessiblityService>(() => new AccessibilityService_Linux());
+            Auth.Services.ServiceContainer.RegisterSingleton<Auth.Services.Interfaces.IDeviceSettingsService>(() => new DeviceSettingsService_Linux());
+            Auth.Services.ServiceContainer.RegisterSingleton<Auth.Services.Interfaces.IBiometricService>(() => new BiometricService_Linux());
+            Auth.Services.ServiceContainer.RegisterSingleton<Auth.Services.Interfaces.IBrowserService>(() => new BrowserService_Linux());
+            Auth.Services.ServiceContainer.RegisterSingleton<Auth.Services.Interfaces.ICryptographyService>(new CryptographyService_Linux());
+            Auth.Services.ServiceContainer.RegisterSingleton<Auth.Services.Interfaces.IDialogService>(() => new DialogService_Linux());
+            Auth.Services.ServiceContainer.RegisterSingleton<Auth.Services.Interfaces.IFontService>(() => new FontService_Linux());
+            Auth.Services.ServiceContainer.RegisterSingleton<Auth.Services.Interfaces.IHttpService>(() => new HttpService_Linux());
+            Auth.Services.ServiceContainer.RegisterSingleton<Auth.Services.Interfaces.IScreenDisplayService>(() => new ScreenDisplayService_Linux());
 
             // the device services (005 Dependencies.Register)
             PRIBEZA.App.Dependencies.Setup();
@@ -86,8 +86,8 @@ namespace PRIBEZA.App.Linux
             ServiceContainer.RegisterSingleton<ISecureStorageService>(() => new SecureStorageService_Linux());
             ServiceContainer.RegisterSingleton<ISecurityService>(() => new SecurityService_Linux());
             ServiceContainer.RegisterSingleton<IShareReportService>(() => new ShareReportService_Linux());
-            ServiceContainer.RegisterSingleton<IDirectionsService>(() => new DirectionsService_Linux());
-            ServiceContainer.RegisterSingleton<IGeocodingService>(() => new GeocodingService_Linux());
+            ServiceContainer.RegisterSingleton<IDirectionsService>(() => new GoogleMapsApiService_Linux());
+            ServiceContainer.RegisterSingleton<IGeocodingService>(() => new GoogleMapsApiService_Linux());
             ServiceContainer.RegisterSingleton<IGoogleMapsApiService>(() => new GoogleMapsApiService_Linux());
             if (ServiceContainer.Resolve<ILocationService>() == null)
             {

@@ -44,6 +44,11 @@ namespace PRIBEZA.App.Linux
         public Func<Task> Back { get; set; }
 
         /// <summary>
+        /// A loading overlay's text, shown over the page while set.
+        /// </summary>
+        public string Overlay { get; set; }
+
+        /// <summary>
         /// The page on top: a popup, else the top modal page, else the main page; inside
         /// navigation, tabbed and flyout pages, the page they show.
         /// </summary>
@@ -108,6 +113,10 @@ namespace PRIBEZA.App.Linux
             for (Element e = page; e is Page p; e = e.Parent)
             {
                 _toolbar.AddRange(p.ToolbarItems.Where(x => !_toolbar.Contains(x)));
+            }
+            if (Overlay != null)
+            {
+                text.Append("(loading: ").Append(Overlay).Append(")\n");
             }
             if (_toolbar.Count > 0)
             {

@@ -25,9 +25,12 @@ namespace Xamarin.Essentials
 
         public static string Name => Environment.MachineName;
 
-        public static string VersionString => Environment.OSVersion.Version.ToString();
+        /// <summary>
+        /// The Android version the machine plays.
+        /// </summary>
+        public static string VersionString => "14.0";
 
-        public static Version Version => Environment.OSVersion.Version;
+        public static Version Version => new Version(14, 0);
 
         public static DevicePlatform Platform => DevicePlatform.Android;
 

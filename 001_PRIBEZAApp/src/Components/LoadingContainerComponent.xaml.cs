@@ -1,5 +1,6 @@
 using PRIBEZA.App.Configuration;
 using PRIBEZA.App.Controls;
+using PRIBEZA.App.Extensions;
 using static PRIBEZA.App.Utilities.ServiceUtilities;
 using System;
 using Xamarin.Forms;

@@ -4,7 +4,7 @@ using PRIBEZA.App.Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static ServiceUtilities;
+using static PRIBEZA.App.Utilities.ServiceUtilities;
 
 namespace PRIBEZA.App.Utilities
 {
@@ -227,7 +227,7 @@ namespace PRIBEZA.App.Utilities
                 {
                     // isEnabled only chooses between the Enabled and Disabled event names; type
                     // travels as the Type parameter.
-                    EventName name = isEnabled ? EventName.Enabled : EventName.Disabled;
+                    EventName name = isEnabled ? EventName.Enable : EventName.Disable;
                     return SendEvent(context, name, new Dictionary<ParameterName, object>
                     {
                         { ParameterName.Type, type }

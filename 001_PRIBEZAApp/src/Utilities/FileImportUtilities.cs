@@ -307,7 +307,7 @@ namespace PRIBEZA.App.Utilities
             } 
             catch (Exception e)
             {
-                ServiceUtilities.Logging.LogError(e, logToCrashlytics: true);
+                ServiceUtilities.Logging.LogError(e);
                 return ImportResult.ImportFailed;
             }
         }

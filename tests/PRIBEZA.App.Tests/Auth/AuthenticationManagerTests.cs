@@ -53,7 +53,7 @@ namespace PRIBEZA.App.Tests.Auth
             var query = context.ToString().Split('&').Select(x => x.Split('=', 2)).ToDictionary(x => x[0], x => Uri.UnescapeDataString(x[1]));
             Assert.Equal("https://mobileclient.example", query["client_id"]);
             Assert.Equal("code", query["response_type"]);
-            Assert.Equal("atogovau://IDP/Complete", query["redirect_uri"]);
+            Assert.Equal(PRIBEZA.App.Auth.Common.Values.RedirectUrl, query["redirect_uri"]);
             Assert.Equal(context.CodeChallenge, query["code_challenge"]);
             Assert.Equal("S256", query["code_challenge_method"]);
             Assert.Equal(context.State, query["state"]);

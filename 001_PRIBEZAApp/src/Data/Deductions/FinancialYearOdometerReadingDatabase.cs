@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using PRIBEZA.App.Common;
 using PRIBEZA.App.Data.Interfaces;
 using PRIBEZA.App.Models.Deductions;
-using PRIBEZA.App.Data.Logbook.Vehicles;
+using Environment = System.Environment;
 
 namespace PRIBEZA.App.Data.Deductions
 {

@@ -139,8 +139,8 @@ namespace PRIBEZA.App.Data.Deductions
             var sql = $@" SELECT TripModel.*
                             FROM TripModel
                                 INNER JOIN VehicleModel on VehicleModel._id = TripModel.VehicleId
-                                    AND VehicleModel.VehicleOwnership = {(int)VehicleModel.VehicleOwnershipEnum.Owner}
-                                    AND VehicleModel.VehicleCapacity = {(int)VehicleModel.VehicleCapacityEnum.Car}
+                                    AND VehicleModel.VehicleOwnership = {(int)VehicleOwnership.OwnLeaseOrHirePurchase}
+                                    AND VehicleModel.VehicleCapacity = {(int)VehicleCapacity.Car}
                             WHERE {GetFinancialYearSqlCriterion("TripModel.Date", financialYear)}
                                 AND TripModel.TripType <> {(int)TripModel.TripUseType.Private}
                                 AND (TripModel.StartOdometer is null OR TripModel.StartOdometer <= 999999999.99)
@@ -454,7 +454,7 @@ namespace PRIBEZA.App.Data.Deductions
 	                                ORDER BY StartOdometerReading {sort} LIMIT 1)
 							UNION ALL
 	                            SELECT  Date, StartOdometer FROM(
-	                                SELECT ((strftime('%s', FinancialYear || '-6-30 23:59:59') + 62135596800) * 10000000)  AS Date, EndOdometerReading AS StartOdometer
+	                                SELECT ((strftime('%s', FinancialYear || '-06-30 23:59:59') + 62135596800) * 10000000)  AS Date, EndOdometerReading AS StartOdometer
                                     FROM FinancialYearOdometerReadingModel
 	                                WHERE VehicleId =  '{vehicleId}'
 	                                AND EndOdometerReading IS NOT NULL
@@ -619,7 +619,7 @@ namespace PRIBEZA.App.Data.Deductions
             return queryResult.OrderBy(r => r.Value2.ToString());
         }
 
-        public IEnumerable<GeneralExpenseModel> GetTripsForMonth(DateTime month, CompletionInclusion inclusion = CompletionInclusion.All)
+        public IEnumerable<TripModel> GetTripsForMonth(DateTime month, CompletionInclusion inclusion = CompletionInclusion.All)
         {
             // The range runs from the given instant up to one millisecond before the same instant
             // a month later. Private trips are left out.
@@ -628,10 +628,11 @@ namespace PRIBEZA.App.Data.Deductions
                     *
                 FROM TripModel
                 WHERE Date BETWEEN {month.Ticks} AND {month.AddMonths(1).AddMilliseconds(-1).Ticks}
+                AND {GetCompletionInclusionSqlCriterion(inclusion)}
                 AND TripType <> {(int)TripModel.TripUseType.Private}
                 ORDER BY Date DESC";
 
-            return DbAccessor.GetUserDatabaseConnection().DeferredQuery<GeneralExpenseModel>(sql);
+            return DbAccessor.GetUserDatabaseConnection().DeferredQuery<TripModel>(sql);
         }
 
         [SuppressMessage("ReSharper", "StringLiteralTypo")]

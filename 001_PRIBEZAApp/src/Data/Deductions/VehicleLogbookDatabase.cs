@@ -342,7 +342,7 @@ namespace PRIBEZA.App.Data.Deductions
                             WHERE VehicleID = '{vehicleId}'
                     ";
 
-            return ExecuteScalar<int>(sql);
+            return DbAccessor.GetUserDatabaseConnection().Execute(sql);
         }
 
         /// <summary>

@@ -1,7 +1,5 @@
-using PRIBEZA.App.Data.Mappers;
 using PRIBEZA.App.Models.Deductions;
 using System.Collections.Generic;
-using SQLiteEntities;
 
 namespace PRIBEZA.App.Data.Interfaces
 {

@@ -1,8 +1,6 @@
-using PRIBEZA.App.Data.Mappers;
 using PRIBEZA.App.Models.Deductions;
 using System;
 using System.Collections.Generic;
-using SQLiteEntities;
 
 namespace PRIBEZA.App.Data.Interfaces
 {

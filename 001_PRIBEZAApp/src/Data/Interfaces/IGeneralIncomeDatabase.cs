@@ -1,10 +1,8 @@
-using PRIBEZA.App.Data.Mappers;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.Models.Deductions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SQLiteEntities;
 
 namespace PRIBEZA.App.Data.Interfaces
 {

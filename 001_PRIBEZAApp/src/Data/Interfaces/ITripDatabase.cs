@@ -239,7 +239,7 @@ namespace PRIBEZA.App.Data.Interfaces
         /// <param name="month"></param>
         /// <param name="inclusion"></param>
         /// <returns></returns>
-        IEnumerable<GeneralExpenseModel> GetTripsForMonth(DateTime month, CompletionInclusion inclusion = CompletionInclusion.All);
+        IEnumerable<TripModel> GetTripsForMonth(DateTime month, CompletionInclusion inclusion = CompletionInclusion.All);
 
         /// <summary>
         /// Returns the completed Work trips for the vehicle.

@@ -36,11 +36,11 @@ namespace PRIBEZA.App.Data.Reminders
         {
             lock (locker)
             {
-                // Counts undismissed Auto reminders whose FireDate ticks are at or before now,
+                // Counts undismissed myDeductions reminders whose FireDate ticks are at or before now,
                 // i.e. already due.
                 var sql = $@" SELECT COUNT (r._id) FROM Reminder r
                                     WHERE r.Dismissed = 0
-                                    AND r.FeatureValue = {(int)ReminderFeatures.Auto}
+                                    AND r.FeatureValue = {(int)ReminderFeatures.myDeductions}
                                     AND r.FireDate <= {DateUtilities.DateTime.Now.Ticks} ";
 
                 return DbAccessor.GetUserDatabaseConnection().ExecuteScalar<int>(sql);

@@ -79,11 +79,12 @@ namespace PRIBEZA.App.Managers.Actions
             // Response ends paging and keeps what was collected.
             int recordStartNumber = 1;
 
+            ResponseModel<GetAccountListSummary3ResponseModel> response;
             do
             {
                 var httpResponse = await ActionsServiceClient.GetAccountSummaries(recordStartNumber);
                 _serverTime = httpResponse.GetHeaderDateConvertedToCanberraTime();
-                var response = await httpResponse.DeserializeAndValidateResponseModel<GetAccountListSummary3ResponseModel>(ValidationMode.OnlyValidateProcessMessages, new[]
+                response = await httpResponse.DeserializeAndValidateResponseModel<GetAccountListSummary3ResponseModel>(ValidationMode.OnlyValidateProcessMessages, new[]
                 {
                     "40199",
                     "40108",
@@ -119,11 +120,12 @@ namespace PRIBEZA.App.Managers.Actions
             {
                 var recordStartNumber = 1;
 
+                ResponseModel<GetAccountBalanceSummariesResponseModel> response;
                 do
                 {
                     var httpResponse = await ActionsServiceClient.GetAccountBalanceSummaries(recordStartNumber);
                     _serverTime = httpResponse.GetHeaderDateConvertedToCanberraTime();
-                    var response = await httpResponse.DeserializeAndValidateResponseModel<GetAccountBalanceSummariesResponseModel>();
+                    response = await httpResponse.DeserializeAndValidateResponseModel<GetAccountBalanceSummariesResponseModel>();
 
                     if (response.Response == null)
                     {

@@ -15,6 +15,9 @@ using Xamarin.Forms.Xaml;
 
 namespace PRIBEZA.App.Managers.HelpContent
 {
+    using Attributes = PRIBEZA.App.Models.Services.Attributes;
+    using Styles = PRIBEZA.App.Models.Services.Styles;
+
     /// <summary>
     /// Builds Xamarin.Forms views from help content models. It keeps no state apart from the
     /// platform-chosen bullet glyphs.

@@ -193,7 +193,7 @@ namespace PRIBEZA.App.Services.Implementations
                         WriteToLog($"Directions are needed. The distance travelled was greater than {MINIMUM_DISPLACEMENT_TO_GET_DIRECTIONS} metres.");
 
                         var directionsResult = await Utilities.ServiceUtilities.Directions.CalculateDirections(lastLocation.Latitude, lastLocation.Longitude, newLocation.Latitude, newLocation.Longitude);
-                        if (directionsResult.Status == DirectionsStatus.Ok)
+                        if (directionsResult.Status == DirectionsStatus.OK)
                         {
                             // Distance is always above 50 m here, so the division cannot be by
                             // zero.

@@ -2,11 +2,9 @@ using PRIBEZA.App.Components;
 using PRIBEZA.App.Contracts;
 using PRIBEZA.App.Controls;
 using PRIBEZA.App.Extensions;
-using PRIBEZA.App.Localisation;
 using PRIBEZA.App.Managers.HelpContent;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.ViewModels;
-using PRIBEZA.App.ViewModels.Registration;
 using PRIBEZA.App.Utilities;
 using System;
 using System.Collections.Generic;
@@ -184,7 +182,7 @@ namespace PRIBEZA.App.Views.Common
             {
                 // Both a non-blank screen name and a feature other than None are needed. Otherwise
                 // the context is null.
-                if (!string.IsNullOrWhiteSpace(AnalyticsScreenName) && AnalyticsFeatureName != FeatureName.None)
+                if (!string.IsNullOrWhiteSpace(AnalyticsScreenName) && AnalyticsFeatureName != FeatureName.Default)
                 {
                     return new AnalyticsContext(this, AnalyticsScreenName, AnalyticsFeatureName, AnalyticsExtraParameters);
                 }

@@ -103,7 +103,7 @@ namespace PRIBEZA.App.Views.Common
             {
                 // A context needs both a screen name and a feature; otherwise null is returned and
                 // the analytics calls get a null context.
-                if (!string.IsNullOrWhiteSpace(AnalyticsScreenName) && AnalyticsFeatureName != FeatureName.None)
+                if (!string.IsNullOrWhiteSpace(AnalyticsScreenName) && AnalyticsFeatureName != FeatureName.Default)
                 {
                     return new AnalyticsContext(this, AnalyticsScreenName, AnalyticsFeatureName, AnalyticsExtraParameters);
                 }

@@ -6,6 +6,7 @@ namespace PRIBEZA.App.Views.Common
     public enum PopupPageType
     {
         Dialog,
-        ActionSheet
+        ActionSheet,
+        MultiOrientation
     }
 }

@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace PRIBEZA.App.Controls
+{
+    /// <summary>
+    /// The app's busy indicator.
+    /// </summary>
+    public class CustomActivityIndicator : ActivityIndicator
+    {
+    }
+}

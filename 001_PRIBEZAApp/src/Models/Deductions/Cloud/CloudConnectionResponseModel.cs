@@ -1,0 +1,9 @@
+namespace PRIBEZA.App.Models.Deductions.Cloud
+{
+    /// <summary>
+    /// The outcome of connecting to the cloud account.
+    /// </summary>
+    public class CloudConnectionResponseModel : CloudResponseModel
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stands in for 003's AccessibilityService: Auth's side of the accessibility stand-in.
+namespace PRIBEZA.App.Linux.Services
+{
+    public partial class AccessibilityService_Linux : Auth.Services.Interfaces.IAccessiblityService
+    {
+    }
+}

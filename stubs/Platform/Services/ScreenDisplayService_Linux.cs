@@ -1,0 +1,16 @@
+// Stands in for 005's ScreenDisplayService: the screen has no notch, so no insets.
+using PRIBEZA.App.Services.Interfaces;
+using Xamarin.Forms;
+
+namespace PRIBEZA.App.Linux.Services
+{
+    /// <summary>
+    /// The screen's safe area.
+    /// </summary>
+    public partial class ScreenDisplayService_Linux : IScreenDisplayService
+    {
+        public Thickness GetSafeAreaPadding() => new Thickness(0);
+
+        public Thickness GetTopViewLayoutMargins() => new Thickness(0);
+    }
+}
