@@ -36,14 +36,14 @@ namespace PRIBEZA.App.Linux
                 {
                     StartupManager.QueueImportDatabaseAction(importPath, false);
                 }
-                ServiceUtilities.Messenger.Publish(new ApplicationStateChangedMessage(app, ApplicationState.Foreground));
+                ServiceUtilities.Messenger.Publish(new ApplicationStateChangedMessage(app, ApplicationState.Started));
                 return app;
             };
             started = device =>
             {
                 device.UiThread.Invoke(() => Auth.Utilities.ServiceUtilities.Messenger.Publish(new Auth.Messages.OnResumeMessage()));
                 device.Screen.Back = () => OnBackPressed(device);
-                device.Stopping += () => ServiceUtilities.Messenger.Publish(new ApplicationStateChangedMessage(device.App, ApplicationState.Background));
+                device.Stopping += () => ServiceUtilities.Messenger.Publish(new ApplicationStateChangedMessage(device.App, ApplicationState.Stopped));
             };
         }
 

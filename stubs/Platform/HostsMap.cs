@@ -2,7 +2,7 @@
 // machine. A host named in the data folder's "hosts" file (lines "<host> <address>", for example
 // "www.example.gov http://127.0.0.1:5080") is reached at that address, over plain HTTP, with its
 // URL, host name and cookies unchanged: the address serves as the request's proxy. Any other host is
-// refused, so no outside address is ever called.
+// refused, redirects included, so no outside address is ever called.
 using System;
 using System.IO;
 using System.Linq;
@@ -18,11 +18,16 @@ namespace PRIBEZA.App.Linux
     /// </summary>
     public sealed class HostsMap : DelegatingHandler, IWebProxy
     {
+        private readonly bool _followRedirects;
+
         /// <summary>
-        /// Routes the requests the handler sends.
+        /// Routes the requests the handler sends; the redirects it would follow are followed here,
+        /// so that each is routed too.
         /// </summary>
         public HostsMap(HttpClientHandler inner) : base(inner)
         {
+            _followRedirects = inner.AllowAutoRedirect;
+            inner.AllowAutoRedirect = false;
             inner.UseProxy = true;
             inner.Proxy = this;
         }
@@ -38,17 +43,29 @@ namespace PRIBEZA.App.Linux
 
         public bool IsBypassed(Uri host) => Lookup(host.Host) == null;
 
-        protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+        protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
         {
-            if (Lookup(request.RequestUri.Host) == null)
+            for (var redirects = 0; ; redirects++)
             {
-                throw new HttpRequestException($"{request.RequestUri.Host} is not in {FilePath}");
+                if (Lookup(request.RequestUri.Host) == null)
+                {
+                    throw new HttpRequestException($"{request.RequestUri.Host} is not in {FilePath}");
+                }
+                if (request.RequestUri.Scheme == Uri.UriSchemeHttps)
+                {
+                    request.RequestUri = new UriBuilder(request.RequestUri) { Scheme = Uri.UriSchemeHttp, Port = request.RequestUri.IsDefaultPort ? 80 : request.RequestUri.Port }.Uri;
+                }
+                var response = await base.SendAsync(request, cancellationToken);
+                var status = (int)response.StatusCode;
+                if (!_followRedirects || redirects == 50 || response.Headers.Location == null || status < 300 || status > 399)
+                {
+                    return response;
+                }
+                // 307 and 308 repeat the request; the others continue with a GET
+                var repeat = status == 307 || status == 308;
+                request = new HttpRequestMessage(repeat ? request.Method : HttpMethod.Get, new Uri(request.RequestUri, response.Headers.Location)) { Content = repeat ? request.Content : null };
+                response.Dispose();
             }
-            if (request.RequestUri.Scheme == Uri.UriSchemeHttps)
-            {
-                request.RequestUri = new UriBuilder(request.RequestUri) { Scheme = Uri.UriSchemeHttp, Port = request.RequestUri.IsDefaultPort ? 80 : request.RequestUri.Port }.Uri;
-            }
-            return base.SendAsync(request, cancellationToken);
         }
 
         private static Uri Lookup(string host) => (File.Exists(FilePath) ? File.ReadAllLines(FilePath) : new string[0])

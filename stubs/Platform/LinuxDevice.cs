@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Threading;
 using Xamarin.Forms;
 
 namespace PRIBEZA.App.Linux
@@ -15,11 +16,10 @@ namespace PRIBEZA.App.Linux
     {
         private readonly List<string> _notices = new List<string>();
 
-        private LinuxDevice(UiThread uiThread, Application app)
+        private LinuxDevice(UiThread uiThread)
         {
             UiThread = uiThread;
-            App = app;
-            Screen = uiThread.Invoke(() => new TextScreen(app));
+            Screen = uiThread.Invoke(() => new TextScreen());
         }
 
         /// <summary>
@@ -30,7 +30,7 @@ namespace PRIBEZA.App.Linux
         /// <summary>
         /// The running app.
         /// </summary>
-        public Application App { get; }
+        public Application App => Application.Current;
 
         /// <summary>
         /// The screen; use it on the main thread.
@@ -54,16 +54,18 @@ namespace PRIBEZA.App.Linux
         public static LinuxDevice Start(Action register, Func<Application> createApp)
         {
             var uiThread = new UiThread();
-            var app = uiThread.Invoke(() =>
+            uiThread.Invoke(() =>
             {
                 FormsPlatform.Init(uiThread);
-                FormsPlatform.UriOpened = uri => Current?.Notice($"opened {uri}");
-                Xamarin.Essentials.Platform.UriOpened = uri => Current?.Notice($"opened {uri}");
-                register();
-                return createApp();
+                FormsPlatform.UriOpened = uri => Current.Notice($"opened {uri}");
+                Xamarin.Essentials.Platform.UriOpened = uri => Current.Notice($"opened {uri}");
             });
-            Current = new LinuxDevice(uiThread, app);
-            uiThread.Invoke(app.SendStart);
+            Current = new LinuxDevice(uiThread);
+            uiThread.Invoke(() =>
+            {
+                register();
+                createApp().SendStart();
+            });
             Current.Settle();
             return Current;
         }
@@ -102,6 +104,26 @@ namespace PRIBEZA.App.Linux
                 _notices.Clear();
             }
             return text.Append(UiThread.Invoke(Screen.Render)).ToString();
+        }
+
+        /// <summary>
+        /// Waits until the screen shows the text (work off the main thread, such as a server call,
+        /// can outlast Settle), and returns the screen; throws when the time runs out.
+        /// </summary>
+        public string WaitFor(string text, int timeoutMilliseconds = 10000)
+        {
+            var screen = Show();
+            for (var waited = 0; !screen.Contains(text); waited += 100)
+            {
+                if (waited >= timeoutMilliseconds)
+                {
+                    throw new TimeoutException($"The screen does not show \"{text}\":\n{screen}");
+                }
+                Thread.Sleep(100);
+                Settle();
+                screen = Show();
+            }
+            return screen;
         }
 
         /// <summary>

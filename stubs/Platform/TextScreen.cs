@@ -20,7 +20,6 @@ namespace PRIBEZA.App.Linux
     /// </summary>
     public sealed class TextScreen
     {
-        private readonly Application _app;
         private readonly List<object> _prompts = new List<object>();
         private readonly List<Line> _lines = new List<Line>();
         private readonly List<ToolbarItem> _toolbar = new List<ToolbarItem>();
@@ -29,9 +28,8 @@ namespace PRIBEZA.App.Linux
         /// <summary>
         /// Listens for the alerts, action sheets and prompts the app's pages raise.
         /// </summary>
-        public TextScreen(Application app)
+        public TextScreen()
         {
-            _app = app;
             MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (page, args) => _prompts.Add(args));
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName, (page, args) => _prompts.Add(args));
             MessagingCenter.Subscribe<Page, PromptArguments>(this, Page.PromptSignalName, (page, args) => _prompts.Add(args));
@@ -42,6 +40,8 @@ namespace PRIBEZA.App.Linux
         /// closes, or the top page handles it as Forms' Android platform lets it.
         /// </summary>
         public Func<Task> Back { get; set; }
+
+        private static Application App => Application.Current;
 
         /// <summary>
         /// A loading overlay's text, shown over the page while set.
@@ -61,8 +61,8 @@ namespace PRIBEZA.App.Linux
                 {
                     return popups[popups.Count - 1];
                 }
-                var modals = _app.NavigationProxy.ModalStack;
-                return Shown(modals.Count > 0 ? modals[modals.Count - 1] : _app.MainPage);
+                var modals = App.NavigationProxy.ModalStack;
+                return Shown(modals.Count > 0 ? modals[modals.Count - 1] : App.MainPage);
             }
         }
 
@@ -72,8 +72,8 @@ namespace PRIBEZA.App.Linux
         /// </summary>
         public bool Present()
         {
-            var modals = _app.NavigationProxy.ModalStack;
-            var root = modals.Count > 0 ? modals[modals.Count - 1] : _app.MainPage;
+            var modals = App.NavigationProxy.ModalStack;
+            var root = modals.Count > 0 ? modals[modals.Count - 1] : App.MainPage;
             var page = Shown(root);
             if (page == _shown || page == null)
             {
@@ -85,6 +85,7 @@ namespace PRIBEZA.App.Linux
             {
                 p.IsPlatformEnabled = true;
             }
+            App.MainPage.IsPlatformEnabled = true;
             root.SendAppearing();
             page.SendAppearing();
             return true;
@@ -120,7 +121,7 @@ namespace PRIBEZA.App.Linux
             }
             if (_toolbar.Count > 0)
             {
-                text.Append("toolbar: ").Append(string.Join("  ", _toolbar.Select((x, i) => $"{i + 1}) {x.Text}"))).Append('\n');
+                text.Append("toolbar: ").Append(string.Join("  ", _toolbar.Select((x, i) => $"{i + 1}) {x.Text}{(x.IsEnabled ? "" : " (disabled)")}"))).Append('\n');
             }
             var lines = new List<string>();
             Walk(page is ContentPage content ? content.Content : page, lines, false);
@@ -167,6 +168,10 @@ namespace PRIBEZA.App.Linux
                 if (number > _toolbar.Count)
                 {
                     return "no such toolbar item";
+                }
+                if (!_toolbar[number - 1].IsEnabled)
+                {
+                    return "it is disabled";
                 }
                 ((IMenuItemController)_toolbar[number - 1]).Activate();
                 return null;
@@ -216,12 +221,12 @@ namespace PRIBEZA.App.Linux
                 var handles = popup.GetType().GetMethod("OnBackButtonPressed", BindingFlags.Instance | BindingFlags.NonPublic).DeclaringType.IsSubclassOf(typeof(PopupPage));
                 return handles && popup.SendBackButtonPressed() ? Task.CompletedTask : PopupNavigation.Instance.PopAsync();
             }
-            var modals = _app.NavigationProxy.ModalStack;
+            var modals = App.NavigationProxy.ModalStack;
             if (modals.Count > 0)
             {
-                return modals[modals.Count - 1].SendBackButtonPressed() ? Task.CompletedTask : _app.NavigationProxy.PopModalAsync();
+                return modals[modals.Count - 1].SendBackButtonPressed() ? Task.CompletedTask : App.NavigationProxy.PopModalAsync();
             }
-            _app.MainPage?.SendBackButtonPressed();
+            App.MainPage?.SendBackButtonPressed();
             return Task.CompletedTask;
         }
 
@@ -536,7 +541,7 @@ namespace PRIBEZA.App.Linux
                 }
             }
             Collect(element);
-            return texts.Count > 0 ? string.Join(" | ", texts) : (element.BindingContext?.ToString() ?? element.GetType().Name);
+            return texts.Count > 0 ? string.Join(" | ", texts) : (AutomationProperties.GetName(element) ?? element.BindingContext?.ToString() ?? element.GetType().Name);
         }
 
         private void Add(List<string> lines, Line line, string text, Func<string> tap = null)

@@ -243,12 +243,11 @@ namespace PRIBEZA.App.Components
         }
 
         /// <summary>
-        /// A read-only row is announced without its tap action.
+        /// A read-only row lets taps pass through it.
         /// </summary>
         private static void OnReadOnlyChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            var row = (RowComponent)bindable;
-            AutomationProperties.SetHelpText(row.StackLayoutContainer, (bool)newValue ? null : "Double tap to activate");
+            ((RowComponent)bindable).InputTransparent = (bool)newValue;
         }
 
         /// <summary>

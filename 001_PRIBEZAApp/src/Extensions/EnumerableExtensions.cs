@@ -23,6 +23,17 @@ namespace PRIBEZA.App.Extensions
                 }
             }
         }
+
+        /// <summary>
+        /// Runs the action on each item, in order.
+        /// </summary>
+        public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)
+        {
+            foreach (var item in source)
+            {
+                action(item);
+            }
+        }
     }
     #endregion
 }

@@ -15,9 +15,10 @@ namespace PRIBEZA.App.Extensions
     {
         #region Fields
         /// <summary>
-        /// Letters, digits, spaces and . , ! ? - : ; + % $ ' ( ), the characters a free text field takes.
+        /// Letters, digits, spaces, line breaks and @ # $ % &amp; + - _ ( ) , ' : ; ? . !, the characters a
+        /// free text field takes.
         /// </summary>
-        private static readonly Regex _allowedCharactersRegex = new Regex(@"^[A-Za-z0-9 .,!?\-:;+%$'()\r\n]*$");
+        private static readonly Regex _allowedCharactersRegex = new Regex(@"^[A-Za-z0-9 \r\n@#$%&+\-_(),':;?.!]*$");
         private static readonly Regex _alphaNumericRegex = new Regex("^[A-Za-z0-9]+$");
         #endregion
 

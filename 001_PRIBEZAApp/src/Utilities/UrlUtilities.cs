@@ -1,4 +1,5 @@
 using System;
+using PRIBEZA.App.Common;
 
 namespace PRIBEZA.App.Utilities
 {
@@ -8,23 +9,15 @@ namespace PRIBEZA.App.Utilities
     public static class UrlUtilities
     {
         /// <summary>
-        /// True for a store link: the itms-apps: or market: schemes, or the web stores'
-        /// apps.apple.com, itunes.apple.com and play.google.com hosts.
+        /// True for a store link: the app's store pages, or the itms-apps: and market: schemes the
+        /// stores' apps open.
         /// </summary>
         public static bool IsAppStore(string url)
         {
-            if (StartsWith(url, "itms-apps:") || StartsWith(url, "market:"))
-            {
-                return true;
-            }
-
-            if (!Uri.TryCreate(url?.Trim(), UriKind.Absolute, out var uri))
-            {
-                return false;
-            }
-
-            var host = uri.Host.ToLowerInvariant();
-            return host == "apps.apple.com" || host == "itunes.apple.com" || host == "play.google.com";
+            return StartsWith(url, Links.External.AppleAppStore)
+                || StartsWith(url, Links.External.GooglePlayStore)
+                || StartsWith(url, "itms-apps:")
+                || StartsWith(url, "market:");
         }
 
         /// <summary>

@@ -6,3 +6,4 @@ using System.Runtime.CompilerServices;
 [assembly: InternalsVisibleTo("PRIBEZA.App")]
 [assembly: InternalsVisibleTo("PRIBEZA.App.Auth.Droid")]
 [assembly: InternalsVisibleTo("PRIBEZA.App.Tests")]
+[assembly: InternalsVisibleTo("PRIBEZA.App.Linux")]

@@ -32,7 +32,7 @@ namespace PRIBEZA.App.Linux.Services
                 DbAccessor.ResetUserDatabaseConnection();
                 File.WriteAllBytes(UserDatabasePath, new byte[0]);
                 var userDb = DbAccessor.GetUserDatabaseConnection();
-                upgradeSuccess = await App.Data.Version.Upgrade(userDb, false, SQLiteDatabaseType.UserDataDatabase, false);
+                upgradeSuccess = await userDb.Upgrade(false, SQLiteDatabaseType.UserDataDatabase, false);
                 DbAccessor.InitialiseUserDatabases();
                 ServiceUtilities.Messenger.Publish(new UpdateDatabaseRepositoriesMessage(this));
             }

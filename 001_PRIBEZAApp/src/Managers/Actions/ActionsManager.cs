@@ -11,6 +11,7 @@ using PRIBEZA.App.Models;
 using PRIBEZA.App.Models.Actions;
 using PRIBEZA.App.Models.Services;
 using PRIBEZA.App.ServiceClient.Interfaces;
+using PRIBEZA.App.Utilities;
 using static PRIBEZA.App.Utilities.ServiceUtilities;
 using static PRIBEZA.App.Models.Services.GetAccountListSummary3ResponseModel;
 using static PRIBEZA.App.Models.Services.LodgmentListResponseModel;

@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using PRIBEZA.App.Data;
 using PRIBEZA.App.Data.Interfaces;
-using PRIBEZA.App.Data.Sqlite;
 using PRIBEZA.App.Extensions;
 using PRIBEZA.App.Models.Deductions;
 using PRIBEZA.App.Models.Messages;
-using PRIBEZA.App.Resources.Strings;
 using static PRIBEZA.App.Utilities.ServiceUtilities;
 using TinyMessenger;
 

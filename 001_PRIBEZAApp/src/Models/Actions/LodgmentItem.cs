@@ -6,7 +6,7 @@ namespace PRIBEZA.App.Models.Actions
     /// <summary>
     /// A lodgment the user has to act on, built from a lodgment view and its account summary.
     /// </summary>
-    public class LodgmentItem
+    public class LodgmentItem : BaseModel
     {
         /// <summary>
         /// The client account the lodgment belongs to.
@@ -93,19 +93,49 @@ namespace PRIBEZA.App.Models.Actions
         /// </summary>
         public bool CanLodge { get; set; }
 
+        private MyTaxMode _action;
+
         /// <summary>
         /// What the user can do: prepare, resume or lodge.
         /// </summary>
-        public MyTaxMode Action { get; set; }
+        public MyTaxMode Action
+        {
+            get => _action;
+            set
+            {
+                _action = value;
+                TriggerPropertyChanged();
+            }
+        }
+
+        private bool _isAvailable;
 
         /// <summary>
         /// False when the action needs a newer version of the app.
         /// </summary>
-        public bool IsAvailable { get; set; }
+        public bool IsAvailable
+        {
+            get => _isAvailable;
+            set
+            {
+                _isAvailable = value;
+                TriggerPropertyChanged();
+            }
+        }
+
+        private bool _hasExternalNavigation;
 
         /// <summary>
         /// True when the action opens an outside site rather than a screen of the app.
         /// </summary>
-        public bool HasExternalNavigation { get; set; }
+        public bool HasExternalNavigation
+        {
+            get => _hasExternalNavigation;
+            set
+            {
+                _hasExternalNavigation = value;
+                TriggerPropertyChanged();
+            }
+        }
     }
 }

@@ -3,7 +3,7 @@ namespace PRIBEZA.App.Models.Actions
     /// <summary>
     /// An amount the user owes on an account or role.
     /// </summary>
-    public class PaymentItem
+    public class PaymentItem : BaseModel
     {
         /// <summary>
         /// The client account owing.
@@ -30,10 +30,20 @@ namespace PRIBEZA.App.Models.Actions
         /// </summary>
         public decimal AmountDue { get; set; }
 
+        private bool _isOverdue;
+
         /// <summary>
         /// True when part of the amount is due and payable.
         /// </summary>
-        public bool IsOverdue { get; set; }
+        public bool IsOverdue
+        {
+            get => _isOverdue;
+            set
+            {
+                _isOverdue = value;
+                TriggerPropertyChanged();
+            }
+        }
 
         /// <summary>
         /// The payment arrangement, or 0 when there is none.

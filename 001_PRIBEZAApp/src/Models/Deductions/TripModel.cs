@@ -46,7 +46,6 @@ namespace PRIBEZA.App.Models.Deductions
         public enum TripOrderPositionType
         {
             None,
-            First,
             Last
         }
 

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Threading.Tasks;
@@ -9,12 +10,17 @@ using Xunit;
 
 namespace PRIBEZA.App.Tests.App.Components
 {
+    [CollectionDefinition("Services", DisableParallelization = true)]
+    public class ServicesCollection
+    {
+    }
+
     /// <summary>
     /// The data-loading flags navigation reads: a page's data starts stale, is loaded before the
     /// page is shown, and is reloaded when the page comes back into view stale.
     /// </summary>
     [Collection("Services")]
-    public class BaseViewModelTests
+    public class BaseViewModelTests : IDisposable
     {
         /// <summary>
         /// A list page whose data goes stale when an item changes elsewhere.
@@ -52,6 +58,7 @@ namespace PRIBEZA.App.Tests.App.Components
             }
         }
 
+        private readonly IDialogService _previousDialog = ServiceContainer.Resolve<IDialogService>();
         private readonly RecordingDialogProxy _dialog;
 
         public BaseViewModelTests()
@@ -59,6 +66,11 @@ namespace PRIBEZA.App.Tests.App.Components
             var dialog = DispatchProxy.Create<IDialogService, RecordingDialogProxy>();
             ServiceContainer.RegisterSingleton(dialog);
             _dialog = (RecordingDialogProxy)(object)dialog;
+        }
+
+        public void Dispose()
+        {
+            ServiceContainer.RegisterSingleton(_previousDialog);
         }
 
         [Fact]

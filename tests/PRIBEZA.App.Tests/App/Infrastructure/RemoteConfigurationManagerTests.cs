@@ -15,9 +15,12 @@ namespace PRIBEZA.App.Tests.App
     /// from its enabled flag and minimum app version, and the messages shown at startup.
     /// </summary>
     [Collection("Services")]
-    public class RemoteConfigurationManagerTests
+    public class RemoteConfigurationManagerTests : IDisposable
     {
         private readonly TestRemoteConfigurationService _remoteConfiguration = new TestRemoteConfigurationService();
+        private readonly IRemoteConfigurationService _previousRemoteConfiguration = ServiceContainer.Resolve<IRemoteConfigurationService>();
+        private readonly IAppInfoService _previousAppInfo = ServiceContainer.Resolve<IAppInfoService>();
+        private readonly IDeviceInfoService _previousDeviceInfo = ServiceContainer.Resolve<IDeviceInfoService>();
 
         public RemoteConfigurationManagerTests()
         {
@@ -28,6 +31,13 @@ namespace PRIBEZA.App.Tests.App
                 { nameof(IDeviceInfoService.Version), new Version(14, 0) }
             }));
             UseAppVersion("1.5.0");
+        }
+
+        public void Dispose()
+        {
+            ServiceContainer.RegisterSingleton(_previousRemoteConfiguration);
+            ServiceContainer.RegisterSingleton(_previousAppInfo);
+            ServiceContainer.RegisterSingleton(_previousDeviceInfo);
         }
 
         private static void UseAppVersion(string versionString)

@@ -1,0 +1,20 @@
+using System;
+using System.Linq.Expressions;
+
+namespace PRIBEZA.App.Extensions
+{
+    /// <summary>
+    /// Names of members read from expressions.
+    /// </summary>
+    public static class ObjectExtensions
+    {
+        /// <summary>
+        /// The name of the member the expression reads, for example "ViewModel" for
+        /// () => ViewModel; used to raise a change for that member.
+        /// </summary>
+        public static string GetName2<T>(this T value, Expression<Func<T>> expression)
+        {
+            return ((MemberExpression)expression.Body).Member.Name;
+        }
+    }
+}
