@@ -16,7 +16,6 @@ using PRIBEZA.App.Services;
 using PRIBEZA.App.Utilities;
 using PRIBEZA.App.ViewModels;
 using PRIBEZA.App.Views;
-using PRIBEZA.App.Views.Authentication;
 using PRIBEZA.App.Views.Deductions.BackupShare;
 using PRIBEZA.App.Views.Deductions.Trip;
 using PRIBEZA.App.Views.Dashboard;

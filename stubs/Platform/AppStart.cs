@@ -31,6 +31,20 @@ namespace PRIBEZA.App.Linux
         }
 
         /// <summary>
+        /// Opens the app again on the running device, as a launch after it was closed does: a new
+        /// app and its start, over the same data folder.
+        /// </summary>
+        public static void Relaunch(LinuxDevice device)
+        {
+            Action register = null;
+            Func<Application> createApp = null;
+            Action<LinuxDevice> started = null;
+            Describe(null, ref register, ref createApp, ref started);
+            device.UiThread.Invoke(() => createApp().SendStart());
+            device.Settle();
+        }
+
+        /// <summary>
         /// Names the registrations, the app to create and what follows its start.
         /// </summary>
         static partial void Describe(string importPath, ref Action register, ref Func<Application> createApp, ref Action<LinuxDevice> started);

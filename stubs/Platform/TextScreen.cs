@@ -427,6 +427,15 @@ namespace PRIBEZA.App.Linux
             var structured = itemsView as StructuredItemsView;
             WalkHeader(Realise(structured?.Header, structured?.HeaderTemplate, itemsView), lines);
             var items = itemsView.ItemsSource?.Cast<object>().ToList() ?? new List<object>();
+            if (itemsView is CarouselView carousel)
+            {
+                // a carousel shows one item at a time: the one at its position
+                if (carousel.Position >= 0 && carousel.Position < items.Count)
+                {
+                    Walk(Realise(items[carousel.Position], carousel.ItemTemplate, carousel), lines, false);
+                }
+                return;
+            }
             if (items.Count == 0)
             {
                 WalkHeader(Realise(itemsView.EmptyView, itemsView.EmptyViewTemplate, itemsView), lines);

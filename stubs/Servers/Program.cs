@@ -17,6 +17,14 @@ namespace PRIBEZA.App.Servers
         /// </summary>
         public static void Main(string[] args)
         {
+            Build(args).Run();
+        }
+
+        /// <summary>
+        /// The server with every stand-in host mapped, ready to start; tests start it in-process.
+        /// </summary>
+        public static WebApplication Build(string[] args)
+        {
             var settings = new Settings(args);
             var builder = WebApplication.CreateBuilder();
             builder.WebHost.ConfigureKestrel(x => x.Listen(IPAddress.Loopback, settings.Port));
@@ -25,7 +33,7 @@ namespace PRIBEZA.App.Servers
             new SignInServer(settings).Map(app);
             PublicServer.Map(app, settings);
             new BusinessRegisterServer(settings).Map(app);
-            app.Run();
+            return app;
         }
     }
 }

@@ -27,7 +27,7 @@ namespace PRIBEZA.App.Common
             /// <summary>The terms of the linked online account.</summary>
             public const string MyGovTerms = Host + "/online-account-terms";
             /// <summary>The rates for minors.</summary>
-            public const string RatesUnder = Host + "/tax-rates-under-18";
+            public const string RatesUnder18 = Host + "/tax-rates-under-18";
             /// <summary>The taxpayers' charter.</summary>
             public const string TaxpayersCharter = Host + "/taxpayers-charter";
             /// <summary>The tip-off form.</summary>

@@ -25,6 +25,12 @@ namespace PRIBEZA.App.Components
         public static readonly BindableProperty BottomBackgroundColorProperty =
             BindableProperty.Create(nameof(BottomBackgroundColor), typeof(Color), typeof(RefreshViewComponent), Color.Default);
 
+        /// <summary>
+        /// The colour behind the content, seen above it when it is pulled down.
+        /// </summary>
+        public static readonly BindableProperty TopBackgroundColorProperty =
+            BindableProperty.Create(nameof(TopBackgroundColor), typeof(Color), typeof(RefreshViewComponent), Color.Default);
+
         private readonly ScrollView _scrollView = new ScrollView();
 
         public RefreshViewComponent()
@@ -33,7 +39,14 @@ namespace PRIBEZA.App.Components
             refreshView.SetBinding(RefreshView.IsRefreshingProperty, new Binding(nameof(IsRefreshing), BindingMode.TwoWay, source: this));
             refreshView.SetBinding(RefreshView.CommandProperty, new Binding(nameof(Command), source: this));
             refreshView.SetBinding(BackgroundColorProperty, new Binding(nameof(BottomBackgroundColor), source: this));
+            _scrollView.SetBinding(BackgroundColorProperty, new Binding(nameof(TopBackgroundColor), source: this));
             Content = refreshView;
+        }
+
+        public Color TopBackgroundColor
+        {
+            get => (Color)GetValue(TopBackgroundColorProperty);
+            set => SetValue(TopBackgroundColorProperty, value);
         }
 
         public View BodyContent

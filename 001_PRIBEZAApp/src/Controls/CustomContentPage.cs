@@ -204,10 +204,9 @@ namespace PRIBEZA.App.Controls
         /// <summary>
         /// Runs when the user goes back; pops this page unless a page overrides it.
         /// </summary>
-        public virtual Task OnBack()
+        public virtual async Task OnBack()
         {
-            Utilities.ServiceUtilities.Navigation.PopCurrentPage();
-            return Task.CompletedTask;
+            await AppNavigation.PopCurrentPage();
         }
 
         /// <summary>

@@ -30,6 +30,18 @@ namespace PRIBEZA.App.Extensions
         /// <summary>
         /// Whether the response is JSON.
         /// </summary>
+        /// <summary>
+        /// Throws a ServiceClientException with the status code when the response is not a
+        /// success.
+        /// </summary>
+        public static void Validate(this HttpResponseMessage response)
+        {
+            if (!response.IsSuccessStatusCode)
+            {
+                throw new ServiceClientException(response.StatusCode);
+            }
+        }
+
         public static bool IsContentTypeJson(this HttpResponseMessage response)
         {
             return response.IsContentType("application/json");

@@ -4,7 +4,7 @@ using System.Linq.Expressions;
 namespace PRIBEZA.App.Extensions
 {
     /// <summary>
-    /// Names of members read from expressions.
+    /// Names of members read from expressions, and default-value checks.
     /// </summary>
     public static class ObjectExtensions
     {
@@ -15,6 +15,14 @@ namespace PRIBEZA.App.Extensions
         public static string GetName2<T>(this T value, Expression<Func<T>> expression)
         {
             return ((MemberExpression)expression.Body).Member.Name;
+        }
+
+        /// <summary>
+        /// True when the value is null or its type's default, for example 0 or an empty Guid.
+        /// </summary>
+        public static bool IsNullOrDefault<T>(this T value)
+        {
+            return value == null || value.Equals(default(T));
         }
     }
 }

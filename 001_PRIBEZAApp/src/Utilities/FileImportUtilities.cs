@@ -286,7 +286,7 @@ namespace PRIBEZA.App.Utilities
                     //ensure a pragma user_version exists
                     Data.Version.QuickCheck(database);
 
-                    var dbVersion = Data.Version.GetPRIBEZAVersion(database, SQLiteDatabaseType.Other);
+                    var dbVersion = Data.Version.GetPRIBEZAVersion(database, SQLiteDatabaseType.UserDataDatabase);
                     var targetVersion = Data.Version.GetSupportedDatabaseVersion();
 
                     // A database that is not a user data database also reports NewerVersion, so
@@ -295,7 +295,7 @@ namespace PRIBEZA.App.Utilities
                         return ImportResult.NewerVersion;
 
                     //run the upgrade
-                    upgrade = await Data.Version.Upgrade(database, isThreadSafe, dbVersion.SQLiteDatabaseType);
+                    upgrade = await Data.Version.Upgrade(database, false, dbVersion.SQLiteDatabaseType);
                 } 
 
                 if (upgrade)
@@ -378,7 +378,7 @@ namespace PRIBEZA.App.Utilities
                 if(!await MoveFilesIntoDeductionsPhotoLocation(extractFolder, progressReport))
                     return ImportResult.ImportFailed;
 
-                ServiceUtilities.FileSystem.FileDelete(extractFolder);
+                Directory.Delete(extractFolder, true);
                 // Runs only after both the database and the photos are in place.
                 FileCleanupUtilities.CleanupOrphanedFiles();
             }

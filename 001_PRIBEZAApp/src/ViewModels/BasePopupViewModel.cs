@@ -1,7 +1,5 @@
 using PRIBEZA.App.Contracts;
 using PRIBEZA.App.Models;
-using PRIBEZA.App.Services;
-using Rg.Plugins.Popup.Contracts;
 using System;
 using System.Threading.Tasks;
 
@@ -28,7 +26,7 @@ namespace PRIBEZA.App.ViewModels
         protected async Task PopPopup(bool isNavigating)
         {
             IsNavigating = isNavigating;
-            await ServiceContainer.Resolve<IPopupNavigation>().PopAsync();
+            await AppNavigation.PopPopup();
         }
     }
 }

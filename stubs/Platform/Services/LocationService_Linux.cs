@@ -20,7 +20,7 @@ namespace PRIBEZA.App.Linux.Services
     public class LocationService_Linux : LocationService
     {
         private readonly SemaphoreSlim _semaphoreSlim = new SemaphoreSlim(1, 1);
-        private Timer _timer;
+        private System.Threading.Timer _timer;
         private int _next;
 
         public override event EventHandler LocationUpdatesChanged;
@@ -60,7 +60,7 @@ namespace PRIBEZA.App.Linux.Services
                 StartLog();
                 WriteToLog("Location updates was started.");
                 _next = 0;
-                _timer = new Timer(_ => OnTick(), null, TimeSpan.Zero, Interval);
+                _timer = new System.Threading.Timer(_ => OnTick(), null, TimeSpan.Zero, Interval);
             }
         }
 

@@ -34,8 +34,11 @@ namespace PRIBEZA.App.Models.Deductions
         /// </summary>
         public enum TrackingMethod
         {
+            [Description("Odometer")]
             Odometer = 0,
+            [Description("GPS")]
             GPS,
+            [Description("Point to point")]
             P2P,
             PointToPoint = P2P
         }

@@ -5,6 +5,7 @@ using PRIBEZA.App.Messages;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.Services.Interfaces;
 using PRIBEZA.App.Utilities;
+using Xamarin.Forms;
 
 namespace PRIBEZA.App.Services.Implementations
 {
@@ -33,6 +34,9 @@ namespace PRIBEZA.App.Services.Implementations
         /// </summary>
         public async Task<bool> Authenticate(Func<AnalyticsContext> analyticsContext)
         {
+            // Auth shows its screens inside the topmost modal page, the task load page, and ends
+            // by popping it.
+            await AppNavigation.PushModal(new ContentPage { Title = "Log in" }, false);
             var authenticated = await Auth.Auth.Authenticate(analyticsContext?.Invoke()?.ScreenName);
 
             if (authenticated)

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using PRIBEZA.App.Models;
-using PRIBEZA.App.Repositories;
-using PRIBEZA.App.Repositories.Interfaces;
 using PRIBEZA.App.Services.Interfaces;
 using PRIBEZA.App.Utilities;
 using PRIBEZA.App.Views.PopUpMessages;

@@ -14,6 +14,8 @@ using static PRIBEZA.App.Utilities.ServiceUtilities;
 
 namespace PRIBEZA.App.ViewModels.AppOnboarding
 {
+    using Settings = PRIBEZA.App.Configuration.Settings;
+
     public class BaseAppOnboardingViewModel : BaseViewModel<BaseAppOnboardingViewModel>
     {
         #region Properties

@@ -9,6 +9,8 @@ using static PRIBEZA.App.Utilities.ServiceUtilities;
 
 namespace PRIBEZA.App.ViewModels.AppOnboarding
 {
+    using Settings = PRIBEZA.App.Configuration.Settings;
+
     public class ManageDataSharingOnboardingViewModel : BaseOnboardingContentViewModel<ManageDataSharingOnboardingViewModel>, ISavable
     {
         private bool _displaySendUsageData;

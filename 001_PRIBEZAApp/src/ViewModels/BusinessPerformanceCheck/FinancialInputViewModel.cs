@@ -594,6 +594,10 @@ namespace PRIBEZA.App.ViewModels.BusinessPerformanceCheck
         try
         {
           BusinessPerformanceCheckManager.Instance.CleanAll();
+          // The earlier industry and business pages go first, so back from the new industry page
+          // returns to where the check started.
+          AppNavigation.PopTargetPage(typeof(IndustryView));
+          AppNavigation.PopTargetPage(typeof(BusinessView));
           // IndustryView is pushed before this page is removed, so the stack is never left without
           // a page in between.
           await AppNavigation.PushPage(new IndustryView());

@@ -132,7 +132,7 @@ namespace PRIBEZA.App.ViewModels.BusinessPerformanceCheck
                 // recurses, so repeated confirmations keep retrying without a limit.
                 if (fetchStatus == FetchStatus.Offline)
                 {
-                    var confirmation = await Dialog.ShowMessageDialog(GetMessage(MessageResources.MSG0172), true);
+                    var confirmation = await Dialog.ShowMessageDialog(MessageResources.MSG0172.GetMessage(), true);
 
                     if (confirmation)
                     {
@@ -147,7 +147,7 @@ namespace PRIBEZA.App.ViewModels.BusinessPerformanceCheck
 
                 await Dialog.HideProgressOverlay();
 
-                await Dialog.ShowMessageDialog(GetMessage(MessageResources.MSG0184), true);
+                await Dialog.ShowMessageDialog(MessageResources.MSG0184.GetMessage(), true);
 
                 return false;
             }

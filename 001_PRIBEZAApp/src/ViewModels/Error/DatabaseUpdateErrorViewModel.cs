@@ -1,10 +1,10 @@
 using PRIBEZA.App.Controls;
 using PRIBEZA.App.Extensions;
+using PRIBEZA.App.Managers;
 using PRIBEZA.App.Managers.Deductions;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.Resx;
 using static PRIBEZA.App.Utilities.ServiceUtilities;
-using PRIBEZA.App.Views.Dashboard;
 using Microsoft.AppCenter.Crashes;
 using System;
 using System.Windows.Input;
@@ -38,7 +38,7 @@ namespace PRIBEZA.App.ViewModels.Error
         {
             get
             {
-                return new Command(SetDashboardAsRootPage);
+                return new Command(ContinueStartup);
             }
         }
         
@@ -56,13 +56,12 @@ namespace PRIBEZA.App.ViewModels.Error
                     try
                     {
                         // Assigned before the export starts, so it is already set while the export
-                        // runs. It switches to the main thread because it replaces the app's main
-                        // page.
+                        // runs. It switches to the main thread because it navigates.
                         ContinueAfterBackup = () =>
                         {
                             MainThread.BeginInvokeOnMainThread(() =>
                             {
-                                SetDashboardAsRootPage();
+                                ContinueStartup();
                             });
                         };
 
@@ -78,6 +77,10 @@ namespace PRIBEZA.App.ViewModels.Error
                         {
                             await Dialog.ShowMessageDialog(MessageResources.MSG0038.GetMessage(), true);
                         }
+                        else
+                        {
+                            ContinueAfterBackup();
+                        }
                     }
                     catch (Exception ex)
                     {
@@ -88,12 +91,12 @@ namespace PRIBEZA.App.ViewModels.Error
             }
         }
 
-        private void SetDashboardAsRootPage()
+        private async void ContinueStartup()
         {
-            // Updated before MainPage so AppNavigation refers to the page that becomes the root.
-            // The old navigation stack is discarded.
-            AppNavigation.MainNavigationPage = new CustomNavigationPage(new DashboardView());
-            Application.Current.MainPage = AppNavigation.MainNavigationPage;
+            // Back on the startup page, the startup actions run on past the failed upgrade: system
+            // messages, then onboarding or the dashboard.
+            StartupManager.HasActionedStartup = false;
+            await AppNavigation.PopCurrentPage();
         }
     }
 }

@@ -77,9 +77,9 @@ namespace PRIBEZA.App.ViewModels.Error
                     StatusDescription = "Update Required";
                     ErrorDescription = MessageResources.MSG0130.GetMessage().Description.ToFormattedString();
                     break;
-                // Unknown and any unlisted status, including Available if passed here, show the
+                // Failed and any unlisted status, including Installed if passed here, show the
                 // generic "Error" text.
-                case SecurityProviderStatus.Unknown:
+                case SecurityProviderStatus.Failed:
                 default:
                     StatusDescription = "Error";
                     ErrorDescription = MessageResources.MSG0129.GetMessage().Description.ToFormattedString();
@@ -100,7 +100,7 @@ namespace PRIBEZA.App.ViewModels.Error
                 var status = await ServiceUtilities.Security.InstallSecurityProvider();
                 switch (status)
                 {
-                    case SecurityProviderStatus.GooglePlayServicesAvailable:
+                    case SecurityProviderStatus.Installed:
                         // Only success closes this page. Every other status is shown in place, and
                         // the screen view is reported again for the new status.
                         await AppNavigation.PopCurrentPage();

@@ -20,6 +20,11 @@ namespace PRIBEZA.App.ViewModels.Feedback
         }        
 
         /// <summary>
+        /// This page follows a sent feedback only, so its Got it button always shows.
+        /// </summary>
+        public bool IsSubmitted => true;
+
+        /// <summary>
         /// Pops to the root page, removing both this page and the feedback form from the stack.
         /// </summary>
         public ICommand GotItCommand => new Command(async () =>

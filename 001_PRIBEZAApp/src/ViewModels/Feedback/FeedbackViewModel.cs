@@ -10,10 +10,8 @@ using PRIBEZA.App.Models.Services;
 using PRIBEZA.App.Resx;
 using PRIBEZA.App.Utilities;
 using static PRIBEZA.App.Utilities.ServiceUtilities;
-using PRIBEZA.App.Utilities.ServiceUtilities.Http;
 using PRIBEZA.App.Views.Feedback;
 using Xamarin.Essentials;
-using Command = PRIBEZA.App.Models.Command;
 
 namespace PRIBEZA.App.ViewModels.Feedback
 {

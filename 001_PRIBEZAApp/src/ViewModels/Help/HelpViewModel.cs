@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using PRIBEZA.App.Extensions;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.Models.Services;
@@ -12,13 +13,14 @@ namespace PRIBEZA.App.ViewModels.Help
     public class HelpViewModel : BaseViewModel<HelpViewModel>
     {
         /// <summary>
-        /// Invalid or null json is logged, and HelpItems keeps its initial empty list.
+        /// Keeps the items that meet the screen's conditions. Invalid or null json is logged, and
+        /// HelpItems keeps its initial empty list.
         /// </summary>
-        public HelpViewModel(Func<AnalyticsContext> analyticsContext, string json) : base(analyticsContext)
+        public HelpViewModel(Func<AnalyticsContext> analyticsContext, string json, List<string> conditions = null) : base(analyticsContext)
         {
             try
             {
-                HelpItems = JsonConvert.DeserializeObject<HelpContentModel>(json).Content;
+                HelpItems = JsonConvert.DeserializeObject<HelpContentModel>(json).Content.Where(x => x.MeetsConditions(conditions)).ToList();
             }
             catch (Exception ex)
             {

@@ -29,9 +29,8 @@ namespace PRIBEZA.App.ViewModels.Others
 
         private async Task HandleNavigateToUrlCommand(string linkName)
         {
-            // The name is always parsed as the iOS enum, even on Android, so an Android-only name
-            // must also exist in the iOS enum for this to resolve.
-            await AppNavigation.OpenInAppBrowser(((LicensesAndAttributionsiOS)EnumExtensions.GetEnumFromString(typeof(LicensesAndAttributionsiOS), linkName)).GetLink());
+            // The name is parsed with the same platform's enum that the list was built from.
+            await AppNavigation.OpenInAppBrowser(EnumExtensions.GetEnumFromString(DeviceUtilities.OnPlatform(typeof(LicensesAndAttributionsiOS), typeof(LicensesAndAttributionsAndroid)), linkName).GetLink());
         }
 
         #endregion Private Methods

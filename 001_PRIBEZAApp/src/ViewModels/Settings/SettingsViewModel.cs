@@ -95,7 +95,7 @@ namespace PRIBEZA.App.ViewModels.Settings
         {
             var items = new ExtendedObservableCollection<MenuItemViewModel>
             {
-                MenuItemViewModel.MakeMenuItem<HomeScreenSettingsView>("Home screen")
+                MenuItemViewModel.MakeMenuItem<HomeScreenSettingsView>("Home screen", null)
             };
 
             if (ServiceUtilities.Authentication.IsEligibleForLocalAuthentication &&

@@ -184,9 +184,9 @@ namespace PRIBEZA.App.ViewModels.Startup
 
         public void ExecuteOnboardingOrSetMainPage()
         {
-            // Onboarding shows on a first load or when the last screen seen was Welcome; otherwise
-            // the dashboard opens.
-            if (Settings.LastDisplayedAppOnboardingScreen == AppOnboardingType.Welcome || _isFirstLoad)
+            // Onboarding shows on a first load or until the current onboarding screens have been
+            // seen; otherwise the dashboard opens.
+            if (Settings.LastDisplayedAppOnboardingScreen == AppOnboardingScreens.Default || _isFirstLoad)
             {
                 AppNavigation.MainNavigationPage = new CustomNavigationPage(new BaseAppOnboardingView(_isFirstLoad));
             }
@@ -218,7 +218,9 @@ namespace PRIBEZA.App.ViewModels.Startup
                 LoadingText = AppText.ImportingData;
 
                 var fileImportUtilities = new FileImportUtilities(ImportSource.Manual);
-                var importResult = await fileImportUtilities.ImportFromBackup(path, moveSource);
+                // The overload with a progress report imports without asking again, and returns the
+                // result to handle here.
+                var importResult = await fileImportUtilities.ImportFromBackup(path, moveSource, null);
                 // The result is handled before returning so the user sees the outcome whether or
                 // not the import succeeded.
                 await fileImportUtilities.HandleImportResult(importResult);

@@ -51,6 +51,15 @@ namespace PRIBEZA.App.ViewModels.SystemMessages
                     ButtonCommand = UpdateCommand;
                     CanSkip = false;
                 }
+                else if (message == SystemMessage.AuthenticationUnavailable)
+                {
+                    Description = "Login Unavailable";
+                    Heading = "Login unavailable";
+                    MessageText = "Login is currently unavailable.";
+                    ButtonText = "Continue";
+                    ButtonCommand = DismissCommand;
+                    CanSkip = false;
+                }
                 else if (message == SystemMessage.PlatformAndAuthenticationSupportHasEnded)
                 {
                     Description = "App and Login Not Supported";

@@ -15,6 +15,8 @@ using Xamarin.Forms;
 
 namespace PRIBEZA.App.ViewModels.SystemMessages
 {
+    using Settings = PRIBEZA.App.Configuration.Settings;
+
     /// <summary>
     /// Shows every current system message in one list and records them as seen on dismissal.
     /// </summary>

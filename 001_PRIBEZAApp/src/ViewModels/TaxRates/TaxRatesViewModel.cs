@@ -3,7 +3,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using PRIBEZA.App.Common;
-using PRIBEZA.App.Common.Links;
+using static PRIBEZA.App.Common.Links;
 using PRIBEZA.App.Contracts;
 using PRIBEZA.App.Extensions;
 using PRIBEZA.App.Managers;

@@ -179,7 +179,7 @@ namespace PRIBEZA.App.ViewModels.TaxTimeLifeCycle
         {
             // The reason tells the change handler whether this is a first load or a
             // pull-to-refresh.
-            DataChangedReason dataChangedReason = refreshData ? DataChangedReason.Refresh : DataChangedReason.Initialisation;
+            DataChangedReason dataChangedReason = refreshData ? DataChangedReason.DataRefreshed : DataChangedReason.DataInitialised;
 
             if (refreshData)
             {

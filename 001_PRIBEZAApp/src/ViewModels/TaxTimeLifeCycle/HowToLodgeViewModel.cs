@@ -7,6 +7,7 @@ using PRIBEZA.App.Contracts;
 using PRIBEZA.App.Extensions;
 using PRIBEZA.App.Managers;
 using PRIBEZA.App.Models;
+using PRIBEZA.App.Models.Services;
 using PRIBEZA.App.Utilities;
 using PRIBEZA.App.Views.AgentDetails;
 

@@ -10,6 +10,8 @@ using PRIBEZA.App.Views.TaxTimeLifeCycle;
 
 namespace PRIBEZA.App.ViewModels.TaxTimeLifeCycle
 {
+    using Settings = PRIBEZA.App.Configuration.Settings;
+
     /// <summary>
     /// View model for Non-lodgment advice and actions
     /// </summary>
@@ -62,13 +64,13 @@ namespace PRIBEZA.App.ViewModels.TaxTimeLifeCycle
                     {
                         // Navigate to onboarding screen
                         await AppNavigation.PushPage(
-                            new OnboardingView(FinancialYear, true), animated: true, removeAllPriorAndSetAsRoot: false, skipAnimations: doNotShowAgain);
+                            new OnboardingView(FinancialYear, true), animated: !doNotShowAgain);
                     }
                     else
                     {
                         // Navigate to pre-fill data check screen
                         await AppNavigation.PushPage(
-                            new PrefillDataCheckSummaryView(FinancialYear, true), animated: true, removeAllPriorAndSetAsRoot: false, skipAnimations: doNotShowAgain);
+                            new PrefillDataCheckSummaryView(FinancialYear, true), animated: !doNotShowAgain);
                     }
                 }
             }

@@ -8,6 +8,8 @@ using PRIBEZA.App.Views.TaxTimeLifeCycle;
 
 namespace PRIBEZA.App.ViewModels.TaxTimeLifeCycle
 {
+    using Settings = PRIBEZA.App.Configuration.Settings;
+
     public class OnboardingViewModel : BaseTaxTimeLifeCycleViewModel<OnboardingViewModel>
     {
         private readonly bool _hasSeenNonLodgmentAdvice;

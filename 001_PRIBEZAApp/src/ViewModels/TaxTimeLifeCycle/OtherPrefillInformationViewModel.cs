@@ -102,7 +102,7 @@ namespace PRIBEZA.App.ViewModels.TaxTimeLifeCycle
         /// </summary>
         private async Task GetPrefillData(bool refreshData)
         {
-            var reason = refreshData ? DataChangedReason.Refresh : DataChangedReason.FreshData; 
+            var reason = refreshData ? DataChangedReason.DataRefreshed : DataChangedReason.DataInitialised; 
 
             if (refreshData)
                 _prefillData = null;

@@ -261,10 +261,10 @@ namespace PRIBEZA.App.ViewModels.TaxTimeLifeCycle
             try
             {
                 _serverTime = data.ServerTime;
-                // A UI-only update keeps the current lists wherever the new ones are null. Any
-                // other reason replaces both, null included, and marks the data stale so the next
-                // load fetches again.
-                if (data.Reason == PrefillSummaryData.UpdateReason.OnlyUIUpdate)
+                // A detail page's first load keeps the current lists wherever the new ones are
+                // null. A refresh replaces both, null included, and marks the data stale so the
+                // next load fetches again.
+                if (data.Reason == DataChangedReason.DataInitialised)
                 {
                     if (data.PayrollSummaries != null)
                     {

@@ -3,7 +3,6 @@ using PRIBEZA.App.Contracts;
 using PRIBEZA.App.Managers;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.Utilities;
-using PRIBEZA.App.ViewModels.Bootstrap;
 using PRIBEZA.App.ViewModels.BusinessPerformanceCheck;
 using PRIBEZA.App.ViewModels.Menus;
 using PRIBEZA.App.ViewModels.TaxRates;
@@ -88,7 +87,7 @@ namespace PRIBEZA.App.ViewModels.ToolsAndCalculators
         public Command OpenAllExternalToolsCommand
         {
             get { return _openAllExternalToolsCommand ?? (OpenAllExternalToolsCommand = new Command(async () => await OpenAllExternalTools())); }
-            set { SetProperty(nameof(OpenAllExternalTools), ref _openAllExternalToolsCommand, value); }
+            set { SetProperty(nameof(OpenAllExternalToolsCommand), ref _openAllExternalToolsCommand, value); }
         }
 
         #endregion
@@ -104,11 +103,11 @@ namespace PRIBEZA.App.ViewModels.ToolsAndCalculators
             var menuItems = new ExtendedObservableCollection<MenuItemViewModel>
             {
                 MenuItemViewModel.MakeMenuTitle(ToolsAndCalculatorsView.PageTitle),
-                MenuItemViewModel.MakeMenuItem<TaxWithheldCalculatorView>("Tax withheld calculator", "CalculatorBlackImage", "CalculatorLightBackgroundDisabledImage", () => TaxWithheldCalculatorViewModel.IsEnabled(), showChevron: true),
-                MenuItemViewModel.MakeMenuItem<SearchView>("ABN Lookup", "MagnifyingGlassBlackImage", null, null, showChevron: true),
-                MenuItemViewModel.MakeMenuItem<InformationView>("Business performance check", "BusinessCheckBlackImage", "BusinessCheckLightBackgroundDisabledImage", () => InformationViewModel.IsEnabled(), showChevron: true),
-                MenuItemViewModel.MakeMenuItem<TaxRatesView>(TaxRatesView.PageTitle, "CalculatorBlackImage", "CalculatorLightBackgroundDisabledImage", () => TaxRatesViewModel.IsEnabled(), showChevron: true),
-                MenuItemViewModel.MakeMenuItem<TaxReturnToolsView>("Tax return tools", "TaxReturnBlackImage", null, null, showChevron: true)
+                MenuItemViewModel.MakeMenuItem<TaxWithheldCalculatorView>("Tax withheld calculator", "CalculatorBlackImage", "CalculatorLightBackgroundDisabledImage", () => TaxWithheldCalculatorViewModel.IsEnabled()),
+                MenuItemViewModel.MakeMenuItem<SearchView>("ABN Lookup", "MagnifyingGlassBlackImage", null, null),
+                MenuItemViewModel.MakeMenuItem<InformationView>("Business performance check", "BusinessCheckBlackImage", "BusinessCheckLightBackgroundDisabledImage", () => InformationViewModel.IsEnabled()),
+                MenuItemViewModel.MakeMenuItem<TaxRatesView>(TaxRatesView.PageTitle, "CalculatorBlackImage", "CalculatorLightBackgroundDisabledImage", () => TaxRatesViewModel.IsEnabled()),
+                MenuItemViewModel.MakeMenuItem<TaxReturnToolsView>("Tax return tools", "TaxReturnBlackImage", null, null)
             };
 
             return menuItems;

@@ -1,8 +1,11 @@
+using System;
 using System.ComponentModel;
 using System.Threading.Tasks;
+using System.Windows.Input;
 using PRIBEZA.App.Attributes;
 using PRIBEZA.App.Common;
 using PRIBEZA.App.Resources;
+using PRIBEZA.App.Utilities;
 using PRIBEZA.App.ViewModels.Accounts;
 using PRIBEZA.App.Views.Common;
 using Xamarin.Forms;
@@ -15,9 +18,32 @@ namespace PRIBEZA.App.Views.Accounts
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class LandingView : BaseContentPage<LandingViewModel>, IDataInitialisation
     {
+        public static string PageTitle => AppResources.AccountsTabTitle;
+
+        public override string AnalyticsScreenName => "Accounts";
+
+        public override FeatureName AnalyticsFeatureName => FeatureName.Accounts;
+
+        /// <summary>
+        /// The heading, shown once the accounts are bound.
+        /// </summary>
+        private StackLayout TopLayout { get; } = new StackLayout { Children = { new Label { Text = "Your accounts and balances" } } };
+
+        /// <summary>
+        /// Shown when there are no accounts.
+        /// </summary>
+        private StackLayout BottomLayout { get; } = new StackLayout { Children = { new Label { Text = "You have no accounts to show." } } };
+
+        private readonly StackLayout _container;
+
         public LandingView()
         {
             InitializeComponent();
+            BindingContext = ViewModel = new LandingViewModel(AnalyticsContext);
+            Title = PageTitle;
+            _container = new StackLayout { Children = { TopLayout, BottomLayout } };
+            Content = new ScrollView { Content = _container };
+            ViewModel.PropertyChanged += HandlePropertyChanged;
             // OnPageLoaded runs on a background task that is not awaited, so BindData below may
             // see data that isn't loaded yet. HandlePropertyChanged rebinds once the account
             // properties change.
@@ -42,7 +68,7 @@ namespace PRIBEZA.App.Views.Accounts
             accounts.AddData(AccountType.SuperGuarantee, AppResources.SG_AccountsMessage, ViewModel.SuperGuaranteeAccounts);
             accounts.AddData(AccountType.Excise, AppResources.Excise_AccountsMessage, ViewModel.ExciseAccounts);
             accounts.AddData(AccountType.ResourceRent, AppResources.ResourceRent_AccountsMessage, ViewModel.ResourceRentAccounts);
-            accounts.AddData(AccountType.SuperAccountSplit, AppResources.OverpaidSuperAccounts_AccountsMessage, ViewModel.OverpaidSuperAccounts);
+            accounts.AddData(AccountType.OverpaidSuper, AppResources.OverpaidSuperAccounts_AccountsMessage, ViewModel.OverpaidSuperAccounts);
             accounts.AddData(AccountType.Loan, AppResources.Loan_AccountsMessage, ViewModel.LoanAccounts);
             // A null or empty TaxAccounts leaves slot 2 empty, even if the special account groups
             // hold data.
@@ -69,6 +95,34 @@ namespace PRIBEZA.App.Views.Accounts
             TryRemoveChildAt(2);
         }
 
+        /// <summary>
+        /// Puts the view at the index of the page's layout, or last when the layout is shorter.
+        /// </summary>
+        private void AddContentToIndex(View view, int index)
+        {
+            _container.Children.Insert(Math.Min(index, _container.Children.Count), view);
+        }
+
+        /// <summary>
+        /// Removes the page layout's child at the index, if there is one.
+        /// </summary>
+        private void TryRemoveChildAt(int index)
+        {
+            if (index < _container.Children.Count)
+            {
+                _container.Children.RemoveAt(index);
+            }
+        }
+
+        public bool DataStale => ViewModel.DataStale;
+
+        public bool WillDisplayLoadingOverlay => ViewModel.WillDisplayLoadingOverlay;
+
+        public Task<bool> InitialiseDataAsync(ICommand retryCommand = null, DataInitialisationOptions options = DataInitialisationOptions.None)
+        {
+            return ViewModel.InitialiseDataAsync(retryCommand, options);
+        }
+
         public void InitData()
         {
             ViewModel.RefreshCommand.Execute(null);
@@ -79,7 +133,7 @@ namespace PRIBEZA.App.Views.Accounts
         {
         }
 
-        public void HandlePropertyChanging(object sender, PropertyChangingEventArgs e)
+        public void HandlePropertyChanging(object sender, System.ComponentModel.PropertyChangingEventArgs e)
         {
 
         }

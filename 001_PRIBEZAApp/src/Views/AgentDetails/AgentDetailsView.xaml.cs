@@ -1,8 +1,10 @@
 using System;
 using System.Threading.Tasks;
+using System.Windows.Input;
 using PRIBEZA.App.Attributes;
 using PRIBEZA.App.Common;
 using PRIBEZA.App.Contracts;
+using PRIBEZA.App.Utilities;
 using PRIBEZA.App.ViewModels.AgentDetails;
 using PRIBEZA.App.Views.Common;
 using Xamarin.Essentials;
@@ -15,6 +17,28 @@ namespace PRIBEZA.App.Views.AgentDetails
     [RemoteConfiguration(RemoteConfigurationFeature.AgentDetails)]
     public partial class AgentDetailsView : BaseContentPage<AgentDetailsViewModel>, IDataInitialisation
     {
+        public static string PageTitle => "Agent details";
+
+        public override string AnalyticsScreenName => "Agent Details";
+
+        public override FeatureName AnalyticsFeatureName => FeatureName.AgentDetails;
+
+        public AgentDetailsView()
+        {
+            BindingContext = ViewModel = new AgentDetailsViewModel(AnalyticsContext);
+            Title = PageTitle;
+            Content = new ScrollView { Content = CreateCommunicationPreferencesLayout() };
+        }
+
+        public bool DataStale => ViewModel.DataStale;
+
+        public bool WillDisplayLoadingOverlay => ViewModel.WillDisplayLoadingOverlay;
+
+        public Task<bool> InitialiseDataAsync(ICommand retryCommand = null, DataInitialisationOptions options = DataInitialisationOptions.None)
+        {
+            return ViewModel.InitialiseDataAsync(retryCommand, options);
+        }
+
         public async Task InitialiseViewAsync()
         {
             // ConfigureAwait(false) lets the rest of this method resume off the UI thread, so any
@@ -45,6 +69,7 @@ namespace PRIBEZA.App.Views.AgentDetails
 
             var firstActivityStatements = new StackLayout();
             BindableLayout.SetItemTemplate(firstActivityStatements, new DataTemplate(() => new TitleValueDescriptionTemplate()));
+            firstActivityStatements.SetBinding(BindableLayout.ItemsSourceProperty, nameof(AgentDetailsViewModel.ActivityStatements));
             firstActivityStatements.SetBinding(IsVisibleProperty, nameof(AgentDetailsViewModel.IsFirstAgentActivityStatementsVisible));
 
             var firstAgentCard = new StackLayout
@@ -78,6 +103,7 @@ namespace PRIBEZA.App.Views.AgentDetails
 
             var secondActivityStatements = new StackLayout();
             BindableLayout.SetItemTemplate(secondActivityStatements, new DataTemplate(() => new TitleValueDescriptionTemplate()));
+            secondActivityStatements.SetBinding(BindableLayout.ItemsSourceProperty, nameof(AgentDetailsViewModel.ActivityStatements));
             secondActivityStatements.SetBinding(IsVisibleProperty, nameof(AgentDetailsViewModel.IsSecondAgentActivityStatementsVisible));
 
             var secondAgentCard = new StackLayout
@@ -115,7 +141,7 @@ namespace PRIBEZA.App.Views.AgentDetails
         /// </summary>
         private static View CreateViewFullListLink()
         {
-            var link = new Label();
+            var link = new Label { Text = "View the full list in Online services" };
             link.SetBinding(IsVisibleProperty, nameof(AgentDetailsViewModel.IsCommunicationSegmentSelected));
 
             var tap = new TapGestureRecognizer();

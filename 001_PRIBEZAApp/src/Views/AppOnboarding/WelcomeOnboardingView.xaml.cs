@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.CompilerServices;
-using PRIBEZA.App.Helpers;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.ViewModels.AppOnboarding;
 using Xamarin.Forms;

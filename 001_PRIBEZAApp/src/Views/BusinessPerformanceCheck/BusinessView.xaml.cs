@@ -40,9 +40,9 @@ namespace PRIBEZA.App.Views.BusinessPerformanceCheck
             }
             catch (Exception ex)
             {
-                // Any failure while padding the header is logged but not reported to App Center,
-                // and the page still gets zero padding.
-                ServiceUtilities.Logging.LogError(ex, reportToAppCenter: false);
+                // Any failure while padding the header is logged, and the page still gets zero
+                // padding.
+                ServiceUtilities.Logging.LogError(ex);
             }
 
             // Always returns zero padding so the list can run edge to edge. The header above gets

@@ -1,4 +1,6 @@
-using PRIBEZA.App.Core.Services.ReportScreenshot;
+using PRIBEZA.App.Models.BusinessPerformanceCheck;
+using PRIBEZA.App.Models.Rates;
+using PRIBEZA.App.Utilities;
 using PRIBEZA.App.ViewModels.BusinessPerformanceCheck;
 using PRIBEZA.App.Views.Common;
 using Xamarin.Essentials;
@@ -10,6 +12,31 @@ namespace PRIBEZA.App.Views.BusinessPerformanceCheck
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CompareResultView : BaseContentPage<CompareResultViewModel>
     {
+        public static string PageTitle => "Business performance check";
+
+        public override string AnalyticsScreenName => "Business Performance Check Compare Results";
+
+        public override FeatureName AnalyticsFeatureName => FeatureName.BusinessPerformanceCheck;
+
+        public override string HelpScreenName => "Business Performance Check Compare Results";
+
+        /// <summary>
+        /// Compares the business's previous complete figures with the current ones.
+        /// </summary>
+        public CompareResultView(IndustryBenchmark benchmark, FinancialModel previousInput, FinancialModel currentInput)
+        {
+            BindingContext = ViewModel = new CompareResultViewModel(AnalyticsContext, benchmark, previousInput, currentInput);
+            Title = PageTitle;
+            Content = new ScrollView
+            {
+                Content = new StackLayout
+                {
+                    Padding = 20,
+                    Children = { new Label { Text = "Working capital", FontAttributes = FontAttributes.Bold }, CreateWorkingCapitalView() }
+                }
+            };
+        }
+
         /// <summary>
         /// Stacks previous, current and trend rows vertically in that order; every value comes
         /// through bindings.

@@ -10,7 +10,6 @@ using Xamarin.Forms.Xaml;
 namespace PRIBEZA.App.Views.BusinessPerformanceCheck
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("Views/BusinessPerformanceCheck/ResultView.xaml")]
     public partial class ResultView : BaseContentPage<ResultViewModel>
     {
         /// <summary>
@@ -35,6 +34,19 @@ namespace PRIBEZA.App.Views.BusinessPerformanceCheck
         {
             get { return "Business performance check"; }
         }
+
+        #region Constructors and Destructors
+
+        /// <summary>
+        /// Result page bound to ResultViewModel through BaseContentPage.
+        /// </summary>
+        public ResultView()
+        {
+            // Builds the controls declared in the XAML; nothing may touch them before this.
+            InitializeComponent();
+        }
+
+        #endregion
 
         public ResultView(IndustryBenchmark benchmark, ResultModel resultModel, Action bpcRestartHandler) : base(null)
         {

@@ -1,5 +1,10 @@
-using PRIBEZA.App.Constants;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using System.Windows.Input;
 using PRIBEZA.App.Contracts;
+using PRIBEZA.App.Models.Services;
+using PRIBEZA.App.Models.TaxTimeLifecycle;
+using PRIBEZA.App.Utilities;
 using PRIBEZA.App.ViewModels.TaxTimeLifeCycle;
 using PRIBEZA.App.Views.Common;
 using Xamarin.Forms;
@@ -13,6 +18,39 @@ namespace PRIBEZA.App.Views.TaxTimeLifeCycle
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class EmploymentIncomeView : BaseContentPage<EmploymentIncomeViewModel>, IDataInitialisation
     {
+        public override string AnalyticsScreenName => "Tax Time Lifecycle Employment Income";
+
+        public override FeatureName AnalyticsFeatureName => FeatureName.TaxTimeLifeCycle;
+
+        public override Dictionary<ParameterName, object> AnalyticsExtraParameters => new Dictionary<ParameterName, object>
+        {
+            { ParameterName.Period, $"{ViewModel.FinancialYearText} Financial Year" }
+        };
+
+        /// <summary>
+        /// The lists the prefill summary already holds are shown without fetching them again;
+        /// what this page fetches goes back through dataChangedHandler.
+        /// </summary>
+        public EmploymentIncomeView(
+            int financialYear,
+            List<GetPaySumRecListResponseModel.PayrollSummaryRecordModel> payrollSummaries,
+            List<IITRPrefillSummaryResponseModel.PrefillDataListViewModel> prefillData,
+            System.Action<PrefillSummaryData> dataChangedHandler)
+        {
+            InitializeComponent();
+            BindingContext = ViewModel = new EmploymentIncomeViewModel(AnalyticsContext, financialYear, payrollSummaries, prefillData, dataChangedHandler);
+            Title = ViewModel.PageTitle;
+        }
+
+        public bool DataStale => ViewModel.DataStale;
+
+        public bool WillDisplayLoadingOverlay => ViewModel.WillDisplayLoadingOverlay;
+
+        public Task<bool> InitialiseDataAsync(ICommand retryCommand = null, DataInitialisationOptions options = DataInitialisationOptions.None)
+        {
+            return ViewModel.InitialiseDataAsync(retryCommand, options);
+        }
+
         /// <summary>
         /// Builds the template for an income statement row: a status colour bar beside the statement name and status text.
         /// </summary>

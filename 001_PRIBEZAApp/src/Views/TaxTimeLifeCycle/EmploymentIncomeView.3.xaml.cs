@@ -1,4 +1,3 @@
-using PRIBEZA.App.ViewModels.Common;
 using PRIBEZA.App.Views.Common;
 using FFImageLoading.Forms;
 using FFImageLoading.Svg.Forms;
@@ -13,7 +12,6 @@ using PRIBEZA.App.Components;
 
 namespace PRIBEZA.App.Views.TaxTimeLifeCycle
 {
-	[XamlCompilation (XamlCompilationOptions.Compile)]
 	public partial class EmploymentIncomeView : BaseContentPage<EmploymentIncomeViewModel>, IDataInitialisation
 	{
 		/// <summary>

@@ -211,7 +211,7 @@ namespace PRIBEZA.App.Views.TaxTimeLifeCycle {
             importantImage.Margin = new Thickness(0d, 2d, 0d, 0d);
             importantImage.HeightRequest = 23d;
             importantImage.WidthRequest = 23d;
-            importantImage.Source = (ImageSource)global::Xamarin.Forms.Application.Current.Resources["ImportantBlackImage"];
+            importantImage.Source = (string)global::Xamarin.Forms.Application.Current.Resources["ImportantBlackImage"];
             noticeRowLayout.Children.Add(importantImage);
 
             var noticeTextLayout = new StackLayout();
@@ -289,6 +289,49 @@ namespace PRIBEZA.App.Views.TaxTimeLifeCycle {
             ViewIncomeStatementsDescriptionLabel = viewIncomeStatementsDescriptionLabel;
 
             Content = refreshView;
+        }
+
+        /// <summary>
+        /// Loads the page from its XAML when a XAML provider supplies one.
+        /// </summary>
+        private void __InitComponentRuntime() {
+            global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(EmploymentIncomeView));
+        }
+
+        public EmploymentIncomeView PageContainer;
+
+        public StackLayout TopLayout;
+
+        public StackLayout BottomLayout;
+
+        public Label ViewIncomeStatementsLabel;
+
+        public global::PRIBEZA.App.Controls.CustomLabel ViewIncomeStatementsDescriptionLabel;
+
+        /// <summary>
+        /// Builds the last payer's row, which has no separator below it.
+        /// </summary>
+        private sealed class LastItemTemplateLoader {
+            public object[] parentValues;
+
+            public EmploymentIncomeView root;
+
+            public object LoadDataTemplate() {
+                return root.CreateIncomeStatementTemplate().CreateContent();
+            }
+        }
+
+        /// <summary>
+        /// Builds a payer's row with a separator below it.
+        /// </summary>
+        private sealed class DefaultItemTemplateLoader {
+            public object[] parentValues;
+
+            public EmploymentIncomeView root;
+
+            public object LoadDataTemplate() {
+                return root.LoadTransactionItemTemplate();
+            }
         }
     }
 }

@@ -1,7 +1,14 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using System.Windows.Input;
 using PRIBEZA.App.Components;
 using PRIBEZA.App.Contracts;
 using PRIBEZA.App.Converters;
+using PRIBEZA.App.Models.Services;
+using PRIBEZA.App.Models.TaxTimeLifecycle;
 using PRIBEZA.App.Resx;
+using PRIBEZA.App.Utilities;
 using PRIBEZA.App.ViewModels.TaxTimeLifeCycle;
 using PRIBEZA.App.Views.Common;
 using Xamarin.Forms;
@@ -18,9 +25,30 @@ namespace PRIBEZA.App.Views.TaxTimeLifeCycle
         private static readonly Color Teal = Color.FromHex("#0E8387");
         private static readonly Color FrameBorder = Color.FromHex("#BED2D4");
 
-        public OtherPrefillInformationView ()
+        public override string AnalyticsScreenName => "Tax Time Lifecycle Other Prefill Information";
+
+        public override FeatureName AnalyticsFeatureName => FeatureName.TaxTimeLifeCycle;
+
+        public OtherPrefillInformationView PageContainer;
+
+        /// <summary>
+        /// The prefill data the summary already holds is shown without fetching it again; what
+        /// this page fetches goes back through dataChangedHandler.
+        /// </summary>
+        public OtherPrefillInformationView(int financialYear, List<IITRPrefillSummaryResponseModel.PrefillDataListViewModel> prefillData, Action<PrefillSummaryData> dataChangedHandler)
         {
             InitializeComponent();
+            BindingContext = ViewModel = new OtherPrefillInformationViewModel(AnalyticsContext, financialYear, prefillData, dataChangedHandler);
+            Title = ViewModel.PageTitle;
+        }
+
+        public bool DataStale => ViewModel.DataStale;
+
+        public bool WillDisplayLoadingOverlay => ViewModel.WillDisplayLoadingOverlay;
+
+        public Task<bool> InitialiseDataAsync(ICommand retryCommand = null, DataInitialisationOptions options = DataInitialisationOptions.None)
+        {
+            return ViewModel.InitialiseDataAsync(retryCommand, options);
         }
 
         /// <summary>

@@ -5,6 +5,32 @@ namespace PRIBEZA.App.Views.TaxTimeLifeCycle {
     
     public partial class OtherPrefillInformationView {
 
+        /// <summary>
+        /// Builds an entry's row with a separator below it.
+        /// </summary>
+        private sealed class PrefillDefaultItemTemplateLoader {
+            public object[] parentValues;
+
+            public OtherPrefillInformationView root;
+
+            public object LoadDataTemplate() {
+                return CreateValueWithSeparatorTemplate().CreateContent();
+            }
+        }
+
+        /// <summary>
+        /// Builds the last entry's row, which has no separator below it.
+        /// </summary>
+        private sealed class PrefillLastItemTemplateLoader {
+            public object[] parentValues;
+
+            public OtherPrefillInformationView root;
+
+            public object LoadDataTemplate() {
+                return CreateValueTemplate().CreateContent();
+            }
+        }
+
         private static DataTemplate CreateValueWithSeparatorTemplate() {
             return new DataTemplate(() => {
                 var valueLabel = new Label {

@@ -20,7 +20,7 @@ namespace PRIBEZA.App.Views.TaxTimeLifeCycle
 		/// This field is assigned only when the page is built in code, so it stays null after a
 		/// runtime XAML load.
 		/// </summary>
-		public global::Xamarin.Forms.Label ProcessingHeading;
+		public global::PRIBEZA.App.Controls.CustomLabel ProcessingHeading;
 		
 		public global::Xamarin.Forms.StackLayout ReturnFinalisedLayout;
 		
@@ -378,7 +378,7 @@ namespace PRIBEZA.App.Views.TaxTimeLifeCycle
 			{
 				Setters =
 				{
-					new Setter { Property = Layout.PaddingProperty, Value = new Thickness(0) },
+					new Setter { Property = global::Xamarin.Forms.Layout.PaddingProperty, Value = new Thickness(0) },
 					new Setter { Property = StackLayout.SpacingProperty, Value = 0d }
 				}
 			});

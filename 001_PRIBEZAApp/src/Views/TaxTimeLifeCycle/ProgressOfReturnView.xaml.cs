@@ -13,8 +13,6 @@ using Xamarin.Forms.Xaml;
 
 namespace PRIBEZA.App.Views.TaxTimeLifeCycle
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-
     public partial class ProgressOfReturnView : BaseContentPage<ProgressOfReturnViewModel>
     {
         /// <summary>
@@ -67,6 +65,14 @@ namespace PRIBEZA.App.Views.TaxTimeLifeCycle
                 ServiceUtilities.Logging.LogError(ex, false);
             }
             return padding;
+        }
+
+        /// <summary>
+        /// Loads the page from its XAML when a XAML provider supplies one.
+        /// </summary>
+        private void __InitComponentRuntime()
+        {
+            this.LoadFromXaml(typeof(ProgressOfReturnView));
         }
 
         public override void InitialiseAccessibility()

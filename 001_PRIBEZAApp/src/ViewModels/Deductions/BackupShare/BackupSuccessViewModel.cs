@@ -12,7 +12,6 @@ using PRIBEZA.App.Utilities;
 using PRIBEZA.App.Resx;
 using PRIBEZA.App.Models.Deductions.Cloud;
 using static PRIBEZA.App.Utilities.ServiceUtilities;
-using static PRIBEZA.App.Utilities.ConstantKeyNames;
 using Xamarin.Forms;
 
 namespace PRIBEZA.App.ViewModels.Deductions.BackupShare
@@ -27,7 +26,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.BackupShare
         protected CloudUploadResponseModel _cloudUploadResponse;
         private readonly Action _dataChangedCompletionHandler;
 
-        private List<ChecklistItem<CloudBackupModel>> _listItems = new List<ChecklistItem<CloudBackupModel>>();
+        private ObservableCollection<ChecklistItem<CloudBackupModel>> _listItems = new ObservableCollection<ChecklistItem<CloudBackupModel>>();
         private bool _isBackupDeletionShown;
 
         private ICommand _continueCommand;
@@ -36,7 +35,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.BackupShare
 
         #region Properties
 
-        public List<ChecklistItem<CloudBackupModel>> ListItems
+        public ObservableCollection<ChecklistItem<CloudBackupModel>> ListItems
         {
             get => _listItems;
             set
@@ -123,9 +122,8 @@ namespace PRIBEZA.App.ViewModels.Deductions.BackupShare
 
                 ObservableCollection<ChecklistItem<CloudBackupModel>> backupItems = await GetBackupListItems();
 
-                // ListItems is cleared and filled in place, so its setter does not run and no
-                // ListItems change notification is raised here; only IsBackupDeletionShown below
-                // is notified.
+                // ListItems is cleared and filled in place; the collection tells the list of each
+                // change.
                 ListItems.Clear();
                 foreach (var item in backupItems)
                 {

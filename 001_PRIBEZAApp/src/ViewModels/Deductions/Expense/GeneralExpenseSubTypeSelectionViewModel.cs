@@ -58,17 +58,15 @@ namespace PRIBEZA.App.ViewModels.Deductions.Expense
             get
             {
                 var typeDesc = DeductionTypeManager.MapTypeToDescriptionString(Model.DeductionSubType, Model.Date);
-                // Matches on Description while rows only set Description1, so this getter may find
-                // no row and return null.
-                return _listItems.FirstOrDefault(x => x.Description == typeDesc);
+                return _listItems.FirstOrDefault(x => x.Description1 == typeDesc);
             }
             set
             {
                 if (value != null)
                 {
                     var item = value.Description1;
-                    Model.DeductionSubType = DeductionTypeManager.MapDescriptionStringToType<DeductionSubType>(item, Model.Date);
-                    OnTypeTapped(Model.DeductionSubType);
+                    // OnTypeTapped stores the sub-type, storing "choose later" as Default.
+                    OnTypeTapped(DeductionTypeManager.MapDescriptionStringToType<DeductionSubType>(item, Model.Date));
                     TriggerPropertyChanged(nameof(SelectedItem));
                 }
             }

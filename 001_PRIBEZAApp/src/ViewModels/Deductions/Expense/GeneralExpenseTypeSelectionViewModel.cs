@@ -54,17 +54,17 @@ namespace PRIBEZA.App.ViewModels.Deductions.Expense
             get
             {
                 var typeDesc = DeductionTypeManager.MapTypeToDescriptionString(Model.DeductionType, Model.Date);
-                return _listItems.FirstOrDefault(x => x.Description == typeDesc);
+                return _listItems.FirstOrDefault(x => x.Description1 == typeDesc);
             }
             set
             {
                 if (value != null)
                 {
                     var item = value.Description1;
-                    Model.DeductionType = DeductionTypeManager.MapDescriptionStringToType<DeductionType>(item, Model.Date);
                     // Not awaited, so exceptions raised after the first await are logged inside
-                    // OnTypeTapped and this setter returns before navigation ends.
-                    OnTypeTapped(Model.DeductionType);
+                    // OnTypeTapped and this setter returns before navigation ends. OnTypeTapped
+                    // stores the type, so it still sees the old one and clears the sub-type.
+                    OnTypeTapped(DeductionTypeManager.MapDescriptionStringToType<DeductionType>(item, Model.Date));
                     TriggerPropertyChanged(nameof(SelectedItem));
                 }
             }

@@ -501,7 +501,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
                 // Null for a new trip; for a saved trip its own PK is passed so its stored
                 // distance is not counted twice alongside the distance given here.
                 IEnumerable<Guid> vehicleTripIdsToIgnore = null;
-                if (!DataModel.PK.IsNullOrEmpty())
+                if (!DataModel.PK.IsNullOrDefault())
                 {
                     vehicleTripIdsToIgnore = new[] { DataModel.PK };
                 }
@@ -525,7 +525,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
                     // warning shows at most once per vehicle per year and shows again in a new
                     // year.
                     var messageHistoryDataKey = $"{year}-{DataModel.VehicleId}";
-                    var messagesToDisplayOnce = Settings.MessageDisplayHistory.Where(
+                    var messagesToDisplayOnce = Configuration.Settings.MessageDisplayHistory.Where(
                         m => m.MessageId == message.Id && m.UniqueDataId == messageHistoryDataKey
                     );
 

@@ -14,7 +14,6 @@ using PRIBEZA.App.Resx;
 using PRIBEZA.App.Utilities;
 using static PRIBEZA.App.Utilities.ServiceUtilities;
 using Xamarin.Forms;
-using ApplicationService = PRIBEZA.App.Managers.ApplicationService;
 
 namespace PRIBEZA.App.ViewModels.Deductions.Trip
 {
@@ -196,7 +195,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
         public void Initialise()
         {
             // A missing VehicleID is looked up as 0. The next line assumes a vehicle is returned.
-            SelectedVehicle = VehicleManager.Instance.GetVehicle(DataModel.VehicleID ?? 0);
+            SelectedVehicle = VehicleManager.Instance.GetVehicle(DataModel.VehicleID.GetValueOrDefault());
             VehicleName = SelectedVehicle.VehicleRegistration;
             InitialiseValidCloseReading();
         }
@@ -306,7 +305,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
 
                             AnalyticsUtilities.SendEvent(AnalyticsContext, EventName.LogbookClose, new Dictionary<ParameterName, object> {{ ParameterName.Type, "Logbook Under 12 Weeks" }});
                             await NotificationManager.ScheduleBackupNotification();
-                            await AppNavigation.PopCurrentPage();
+                            InvokeDataChangedOrPopCurrentScreen();
                         }
                         return;
                     }

@@ -17,7 +17,6 @@ using PRIBEZA.App.Utilities;
 using static PRIBEZA.App.Utilities.ServiceUtilities;
 using Xamarin.Forms;
 using DateTime = PRIBEZA.App.Utilities.DateUtilities.DateTime;
-using Location = PRIBEZA.App.Utilities.ServiceUtilities.Location;
 
 namespace PRIBEZA.App.ViewModels.Deductions.Trip
 {
@@ -144,13 +143,13 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
                 // The tracker distance is divided by 1000 and rounded to two places. For example,
                 // 12345.6 becomes 12.35. The total is worked out straight away so that the screen
                 // opens with a figure.
-                CalculatedDistance = Convert.ToDecimal(Math.Round((Location.LocationUpdatesDistance / 1000), 2));
+                CalculatedDistance = Convert.ToDecimal(Math.Round((ServiceUtilities.Location.LocationUpdatesDistance / 1000), 2));
                 CalculateTotalDistance();
 
                 // The points must be copied before ResetLocationUpdates clears the shared buffer.
                 // Reversing these two lines leaves Locations empty.
-                Locations.AddRange(Location.LocationUpdates);
-                Location.ResetLocationUpdates();
+                Locations.AddRange(ServiceUtilities.Location.LocationUpdates);
+                ServiceUtilities.Location.ResetLocationUpdates();
 
                 // With no points there is nothing to geocode. The addresses stay empty and the map
                 // is hidden.
@@ -446,7 +445,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
                 // Analytics and the backup reminder fire only for new or actually changed trips.
                 if (hasUpdated)
                 {
-                    SendAnalyticsForRecordEvents(IsNewTrip ? EventName.GPSTripAdd : EventName.GPSTripEdit);
+                    SendAnalyticsForRecordEvents(IsNewTrip ? EventName.GPSTripAdd : EventName.GPSTripUpdate);
                     await NotificationManager.ScheduleBackupNotification();
                 }
 
@@ -541,7 +540,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
 
                 // Any status other than OK, or any exception, gives an empty string. Callers treat
                 // that as "use coordinates".
-                return result.Status == ReverseGeocodingResult.ReverseGeocodingStatus.OK ? result.Address : string.Empty;
+                return result.Status == ReverseGeocodingStatus.OK ? result.Address : string.Empty;
             }
             catch (Exception e)
             {
@@ -832,8 +831,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
                 var valueToValidate = roundedTotalDistance;
                 if (IsManuallyEntered)
                 {
-                    Math.Round(ManualDistance.Value.StringToDecimal(), 2);
-                    valueToValidate = Math.Max(roundedTotalDistance, valueToValidate);
+                    valueToValidate = Math.Max(roundedTotalDistance, Math.Round(ManualDistance.Value.StringToDecimal(), 2));
                 }
                 if (!GeneralExpenseManager.IsDistanceValid(valueToValidate.ToString()))
                 {
@@ -1129,11 +1127,11 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
             {
                 // Shown at most once per install, and only on first load of an editable manual
                 // trip whose text fails the whitelist.
-                if (IsManuallyEntered && IsFirstLoad && !ReadOnlyMode && !Settings.DisplayRecordWithInvalidFieldsMessage)
+                if (IsManuallyEntered && IsFirstLoad && !ReadOnlyMode && !Configuration.Settings.DisplayRecordWithInvalidFieldsMessage)
                 {
                     if (UploadedFieldContainsInvalidCharacters())
                     {
-                        Settings.DisplayRecordWithInvalidFieldsMessage = true;
+                        Configuration.Settings.DisplayRecordWithInvalidFieldsMessage = true;
                         // The dialog is posted to the main thread and not awaited, so loading
                         // continues.
                         Device.BeginInvokeOnMainThread(async () =>

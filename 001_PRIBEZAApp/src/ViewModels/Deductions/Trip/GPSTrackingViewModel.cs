@@ -149,7 +149,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
 
                 if (dataModel.VehicleId.HasValue)
                 {
-                    Settings.GPSTrackingVehicle = dataModel.VehicleId.Value;
+                    Configuration.Settings.GPSTrackingVehicle = dataModel.VehicleId.Value;
                 }
 
                 // Restores the tracking state when the page is reopened while background updates
@@ -241,9 +241,9 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
                 }                
 
                 // Prompt the user about enabling location services.
-                if (Settings.IsFirstTimeUseGPSTracking.GetValueOrDefault(true))
+                if (Configuration.Settings.IsFirstTimeUseGPSTracking.GetValueOrDefault(true))
                 {
-                    Settings.IsFirstTimeUseGPSTracking = false;
+                    Configuration.Settings.IsFirstTimeUseGPSTracking = false;
                     await ServiceUtilities.Dialog.ShowMessageDialog(MessageExtensions.GetMessage(MessageResources.MSG0081), true);
                 }
 

@@ -7,6 +7,7 @@ using PRIBEZA.App.Extensions;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.Resx;
 using PRIBEZA.App.Utilities;
+using System.Timers;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
@@ -156,17 +157,17 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
             // Re-arm before starting the new wait, otherwise WaitOne would return at once and
             // every keystroke would search immediately.
             _delayResetEvent.Reset();
-            // Runs the 800 ms wait off the calling thread. A search starts only if no newer
+            // Runs the 800 ms wait on a pool thread. A search starts only if no newer
             // keystroke called Set during that time.
-            _delayFunc.BeginInvoke(res =>
+            Task.Run(() =>
             {
-                bool resetWasNotCalled = _delayFunc.EndInvoke(res);
+                bool resetWasNotCalled = _delayFunc();
                 IsBusy = true;
                 if (resetWasNotCalled)
                 {
                     ServiceUtilities.MainThread.BeginInvokeOnMainThread(() => Search(value));
                 }
-            }, null);
+            });
         }
 
         public async Task<bool> Search(string input)
@@ -207,7 +208,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
 
                     _lastProcessedPredictionRequestTime = predictionResult.RequestedAt;
 
-                    if (predictionResult.Status == AddressPredictionsStatus.Success)
+                    if (predictionResult.Status == AddressPredictionsStatus.OK)
                     {
                         ErrorMessageSearchedAddress = string.Empty;
                         // The new collection is built before the old one is cleared and replaced,

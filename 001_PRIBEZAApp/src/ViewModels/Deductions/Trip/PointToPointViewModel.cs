@@ -16,8 +16,6 @@ using PRIBEZA.App.Models.Deductions.Upload;
 using PRIBEZA.App.Resx;
 using PRIBEZA.App.Services.Interfaces;
 using PRIBEZA.App.Utilities;
-using PRIBEZA.App.Views.Base;
-using PRIBEZA.App.Views.Deductions.Records;
 using PRIBEZA.App.Views.Deductions.Trip;
 using Xamarin.Forms;
 
@@ -63,7 +61,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
         private bool _isStartAddressFound;
         private bool _isEndAddressFound;
         private decimal _calculatedDistance;
-        private string _tripDistance = 0.0d.FormatDistance();
+        private string _tripDistance = 0.0m.FormatDistance();
         private string _startLocationPlaceId = string.Empty;
         private string _endLocationPlaceId = string.Empty;
         private bool _canDelete;
@@ -81,7 +79,6 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
             dataModel.TripTrackingMethod = TripModel.TrackingMethod.PointToPoint;
             this.IsAddressEntered = false;
             this.IsFavouriteTrip = false;
-            this.Initialise();
         }
         
         public ExtendedObservableCollection<Location> Locations { get; set; } = new ExtendedObservableCollection<Location>();
@@ -228,13 +225,13 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
                     // type passed with each value must match the one chosen.
                     var originAddress = string.IsNullOrEmpty(this.StartLocationPlaceId) ? this.StartAddress : this.StartLocationPlaceId;
                     var destinationAddress = string.IsNullOrEmpty(this.EndLocationPlaceId) ? this.EndAddress : this.EndLocationPlaceId;
-                    var originAddressType = string.IsNullOrEmpty(this.StartLocationPlaceId) ? LocationType.FreeForm : LocationType.PlaceId;
-                    var endAddressType = string.IsNullOrEmpty(this.EndLocationPlaceId) ? LocationType.FreeForm : LocationType.PlaceId;
+                    var originAddressType = string.IsNullOrEmpty(this.StartLocationPlaceId) ? LocationType.Address : LocationType.Id;
+                    var endAddressType = string.IsNullOrEmpty(this.EndLocationPlaceId) ? LocationType.Address : LocationType.Id;
 
                     var locationDirections = await ((IDirectionsService)ServiceUtilities.GoogleMapsApi).CalculateDirections(
                         originAddress, originAddressType, destinationAddress, endAddressType);
                     
-                    if (locationDirections.Status == DirectionsStatus.Pass)
+                    if (locationDirections.Status == DirectionsStatus.OK)
                     {
                         this.Locations.Clear();
                         this.Locations.AddRange(locationDirections.Locations);
@@ -1154,7 +1151,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
             {
                 if (this.DataModel.IsFavourite != this.IsFavouriteTrip)
                 {
-                    AnalyticsUtilities.SendEvent(this.AnalyticsContext, this.IsFavouriteTrip ? EventName.FavouriteAdded : EventName.FavouriteRemoved);
+                    AnalyticsUtilities.SendEvent(this.AnalyticsContext, this.IsFavouriteTrip ? EventName.PointToPointTripFavourite : EventName.PointToPointTripUnfavourite);
                 }
             }
 
@@ -1248,7 +1245,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
                     // success the address replaces the coordinates in DataModel and is saved
                     // below. On failure the coordinates are shown as "lat,long" text with an
                     // error, and the address is marked as not found.
-                    if (this.DataModel.StartLocation.Trim() == string.Empty && !string.IsNullOrEmpty(this.DataModel.StartLatitude))
+                    if (string.IsNullOrWhiteSpace(this.DataModel.StartLocation) && !string.IsNullOrEmpty(this.DataModel.StartLatitude))
                     {
                         var startLocationInfo = await ServiceUtilities.GoogleMapsApi.ReverseGeocode(this.DataModel.StartLatitude.StringToDouble(), this.DataModel.StartLongtitude.StringToDouble());
                         this.StartAddress = startLocationInfo.Address;
@@ -1277,7 +1274,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
                         this.StartLocationPlaceId = this.DataModel.StartLocationPlaceId;
                     }
 
-                    if (this.DataModel.EndLocation.Trim() == string.Empty && !string.IsNullOrEmpty(this.DataModel.EndLatitude))
+                    if (string.IsNullOrWhiteSpace(this.DataModel.EndLocation) && !string.IsNullOrEmpty(this.DataModel.EndLatitude))
                     {
                         var endLocationInfo = await ServiceUtilities.GoogleMapsApi.ReverseGeocode(this.DataModel.EndLatitude.StringToDouble(), this.DataModel.EndLongtitude.StringToDouble());
                         this.EndAddress = endLocationInfo.Address;
@@ -1304,7 +1301,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
                     {
                         // With no end text and no coordinates the end is marked not found, so no
                         // route is requested further down.
-                        if (this.DataModel.EndLocation.Trim() == string.Empty)
+                        if (string.IsNullOrWhiteSpace(this.DataModel.EndLocation))
                         {
                             this.IsEndAddressFound = false;
                         }
@@ -1695,11 +1692,11 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
             {
                 // This warning is shown at most once, because the settings flag is set before the
                 // dialog opens.
-                if (this.IsManual && this.IsUpdateTrip && !this.ReadOnlyMode && !Settings.DisplayRecordWithInvalidFieldsMessage)
+                if (this.IsManual && this.IsUpdateTrip && !this.ReadOnlyMode && !Configuration.Settings.DisplayRecordWithInvalidFieldsMessage)
                 {
                     if (this.UploadedFieldContainsInvalidCharacters())
                     {
-                        Settings.DisplayRecordWithInvalidFieldsMessage = true;
+                        Configuration.Settings.DisplayRecordWithInvalidFieldsMessage = true;
                         await ServiceUtilities.Dialog.ShowMessageDialog(MessageResources.MSG0121.GetMessage(), true);
                     }
                 }

@@ -8,9 +8,7 @@ using PRIBEZA.App.Models;
 using PRIBEZA.App.Models.Deductions;
 using PRIBEZA.App.Resx;
 using PRIBEZA.App.Utilities;
-using PRIBEZA.App.Utilities.Logger.Contracts;
 using static PRIBEZA.App.Utilities.ServiceUtilities;
-using PRIBEZA.App.Utilities.Spinner.Contracts;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -914,7 +912,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
 
                 }
 
-                AnalyticsUtilities.SendEvent(AnalyticsContext, isNewLogbook ? EventName.LogbookNewSave : EventName.LogbookSave);
+                AnalyticsUtilities.SendEvent(AnalyticsContext, isNewLogbook ? EventName.LogbookStart : EventName.LogbookAdd);
 
 
                 await NotificationManager.ScheduleBackupNotification();
@@ -984,11 +982,11 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
         {
             if (IsFirstLoad)
             {
-                // Settings.LogbookMessage is set before the dialog shows, so the first-use dialog
+                // Configuration.Settings.LogbookMessage is set before the dialog shows, so the first-use dialog
                 // appears once and never again after any value is stored.
-                if (!Settings.LogbookMessage.HasValue)
+                if (!Configuration.Settings.LogbookMessage.HasValue)
                 {
-                    Settings.LogbookMessage = true;
+                    Configuration.Settings.LogbookMessage = true;
                     ShowFirstUseDialog();
                 }
             }
@@ -1121,7 +1119,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
 
                 if (errorMessage == string.Empty)
                 {
-                    if (_lowestTripOdometerReading != null)
+                    if (_earliestTripForVehicle != null)
                     {
                         errorMessage = MyDeductionsValidationManager.ValidatePurchaseVehicleDate(NewLogbookPurchaseDate.Value,
                           _earliestTripForVehicle.Date);

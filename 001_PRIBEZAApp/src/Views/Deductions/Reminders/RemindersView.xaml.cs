@@ -32,7 +32,8 @@ namespace PRIBEZA.App.Views.Deductions.Reminders
 
             // The empty-state layout starts at opacity 0 in XAML, so it only shows after loading
             // ends rather than before Reminders arrive. It is revealed even when loading fails.
-            Task.Run(async () =>
+            // Both run on the UI thread, as they change what the page shows.
+            Device.BeginInvokeOnMainThread(async () =>
             {
                 await InitialiseDataAsync();
                 NoRemindersLayout.Opacity = 1;

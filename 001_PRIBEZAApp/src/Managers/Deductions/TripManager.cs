@@ -1,0 +1,203 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using PRIBEZA.App.Data;
+using PRIBEZA.App.Data.Interfaces;
+using PRIBEZA.App.Models.Deductions;
+using PRIBEZA.App.Models.Messages;
+using PRIBEZA.App.Utilities;
+using TinyMessenger;
+using static PRIBEZA.App.Utilities.ServiceUtilities;
+
+namespace PRIBEZA.App.Managers.Deductions
+{
+    /// <summary>
+    /// Reads and writes the user's trips through the registered trip database. A financial year of
+    /// 0 covers every year.
+    /// </summary>
+    public class TripManager
+    {
+        static TripManager _instance;
+        static ITripDatabase _database;
+        TinyMessageSubscriptionToken _messageToken;
+
+        /// <summary>
+        /// The database is resolved again whenever UpdateDatabaseRepositoriesMessage arrives.
+        /// </summary>
+        private TripManager()
+        {
+            _database = Services.ServiceContainer.Resolve<ITripDatabase>();
+            _messageToken = Messenger.Subscribe<UpdateDatabaseRepositoriesMessage>((message) =>
+                _database = Services.ServiceContainer.Resolve<ITripDatabase>());
+        }
+
+        public static TripManager Instance => _instance ??= new TripManager();
+
+        #region Records
+
+        public TripModel GetTrip(Guid id) => _database.SelectSingleRow(id);
+
+        /// <summary>
+        /// Stamps the created and modified dates, saves the trip (a new one gets its key written
+        /// back) and tells subscribers.
+        /// </summary>
+        public Guid SaveTrip(TripModel trip)
+        {
+            var changeType = trip.PK == Guid.Empty ? RecordChangeType.Create : RecordChangeType.Update;
+            var now = DateUtilities.DateTime.Now;
+            if (changeType == RecordChangeType.Create || trip.CreatedDate == default)
+            {
+                trip.CreatedDate = now;
+            }
+
+            trip.LastModified = now;
+            trip.PK = _database.InsertOrUpdate(trip);
+            Messenger.Publish(new RecordsUpdatedMessage(trip, changeType, this));
+            return trip.PK;
+        }
+
+        public int DeleteTrip(TripModel trip)
+        {
+            var result = _database.DeleteSingleRow(trip.PK);
+            Messenger.Publish(new RecordsUpdatedMessage(trip, RecordChangeType.Delete, this));
+            return result;
+        }
+
+        /// <summary>
+        /// Marks the saved trip as a favourite or not.
+        /// </summary>
+        public void SetFavouriteTrip(Guid id, bool isFavourite)
+        {
+            var trip = GetTrip(id);
+            if (trip != null)
+            {
+                trip.IsFavourite = isFavourite;
+                SaveTrip(trip);
+            }
+        }
+
+        public IEnumerable<TripModel> GetFavouriteTrips() => _database.GetFavouriteTrips().ToList();
+
+        #endregion
+
+        #region Counts and totals
+
+        public int CountTrips() => _database.CountTrips(0);
+
+        public int CountIncompleteTrips(int financialYear) => _database.CountTrips(financialYear, CompletionInclusion.Incomplete);
+
+        public int GetLastFinancialYear() => _database.GetLastFinancialYear();
+
+        /// <summary>
+        /// The most recently entered incomplete trip of the selected financial year.
+        /// </summary>
+        public TripModel GetLatestIncompleteTrip() => _database.GetLatestIncompleteTrip(Configuration.Settings.SelectedFinancialYear);
+
+        public IEnumerable<QueryResult<string, decimal, int>> GetDistancesByCompleteAndPrivate(int financialYear, List<TripModel.TripUseType> tripTypes = null) =>
+            _database.GetDistancesByCompleteAndPrivate(financialYear, tripTypes).ToList();
+
+        public IEnumerable<QueryResult<DateTime, decimal, int>> GetDistancesByMonth(int financialYear, List<TripModel.TripUseType> tripTypes = null) =>
+            _database.GetDistancesByMonth(financialYear, tripTypes).ToList();
+
+        public IEnumerable<QueryResult<TripModel.TripUseType, decimal, int>> GetDistancesByUseType(int financialYear, List<TripModel.TripUseType> tripTypes = null) =>
+            _database.GetDistancesByUseType(financialYear, tripTypes).ToList();
+
+        public IEnumerable<QueryResult<TripModel.TrackingMethod, decimal, int>> GetDistancesByTrackingMethod(int financialYear, List<TripModel.TripUseType> tripTypes = null) =>
+            _database.GetDistancesByTrackingMethod(financialYear, tripTypes).ToList();
+
+        public IEnumerable<QueryResult<string, decimal, int>> GetDistancesByVehicle(int financialYear, List<TripModel.TripUseType> tripTypes = null) =>
+            _database.GetDistancesByVehicle(financialYear, tripTypes).ToList();
+
+        /// <summary>
+        /// The deductible distance of the vehicle's trips in the financial year, leaving out the
+        /// given trips.
+        /// </summary>
+        public decimal SumDeductibleTripsDistanceForVehicle(Guid vehicleId, int financialYear, IEnumerable<Guid> tripsToExclude = null) =>
+            _database.SumDeductibleTripsDistanceForVehicle(vehicleId, financialYear, CompletionInclusion.All, tripsToExclude);
+
+        #endregion
+
+        #region Lists
+
+        public IEnumerable<TripModel> GetCompletedTrips(int financialYear) => _database.GetTrips(financialYear, CompletionInclusion.Complete).ToList();
+
+        public IEnumerable<TripModel> GetIncompleteTrips(int financialYear, List<TripModel.TripUseType> tripTypes = null) =>
+            _database.GetTrips(financialYear, CompletionInclusion.Incomplete, tripTypes).ToList();
+
+        public IEnumerable<TripModel> GetCompletedTripsNonPrivate(int financialYear, List<TripModel.TripUseType> tripTypes = null) =>
+            _database.GetTrips(financialYear, CompletionInclusion.Complete, tripTypes).Where(x => x.TripType != TripModel.TripUseType.Private).ToList();
+
+        public IEnumerable<TripModel> GetCompletedTripsPrivate(int financialYear) =>
+            _database.GetTripsForUseType(TripModel.TripUseType.Private, financialYear, CompletionInclusion.Complete).ToList();
+
+        /// <summary>
+        /// The completed non-private trips of the month that starts at the given date.
+        /// </summary>
+        public IEnumerable<TripModel> GetCompletedTripsForMonth(DateTime month, List<TripModel.TripUseType> tripTypes = null) =>
+            _database.GetTripsForMonth(month, CompletionInclusion.Complete).Where(x => tripTypes == null || !tripTypes.Any() || tripTypes.Contains(x.TripType)).ToList();
+
+        public IEnumerable<TripModel> GetCompletedTripsForUseType(int financialYear, TripModel.TripUseType tripUseType) =>
+            _database.GetTripsForUseType(tripUseType, financialYear, CompletionInclusion.Complete).ToList();
+
+        public IEnumerable<TripModel> GetCompletedTripsForTrackingMethod(int financialYear, TripModel.TrackingMethod trackingMethod, List<TripModel.TripUseType> tripTypes = null) =>
+            _database.GetTrips(financialYear, CompletionInclusion.Complete, tripTypes).Where(x => x.TripTrackingMethod == trackingMethod).ToList();
+
+        /// <summary>
+        /// The completed trips of the vehicle with the given registration.
+        /// </summary>
+        public IEnumerable<TripModel> GetCompletedTripsForVehicle(int financialYear, string vehicleRegistration, List<TripModel.TripUseType> tripTypes = null) =>
+            _database.GetCompletedTripsForVehicle(financialYear, vehicleRegistration, tripTypes).ToList();
+
+        public IEnumerable<TripModel> GetAllTripsByVehicleType(Guid vehicleId, int financialYear, VehicleInclusion vehicleInclusion, CompletionInclusion completionInclusion = CompletionInclusion.All) =>
+            _database.GetAllTripsByVehicleType(vehicleId, financialYear, vehicleInclusion, completionInclusion).ToList();
+
+        public IEnumerable<TripModel> GetNonDeductibleTrips(int financialYear) => _database.GetNonDeductibleTrips(financialYear).ToList();
+
+        public IEnumerable<TripModel> GetInvalidAddressTrips() => _database.GetInvalidAddressTrips().ToList();
+
+        #endregion
+
+        #region Vehicles and logbooks
+
+        public TripModel GetEarliestTripForVehicle(Guid vehicleId) => _database.GetEarliestTripForVehicle(vehicleId);
+
+        /// <summary>
+        /// The trip reading with the lowest (or highest) odometer value of the vehicle; null when
+        /// no trip of it has one.
+        /// </summary>
+        public TripOdometerReadingModel GetLowestOrHighestOdometerReading(Guid vehicleId, bool lowest = true) =>
+            _database.GetLowestOrHighestOdometerReading(vehicleId, lowest).FirstOrDefault();
+
+        public IEnumerable<TripOdometerReadingModel> GetTripsOdometerReadings(Guid vehicleId, DateTime date, TripOdometerReadingModel excludeTripReading = null) =>
+            _database.GetTripsOdometerReadings(vehicleId, date, excludeTripReading).ToList();
+
+        public int AddTripsToLogbook(decimal startLogbookReading, Guid logbookId, Guid vehicleId) =>
+            _database.AddTripsToLogbook(startLogbookReading, logbookId, vehicleId);
+
+        public int RemoveLogbookForTripsOutsideLogbookPeriod(DateTime logbookCloseDate, Guid logbookId, decimal closeReading, Guid vehicleId) =>
+            _database.RemoveLogbookForTripsOutsideLogbookPeriod(logbookCloseDate, logbookId, closeReading, vehicleId);
+
+        /// <summary>
+        /// Detaches every trip from the logbook.
+        /// </summary>
+        public void RemoveLogbookFromTrips(VehicleLogbookModel logbook)
+        {
+            foreach (var trip in _database.GetTripsForLogbook(logbook.PK).ToList())
+            {
+                trip.VehicleLogbookId = null;
+                trip.TripOrderPosition = TripModel.TripOrderPositionType.None;
+                SaveTrip(trip);
+            }
+        }
+
+        /// <summary>
+        /// The logbook's trip with the latest date.
+        /// </summary>
+        public TripModel GetLastestTripByLogbookId(Guid logbookId) =>
+            _database.GetTripsForLogbook(logbookId).OrderByDescending(x => x.Date).ThenByDescending(x => x.CreatedDate).FirstOrDefault();
+
+        public decimal GetTotalTripTypeDistanceForLogbook(Guid logbookId, TripModel.TripUseType type) => _database.GetTotalTripTypeDistanceForLogbook(logbookId, type);
+
+        #endregion
+    }
+}

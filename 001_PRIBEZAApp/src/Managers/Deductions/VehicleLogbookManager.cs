@@ -1,0 +1,129 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using PRIBEZA.App.Data.Interfaces;
+using PRIBEZA.App.Models.Deductions;
+using PRIBEZA.App.Models.Messages;
+using PRIBEZA.App.Utilities;
+using TinyMessenger;
+using static PRIBEZA.App.Utilities.ServiceUtilities;
+
+namespace PRIBEZA.App.Managers.Deductions
+{
+    /// <summary>
+    /// Reads and writes the vehicle logbooks. A logbook with no finish date is open; the year
+    /// queries cover the logbooks that can apply to the financial year.
+    /// </summary>
+    public class VehicleLogbookManager
+    {
+        static VehicleLogbookManager _instance;
+        static IVehicleLogbookDatabase _database;
+        TinyMessageSubscriptionToken _messageToken;
+
+        /// <summary>
+        /// The database is resolved again whenever UpdateDatabaseRepositoriesMessage arrives.
+        /// </summary>
+        private VehicleLogbookManager()
+        {
+            _database = Services.ServiceContainer.Resolve<IVehicleLogbookDatabase>();
+            _messageToken = Messenger.Subscribe<UpdateDatabaseRepositoriesMessage>((message) =>
+                _database = Services.ServiceContainer.Resolve<IVehicleLogbookDatabase>());
+        }
+
+        public static VehicleLogbookManager Instance => _instance ??= new VehicleLogbookManager();
+
+        #region Records
+
+        public VehicleLogbookModel GetVehicleLogbook(Guid id) => _database.SelectSingleRow(id);
+
+        /// <summary>
+        /// Stamps the created and modified dates, saves the logbook (a new one gets its key written
+        /// back) and tells subscribers.
+        /// </summary>
+        public Guid SaveVehicleLogbook(VehicleLogbookModel logbook)
+        {
+            var changeType = logbook.PK == Guid.Empty ? RecordChangeType.Create : RecordChangeType.Update;
+            var now = DateUtilities.DateTime.Now;
+            if (changeType == RecordChangeType.Create || logbook.CreatedDate == default)
+            {
+                logbook.CreatedDate = now;
+            }
+
+            logbook.LastModified = now;
+            logbook.PK = _database.InsertOrUpdate(logbook);
+            Messenger.Publish(new RecordsUpdatedMessage(logbook, changeType, this));
+            return logbook.PK;
+        }
+
+        public int DeleteLogbook(VehicleLogbookModel logbook)
+        {
+            var result = _database.DeleteSingleRow(logbook.PK);
+            Messenger.Publish(new RecordsUpdatedMessage(logbook, RecordChangeType.Delete, this));
+            return result;
+        }
+
+        /// <summary>
+        /// Works out the closed logbook's use percentages from its odometer trips over the distance
+        /// it covers, saves and returns it; null when it is not found.
+        /// </summary>
+        public VehicleLogbookModel CalculateAndUpdateClosedLogbook(Guid logbookId)
+        {
+            var logbook = GetVehicleLogbook(logbookId);
+            if (logbook == null)
+            {
+                return null;
+            }
+
+            var distance = logbook.EndOdometer.GetValueOrDefault() - logbook.StartOdometer.GetValueOrDefault();
+            decimal Percentage(TripModel.TripUseType type) =>
+                distance > 0 ? Math.Round(TripManager.Instance.GetTotalTripTypeDistanceForLogbook(logbookId, type) / distance * 100, 2) : 0;
+
+            logbook.WorkUsePercentage = Percentage(TripModel.TripUseType.Work);
+            logbook.SelfEducationPercentage = Percentage(TripModel.TripUseType.SelfEducation);
+            logbook.BusinessPercentage = Percentage(TripModel.TripUseType.SoleTrader);
+            logbook.WorkTripsFlag = logbook.WorkUsePercentage > 0;
+            logbook.SelfEducationTripsFlag = logbook.SelfEducationPercentage > 0;
+            logbook.BusinessTripsFlag = logbook.BusinessPercentage > 0;
+            SaveVehicleLogbook(logbook);
+            return logbook;
+        }
+
+        #endregion
+
+        #region Queries
+
+        /// <summary>
+        /// The vehicle's open logbook; null when none is open.
+        /// </summary>
+        public VehicleLogbookModel GetOpenLogbook(Guid vehicleId) => _database.GetOpenLogbook(vehicleId).FirstOrDefault();
+
+        public IEnumerable<VehicleLogbookModel> GetOpenLogbooks(int financialYear) => _database.GetVehicleLogbooks(financialYear, CompletionInclusion.Incomplete).ToList();
+
+        public IEnumerable<VehicleLogbookModel> GetClosedLogbooks(int financialYear) => _database.GetVehicleLogbooks(financialYear, CompletionInclusion.Complete).ToList();
+
+        /// <summary>
+        /// The vehicle's closed logbook that finished last among those that apply to the year.
+        /// </summary>
+        public VehicleLogbookModel GetLatestClosedLogbookByVehicle(Guid vehicleId, int financialYear) =>
+            _database.GetVehicleLogbooksForVehicle(vehicleId, financialYear, CompletionInclusion.Complete).FirstOrDefault();
+
+        /// <summary>
+        /// The vehicle's latest odometer logbook that applies to the year.
+        /// </summary>
+        public VehicleLogbookModel GetLastestClosedTripTypeLogbook(Guid vehicleId, int financialYear) =>
+            _database.GetLastestClosedTripTypeLogbook(vehicleId, financialYear).FirstOrDefault();
+
+        public IEnumerable<VehicleLogbookModel> GetLatestClosedLogbooksForVehicleTypeWithUsePercentage(int financialYear, UseInclusion useInclusion, VehicleInclusion vehicleInclusion) =>
+            _database.GetLatestLogbooksForVehicleTypeWithUsePercentage(financialYear, useInclusion, vehicleInclusion, CompletionInclusion.Complete).ToList();
+
+        public int CountClosedLogbooksByVehicle(Guid vehicleId) => _database.GetVehicleLogbooksForVehicle(vehicleId).Count(x => x.LogbookFinishDate != null);
+
+        /// <summary>
+        /// Every logbook of the vehicle, the open one first.
+        /// </summary>
+        public IEnumerable<VehicleLogbookModel> GetVehicleLogbooks(Guid vehicleId) =>
+            _database.GetVehicleLogbooksForVehicle(vehicleId).OrderBy(x => x.LogbookFinishDate.HasValue).ThenByDescending(x => x.LogbookStartDate).ToList();
+
+        #endregion
+    }
+}

@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using PRIBEZA.App.Common;
+using PRIBEZA.App.Data.Interfaces;
+using PRIBEZA.App.Models.Deductions;
+using PRIBEZA.App.Models.Messages;
+using PRIBEZA.App.Utilities;
+using TinyMessenger;
+using static PRIBEZA.App.Utilities.ServiceUtilities;
+
+namespace PRIBEZA.App.Managers.Deductions
+{
+    /// <summary>
+    /// Reads and writes the user's vehicles, and holds the cents-per-kilometre distance rule.
+    /// </summary>
+    public class VehicleManager
+    {
+        static VehicleManager _instance;
+        static IVehicleDatabase _database;
+        TinyMessageSubscriptionToken _messageToken;
+
+        /// <summary>
+        /// The database is resolved again whenever UpdateDatabaseRepositoriesMessage arrives.
+        /// </summary>
+        private VehicleManager()
+        {
+            _database = Services.ServiceContainer.Resolve<IVehicleDatabase>();
+            _messageToken = Messenger.Subscribe<UpdateDatabaseRepositoriesMessage>((message) =>
+                _database = Services.ServiceContainer.Resolve<IVehicleDatabase>());
+        }
+
+        public static VehicleManager Instance => _instance ??= new VehicleManager();
+
+        /// <summary>
+        /// Every vehicle, in the order they were added.
+        /// </summary>
+        public IEnumerable<VehicleModel> GetAllVehicles() => _database.SelectAllRows().OrderBy(x => x.VehicleAddedDate).ToList();
+
+        public int GetAllVehiclesCount() => _database.CountAllRows();
+
+        public VehicleModel GetVehicle(Guid id) => _database.SelectSingleRow(id);
+
+        /// <summary>
+        /// Stamps the added, created and modified dates, saves the vehicle (a new one gets its key
+        /// written back) and tells subscribers.
+        /// </summary>
+        public Guid SaveVehicle(VehicleModel vehicle)
+        {
+            var changeType = vehicle.PK == Guid.Empty ? RecordChangeType.Create : RecordChangeType.Update;
+            var now = DateUtilities.DateTime.Now;
+            if (changeType == RecordChangeType.Create)
+            {
+                vehicle.CreatedDate = now;
+                if (vehicle.VehicleAddedDate == default)
+                {
+                    vehicle.VehicleAddedDate = now;
+                }
+            }
+
+            vehicle.LastModified = now;
+            vehicle.PK = _database.InsertOrUpdate(vehicle);
+            Messenger.Publish(new RecordsUpdatedMessage(vehicle, changeType, this));
+            return vehicle.PK;
+        }
+
+        /// <summary>
+        /// True when a claimable vehicle's deductible distance in the financial year, the given
+        /// distance included and the given trips left out, is over the distance the
+        /// cents-per-kilometre method can claim.
+        /// </summary>
+        public bool HasVehicleReachedClaimableCentsPerKmThreshold(VehicleModel vehicle, int financialYear, decimal distance, IEnumerable<Guid> tripsToIgnore = null)
+        {
+            if (vehicle == null || !vehicle.IsClaimableVehicle())
+            {
+                return false;
+            }
+
+            var storedDistance = TripManager.Instance.SumDeductibleTripsDistanceForVehicle(vehicle.PK, financialYear, tripsToIgnore);
+            return storedDistance + distance > Values.Deductions.CentsPerKilometreClaimableThreshold;
+        }
+    }
+}

@@ -1,0 +1,79 @@
+using PRIBEZA.App.Tests.App.Start;
+using PRIBEZA.App.Utilities;
+using Xunit;
+
+namespace PRIBEZA.App.Tests.App.SignedIn
+{
+    /// <summary>
+    /// Signing in from the dashboard on the sign-in stand-in: the browser login, the access
+    /// strength notice, quick login set up with a credential, signing out, and quick login with
+    /// the biometric prompt.
+    /// </summary>
+    [Collection(AppCollection.Name)]
+    public class SignInTests
+    {
+        private readonly AppFixture _app;
+
+        public SignInTests(AppFixture app)
+        {
+            _app = app;
+        }
+
+        [Fact]
+        public void BrowserLoginAndQuickLoginSetUp_ThenSignOut_ThenQuickLogin()
+        {
+            using (new StandInServer(new[] { "auth.pribeza.example", "www.pribeza.example", "secure.portal.example" }, "--UserTfn", "123456782"))
+            {
+                if (_app.ReturnToDashboard().Contains("[ Log out ]"))
+                {
+                    _app.Tap("Log out");
+                }
+                ForgetSignIn();
+                _app.Tap("Log in");
+                // the stand-in's user has a standard identity strength, which the app tells
+                Assert.Contains("Your online access strength is now Standard", _app.Device.WaitFor("online access strength", 20000));
+                _app.Tap("Continue");
+
+                _app.Device.WaitFor("Set up quick login");
+                _app.Tap("[ Set up quick login ]");
+                _app.Send("answer Touch sensor");
+                _app.Device.WaitFor("Biometrics enabled", 20000);
+                _app.Tap("[ Continue ]");
+                _app.Device.WaitFor("Log out", 20000);
+
+                // the signed-in user is the session's, made from the access token
+                Assert.Equal("123456782", _app.Device.UiThread.Invoke(() => ServiceUtilities.Authentication.User?.TFN));
+
+                _app.Tap("Log out");
+                _app.Device.WaitFor("Log in");
+                Assert.False(_app.Device.UiThread.Invoke(() => ServiceUtilities.Authentication.IsAuthenticated));
+
+                // the stored credential signs in with the biometric prompt, without the browser
+                _app.Tap("Log in");
+                _app.Device.WaitFor("Touch sensor", 20000);
+                _app.Send("answer Touch sensor");
+                _app.Device.WaitFor("online access strength", 20000);
+                _app.Tap("[ Continue ]");
+                var screen = _app.Device.WaitFor("Log out", 20000);
+                Assert.StartsWith(AppFixture.Dashboard, screen);
+                Assert.Equal("123456782", _app.Device.UiThread.Invoke(() => ServiceUtilities.Authentication.User?.TFN));
+
+                _app.Tap("Log out");
+                _app.Device.WaitFor("Log in");
+                ForgetSignIn();
+            }
+        }
+
+        /// <summary>
+        /// Leaves the device as before any sign-in: no quick login and no remembered user.
+        /// </summary>
+        private void ForgetSignIn()
+        {
+            _app.Device.UiThread.Invoke(() =>
+            {
+                global::PRIBEZA.App.Auth.Configuration.Settings.LocalAuthenticationEnabled = false;
+                global::PRIBEZA.App.Auth.Configuration.Settings.UserIdentity = null;
+            });
+        }
+    }
+}
