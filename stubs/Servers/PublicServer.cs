@@ -1,6 +1,7 @@
-// Stands in for the services the app calls without sign-in, and the signed-in feedback form:
-// feedback (www.portal.example, and secure.portal.example's client form), diagnostics
-// (in.appcenter.ms), help content (helpcontent.example) and codes tables (secure.portal.example).
+// Stands in for the services the app calls without sign-in, the signed-in feedback form and the
+// signed-in user's (empty) accounts and lodgments due: feedback (www.portal.example, and
+// secure.portal.example's client form), diagnostics (in.appcenter.ms), help content
+// (helpcontent.example) and codes tables (secure.portal.example).
 using System;
 using System.IO;
 using System.Text.Json;
@@ -34,6 +35,10 @@ namespace PRIBEZA.App.Servers
 
             app.MapGet("/cdn/appcontent/ui/{**file}", (string file) => ServeFile(settings.HelpContent, file)).RequireHost("helpcontent.example");
             app.MapGet("/cdn/static-data/codes-tables/{**path}", (string path) => ServeFile(settings.CodesTables, path)).RequireHost("secure.portal.example");
+
+            // the signed-in user has no accounts and no lodgments due
+            app.MapGet("/api/v1/Clients/TFN/{tfn}/AccountSummaries", () => Results.Json(new { response = new { controlRecordsCount = 0, pagination = new { recordTotalCount = 0 }, accountSummaryDetails = Array.Empty<object>() } })).RequireHost("secure.portal.example");
+            app.MapGet("/api/v1/Clients/TFN/{tfn}/LodgmentViews", () => Results.Json(new { response = new { lodgmentListDetails = Array.Empty<object>() } })).RequireHost("secure.portal.example");
         }
 
         /// <summary>

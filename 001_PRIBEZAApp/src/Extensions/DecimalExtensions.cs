@@ -27,6 +27,14 @@ namespace PRIBEZA.App.Extensions
         }
 
         /// <summary>
+        /// Returns the amount of an upload list's row as dollars and cents; blank when there is none.
+        /// </summary>
+        public static string FormatUploadCellDisplayValueText(this decimal? value)
+        {
+            return value.HasValue ? value.Value.FormatCurrency() : string.Empty;
+        }
+
+        /// <summary>
         /// Returns the amount rounded to whole dollars, such as $1,235.
         /// </summary>
         public static string FormatCurrencyWholeDollar(this decimal value)

@@ -297,5 +297,29 @@ namespace PRIBEZA.App.Resx {
                 return ResourceManager.GetString("UploadToTaxReturn", resourceCulture);
             }
         }
+        
+        public static string Income {
+            get {
+                return ResourceManager.GetString("Income", resourceCulture);
+            }
+        }
+        
+        public static string IncompleteExpenses {
+            get {
+                return ResourceManager.GetString("IncompleteExpenses", resourceCulture);
+            }
+        }
+        
+        public static string IncompleteIncome {
+            get {
+                return ResourceManager.GetString("IncompleteIncome", resourceCulture);
+            }
+        }
+        
+        public static string VAL0001 {
+            get {
+                return ResourceManager.GetString("VAL0001", resourceCulture);
+            }
+        }
     }
 }

@@ -96,7 +96,7 @@ namespace PRIBEZA.App.Managers.Reminders
                     Description = $"Record the odometer reading of {vehicle.VehicleRegistration} at the start of the {financialYear.ToFinancialYearText(FinancialYearFormat.Short)} financial year to keep using its logbook.",
                     ReminderType = ReminderType.LogbookStartFinancialYear,
                     Feature = ReminderFeatures.myDeductions,
-                    ActionUri = new Uri($"{VehicleUri}?vehicleId={vehicleId}"),
+                    ActionUri = new Uri(VehicleUri),
                     FireDate = financialYear.GetStartOfFinancialYearDateTime()
                 });
 

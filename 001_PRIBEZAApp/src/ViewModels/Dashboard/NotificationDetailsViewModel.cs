@@ -5,17 +5,11 @@ using PRIBEZA.App.Exceptions;
 using PRIBEZA.App.Extensions;
 using PRIBEZA.App.Messages;
 using PRIBEZA.App.Models;
-using PRIBEZA.App.Models.Validations;
-using PRIBEZA.App.Models.Validations.Rate.Rules;
 using PRIBEZA.App.Services;
 using PRIBEZA.App.Utilities;
-using PRIBEZA.App.ViewModels.Profile;
 using PRIBEZA.App.Views.BusinessPerformanceCheck;
 using PRIBEZA.App.Views.Deductions;
 using PRIBEZA.App.Views.Details;
-using PRIBEZA.App.Views.Lodgment;
-using PRIBEZA.App.Views.Profile;
-using PRIBEZA.App.Views.Rates;
 using Xamarin.Forms;
 
 namespace PRIBEZA.App.ViewModels.Dashboard

@@ -35,6 +35,7 @@ namespace PRIBEZA.App.Views.Deductions
 
             ToolbarItems.Add(new ToolbarItem { Text = "Back up", Command = ViewModel.BackupCommand });
             ToolbarItems.Add(new ToolbarItem { Text = "Settings", Command = ViewModel.SettingsCommand });
+            ToolbarItems.Add(new ToolbarItem { Text = "Upload", Command = new Command(async () => await Managers.Deductions.Upload.DeductionUploadManager.StartUpload(ViewModel.FinancialYear)) });
 
             var year = new Picker { Title = "Financial year" };
             year.SetBinding(Picker.ItemsSourceProperty, nameof(MyDeductionsViewModel.FinancialYearItems));

@@ -54,18 +54,23 @@ namespace PRIBEZA.App.Tests.App.Backup
             return expense;
         });
 
+        private void DeleteExpense(GeneralExpenseModel expense) => _app.Device.UiThread.Invoke(() => GeneralExpenseManager.Instance.DeleteExpense(expense));
+
         private bool HasExpense(string description) => _app.Device.UiThread.Invoke(() =>
             PRIBEZA.App.Data.DbAccessor.GetUserDatabaseConnection().Table<GeneralExpenseModel>().Any(x => x.Description == description));
 
         [Fact]
         public void BackupToAFile_HoldsTheRecordsAndCsv_AndOpeningTheAppWithItRestoresThem()
         {
-            using var session = new PreviewSession(_app);
-            var expense = SaveExpense("Boots kept in the backup");
-            OpenBackup();
-            var screen = _app.Tap("[ Back up to a file ]");
+            GeneralExpenseModel expense;
+            string opened;
+            using (new PreviewSession(_app))
+            {
+                expense = SaveExpense("Boots kept in the backup");
+                OpenBackup();
+                opened = _app.Tap("[ Back up to a file ]").Split('\n').First(x => x.StartsWith("* opened "));
+            }
 
-            var opened = screen.Split('\n').First(x => x.StartsWith("* opened "));
             var backup = Path.Combine(Path.GetTempPath(), $"backup-{Guid.NewGuid():N}.zip");
             File.Copy(opened.Substring(9, opened.LastIndexOf(" (", StringComparison.Ordinal) - 9), backup);
             using (var zip = ZipFile.OpenRead(backup))
@@ -77,16 +82,14 @@ namespace PRIBEZA.App.Tests.App.Backup
 
             // the record is deleted, then the app is opened with the backup file, as the host's
             // argument opens it
-            _app.Device.UiThread.Invoke(() => GeneralExpenseManager.Instance.DeleteExpense(expense));
+            DeleteExpense(expense);
             StartupManager.QueueImportDatabaseAction(backup, false);
-            screen = _app.Relaunch();
-            Assert.Contains("Replace your records?", screen);
+            Assert.Contains("Replace your records?", _app.Relaunch());
             _app.Tap("[ Import ]");
             _app.Device.WaitFor("Import complete");
-            screen = _app.Tap("[ OK ]");
-            Assert.True(screen.StartsWith(AppFixture.Dashboard), screen + string.Join("\n", Directory.GetFiles(Path.Combine(_app.DataFolder, "logs")).Select(File.ReadAllText)));
-
+            Assert.StartsWith(AppFixture.Dashboard, _app.Tap("[ OK ]"));
             Assert.True(HasExpense("Boots kept in the backup"));
+            DeleteExpense(expense);
         }
 
         [Fact]
@@ -118,12 +121,13 @@ namespace PRIBEZA.App.Tests.App.Backup
                 Assert.Single(Directory.GetFiles(cloud));
 
                 // tapping the backup restores the records from it
-                _app.Device.UiThread.Invoke(() => GeneralExpenseManager.Instance.DeleteExpense(expense));
+                DeleteExpense(expense);
                 Assert.Contains("Replace your records?", _app.Tap("Backup: PRIBEZA_myDeductions_"));
                 _app.Tap("[ Import ]");
                 _app.Device.WaitFor("Restore complete");
                 _app.Tap("[ OK ]");
                 Assert.True(HasExpense("Boots kept in the cloud"));
+                DeleteExpense(expense);
             }
             finally
             {

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Threading.Tasks;
 using PRIBEZA.App.Data;
 using PRIBEZA.App.Services;
@@ -9,7 +10,7 @@ namespace PRIBEZA.App.Tests.App.Data
 {
     /// <summary>
     /// Stands in for the platform's ISQLite: both databases are files in a new temp folder.
-    /// Registering it drops the open user database connection, so each test starts on an empty user database.
+    /// Registering it drops the open database connections, so each test starts on empty databases.
     /// </summary>
     public class TestSQLite : ISQLite
     {
@@ -35,10 +36,23 @@ namespace PRIBEZA.App.Tests.App.Data
         {
             var sqlite = new TestSQLite();
             ServiceContainer.RegisterSingleton<ISQLite>(sqlite);
-            DbAccessor.ResetUserDatabaseConnection();
+            DropConnections();
             DbAccessor.InitialiseUserDatabases();
             DbAccessor.InitialiseAppDatabases();
             return sqlite;
+        }
+
+        /// <summary>
+        /// Closes the shared connections that an earlier test or a finished app left open, so the
+        /// next request opens the files of the ISQLite registered then.
+        /// </summary>
+        public static void DropConnections()
+        {
+            DbAccessor.ResetUserDatabaseConnection();
+            // the app database connection has no reset of its own
+            var appConnection = typeof(DbAccessor).GetField("_appConnection", BindingFlags.NonPublic | BindingFlags.Static);
+            (appConnection.GetValue(null) as SQLite.SQLiteConnection)?.Close();
+            appConnection.SetValue(null, null);
         }
     }
 }

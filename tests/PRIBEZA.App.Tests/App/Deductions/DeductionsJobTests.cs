@@ -69,7 +69,11 @@ namespace PRIBEZA.App.Tests.App.Deductions
                 _firstOpenScreens = screens.ToArray();
             }
             Assert.StartsWith(Home, screen);
-            return screen;
+            // the records below are dated today, so the home shows the current financial year
+            var year = DateTime.Now.FinancialYear().ToFinancialYearText(FinancialYearFormat.Short);
+            var picker = screen.Split('\n').First(x => x.Contains("picker 'Financial year'"));
+            var index = picker.Substring(picker.IndexOf('[') + 1).TrimEnd(']').Split(" | ").First(x => x.EndsWith(" " + year)).Split(' ')[0];
+            return _app.Send($"pick {LineOf(screen, "picker 'Financial year'")} {index}");
         }
 
         private static int LineOf(string screen, string text)
@@ -100,10 +104,12 @@ namespace PRIBEZA.App.Tests.App.Deductions
             using var session = new PreviewSession(_app);
             OpenHome();
 
-            Assert.Contains("Capture your records", _firstOpenScreens[1]);
-            Assert.Contains("Back up your records", _firstOpenScreens[2]);
-            Assert.Contains("Upload at tax time", _firstOpenScreens[3]);
-            Assert.StartsWith("== Personalise ==", _firstOpenScreens[4]);
+            // the welcome page comes first only for a user with no records yet
+            var pages = _firstOpenScreens.SkipWhile(x => x.Contains("Welcome to myDeductions")).ToList();
+            Assert.Contains("Capture your records", pages[0]);
+            Assert.Contains("Back up your records", pages[1]);
+            Assert.Contains("Upload at tax time", pages[2]);
+            Assert.StartsWith("== Personalise ==", pages[3]);
             Assert.Contains("Plumbing Co records summary", _firstOpenScreens.Last());
             Assert.True(_app.Device.UiThread.Invoke(() => ClientTypeManager.Instance.HasSetProfile()));
         }
@@ -132,20 +138,19 @@ namespace PRIBEZA.App.Tests.App.Deductions
 
             summary = Toolbar(form, "Save");
             Assert.StartsWith("== Expenses ==", summary);
-            Assert.Contains($"{DateTime.Now:MMMM yyyy} | $100.00", summary);
 
-            _app.Tap(DateTime.Now.ToString("MMMM yyyy"));
+            // other records of this month may be listed too
+            var list = _app.Tap(DateTime.Now.ToString("MMMM yyyy"));
+            Assert.Contains("Safety boots | $100.00", list);
             form = _app.Tap("Safety boots");
             Assert.StartsWith("== Edit expense ==", form);
-            var list = Toolbar(Type(form, "Claim amount", "80.00"), "Save");
+            list = Toolbar(Type(form, "Claim amount", "80.00"), "Save");
             Assert.Contains("Safety boots | $80.00", list);
 
             _app.Tap("Safety boots");
             _app.Tap("[ Delete expense ]");
-            summary = _app.Tap("[ Delete ]");
-            Assert.StartsWith("== Expenses ==", summary);
-            Assert.DoesNotContain(DateTime.Now.ToString("MMMM yyyy"), summary);
-            Assert.Equal(0, _app.Device.UiThread.Invoke(() => GeneralExpenseManager.Instance.CountExpenses()));
+            Assert.DoesNotContain("Safety boots", _app.Tap("[ Delete ]"));
+            Assert.DoesNotContain(_app.Device.UiThread.Invoke(() => GeneralExpenseManager.Instance.GetCompleteExpenses(0).ToList()), x => x.Description == "Safety boots");
         }
 
         [Fact]
@@ -159,10 +164,10 @@ namespace PRIBEZA.App.Tests.App.Deductions
             Type(form, "Amount", "550.00");
             Type(form, "Description", "Invoice 17");
             form = _app.Send($"pick {LineOf(form, "picker 'Payment method'")} 0");
-            summary = Toolbar(form, "Save");
-            Assert.Contains($"{DateTime.Now:MMMM yyyy} | $550.00", summary);
+            Toolbar(form, "Save");
 
-            _app.Tap(DateTime.Now.ToString("MMMM yyyy"));
+            // other income of this month may be listed too
+            Assert.Contains("Invoice 17 | $550.00", _app.Tap(DateTime.Now.ToString("MMMM yyyy")));
             form = _app.Tap("Invoice 17");
             Assert.Contains("picker 'Payment method': Bank transfer", form);
             var list = Toolbar(Type(form, "Amount", "600.00"), "Save");
@@ -171,7 +176,7 @@ namespace PRIBEZA.App.Tests.App.Deductions
             _app.Tap("Invoice 17");
             _app.Tap("[ Delete income ]");
             Assert.DoesNotContain("Invoice 17", _app.Tap("[ Delete ]"));
-            Assert.Equal(0, _app.Device.UiThread.Invoke(() => GeneralIncomeManager.Instance.CountIncome()));
+            Assert.DoesNotContain(_app.Device.UiThread.Invoke(() => GeneralIncomeManager.Instance.GetCompleteIncome(0).ToList()), x => x.Description == "Invoice 17");
         }
 
         [Fact]

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using PRIBEZA.App.Data;
 using PRIBEZA.App.Data.Deductions;
 using PRIBEZA.App.Data.Interfaces;
 using PRIBEZA.App.Data.Reminders;
@@ -11,11 +13,15 @@ namespace PRIBEZA.App.Tests.App.Deductions
 {
     /// <summary>
     /// The services the deductions managers resolve, as the app registers them, over a new empty
-    /// user database and empty preferences.
+    /// user database and empty preferences. Disposing gives back the database and preferences that
+    /// were registered before, so a running app goes on with its own.
     /// </summary>
-    internal static class DeductionsTestServices
+    internal sealed class DeductionsTestServices : IDisposable
     {
-        internal static void Register()
+        private readonly ISQLite _previousSQLite = ServiceContainer.Resolve<ISQLite>();
+        private readonly IAppPreferencesService _previousPreferences = ServiceContainer.Resolve<IAppPreferencesService>();
+
+        internal DeductionsTestServices()
         {
             if (ServiceContainer.Resolve<ITinyMessengerHub>() == null)
             {
@@ -35,6 +41,25 @@ namespace PRIBEZA.App.Tests.App.Deductions
             ServiceContainer.Register<IDeductionsUploadTripRecordDatabase, DeductionsUploadTripRecordDatabase>();
             ServiceContainer.Register<IDeductionsUploadIncomeRecordDatabase, DeductionsUploadIncomeRecordDatabase>();
             TestSQLite.Register();
+        }
+
+        /// <summary>
+        /// Registers the services; dispose the result to give back the previous ones.
+        /// </summary>
+        internal static DeductionsTestServices Register() => new DeductionsTestServices();
+
+        public void Dispose()
+        {
+            if (_previousSQLite != null)
+            {
+                ServiceContainer.RegisterSingleton(_previousSQLite);
+                DbAccessor.ResetUserDatabaseConnection();
+            }
+
+            if (_previousPreferences != null)
+            {
+                ServiceContainer.RegisterSingleton(_previousPreferences);
+            }
         }
     }
 }

@@ -12,9 +12,11 @@ namespace PRIBEZA.App.Tests.App.Deductions
     /// the amounts it may hold. Blank amounts pass, since an expense may be saved incomplete.
     /// </summary>
     [Collection("Services")]
-    public class ExpenseFormRulesTests
+    public class ExpenseFormRulesTests : IDisposable
     {
-        public ExpenseFormRulesTests() => DeductionsTestServices.Register();
+        private readonly DeductionsTestServices _services = new DeductionsTestServices();
+
+        public void Dispose() => _services.Dispose();
 
         private static GeneralExpenseViewModel Form(ClientType clientType) =>
             new GeneralExpenseViewModel(null, new GeneralExpenseListItemModel { ClientType = clientType });

@@ -12,9 +12,11 @@ namespace PRIBEZA.App.Tests.App.Deductions
     /// their date, and the amounts an expense may hold.
     /// </summary>
     [Collection("Services")]
-    public class GeneralExpenseManagerTests
+    public class GeneralExpenseManagerTests : IDisposable
     {
-        public GeneralExpenseManagerTests() => DeductionsTestServices.Register();
+        private readonly DeductionsTestServices _services = new DeductionsTestServices();
+
+        public void Dispose() => _services.Dispose();
 
         private static GeneralExpenseModel Save(DateTime date, decimal? cost, decimal? claim, DeductionType type = DeductionType.WorkRelatedUniform, ClientType clientType = ClientType.Employee)
         {

@@ -12,11 +12,13 @@ namespace PRIBEZA.App.Tests.App.Deductions
     /// still covers this financial year and whose odometer reading for the year is not recorded.
     /// </summary>
     [Collection("Services")]
-    public class ReminderManagerTests
+    public class ReminderManagerTests : IDisposable
     {
         private readonly int _financialYear = DateTime.Now.FinancialYear();
 
-        public ReminderManagerTests() => DeductionsTestServices.Register();
+        private readonly DeductionsTestServices _services = new DeductionsTestServices();
+
+        public void Dispose() => _services.Dispose();
 
         private Guid AddVehicleWithClosedLogbook(string registration, int startFinancialYear)
         {

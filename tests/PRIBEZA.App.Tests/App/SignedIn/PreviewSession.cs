@@ -8,16 +8,19 @@ namespace PRIBEZA.App.Tests.App.SignedIn
 {
     /// <summary>
     /// Turns the running app's preview mode on and signs in, as a user who set it in the
-    /// preferences would; disposing turns it off again and returns to the dashboard.
+    /// preferences would, with the stand-in server for the codes tables that preview still fetches;
+    /// disposing signs out, turns it off again and stops the server, leaving the dashboard.
     /// </summary>
     public sealed class PreviewSession : IDisposable
     {
         private readonly AppFixture _app;
+        private readonly StandInServer _server;
 
         public PreviewSession(AppFixture app)
         {
             _app = app;
             _app.ReturnToDashboard();
+            _server = new StandInServer(new[] { "secure.portal.example" });
             Run(async () =>
             {
                 Configuration.Settings.IsPreviewEnabled = true;
@@ -47,13 +50,20 @@ namespace PRIBEZA.App.Tests.App.SignedIn
 
         public void Dispose()
         {
-            _app.ReturnToDashboard();
+            // signs out as the user does, so the dashboard shows the signed-out user again
+            if (_app.ReturnToDashboard().Contains("[ Log out ]"))
+            {
+                _app.Tap("Log out");
+                _app.Device.WaitFor("Log in");
+            }
+
             Run(() =>
             {
                 Configuration.Settings.IsPreviewEnabled = false;
                 Dependencies.RegisterServiceClients();
                 return Task.CompletedTask;
             });
+            _server.Dispose();
         }
     }
 }

@@ -23,6 +23,8 @@ namespace PRIBEZA.App.Tests.App.Start
         {
             DataFolder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pribeza-tests-" + Guid.NewGuid().ToString("N"))).FullName;
             Xamarin.Essentials.Platform.DataDirectory = DataFolder;
+            // the app starts with no database open, as in a new process
+            Data.TestSQLite.DropConnections();
             Device = AppStart.Start();
 
             // the first run shows the onboarding screens, each left with its one button

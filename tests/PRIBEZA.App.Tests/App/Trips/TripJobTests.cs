@@ -151,9 +151,10 @@ namespace PRIBEZA.App.Tests.App.Trips
             Assert.StartsWith(Vehicles, screen);
             if (!screen.Contains("TRP001"))
             {
-                AddVehicle();
+                screen = AddVehicle();
             }
 
+            _app.Send($"pick {LineOf(screen, "picker 'Vehicle'")} {Vehicle.Index}");
             _app.Tap("[ Record a GPS trip ]");
             screen = _app.Tap("[ Start ]");
             if (screen.Contains("[ OK ]"))

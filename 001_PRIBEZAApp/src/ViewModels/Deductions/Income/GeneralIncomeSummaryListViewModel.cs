@@ -203,9 +203,9 @@ namespace PRIBEZA.App.ViewModels.Deductions.Income
 
 		/// <summary>
 		/// Month expects groupFilter to be a date string that DateTime.Parse accepts and fails
-		/// otherwise; unknown group types give an empty list.
+		/// otherwise; the other groups need no filter. Unknown group types give an empty list.
 		/// </summary>
-		public static IEnumerable<GeneralIncomeModel> GetBusinessIncomeList(int financialYear, GeneralSummaryListItemModel.GeneralSummaryGroupType groupType, string groupFilter)
+		public static IEnumerable<GeneralIncomeModel> GetBusinessIncomeList(int financialYear, GeneralSummaryListItemModel.GeneralSummaryGroupType groupType, string groupFilter = null)
 		{
 			switch (groupType)
 			{

@@ -74,8 +74,8 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
         public PointToPointViewModel(Func<AnalyticsContext> analyticsContext, Func<string, Task> announceAccessibilityErrors, TripModel dataModel)
             : base(analyticsContext, announceAccessibilityErrors, dataModel)
         {
-            // The tracking method is set before Initialise so later steps see a point to point
-            // trip.
+            // The base constructor has already run Initialise; the trip is marked point to point
+            // before the screen is populated and saved.
             dataModel.TripTrackingMethod = TripModel.TrackingMethod.PointToPoint;
             this.IsAddressEntered = false;
             this.IsFavouriteTrip = false;

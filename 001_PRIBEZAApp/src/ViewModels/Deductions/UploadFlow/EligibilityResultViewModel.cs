@@ -11,6 +11,7 @@ using PRIBEZA.App.Views.Deductions.BackupShare;
 using PRIBEZA.App.Views.Deductions.UploadFlow;
 using PRIBEZA.App.Views.Deductions.UploadedSummaryReports;
 using Xamarin.Forms;
+using Environment = System.Environment;
 
 namespace PRIBEZA.App.ViewModels.Deductions.UploadFlow
 {
@@ -52,6 +53,13 @@ namespace PRIBEZA.App.ViewModels.Deductions.UploadFlow
                 if (NavigationActions.Next.Equals(navigationParameter))
                 {
                     await AppNavigation.PushPage(new UploadPrivacyView(ModelData));
+                }
+
+                // A link, such as the lodgment history of an already lodged return, opens in the
+                // browser.
+                if (navigationParameter is string url)
+                {
+                    await AppNavigation.OpenInAppBrowser(url);
                 }
 
                 // Pushes a fresh view each time; types other than the two listed do nothing.
@@ -102,8 +110,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.UploadFlow
                 // records list.
                 ShowBackToMyDeductions = false;
                 SecondButtonText = "Go to online services";
-                // The command parameter is the lodgment history link rather than a page type, so
-                // Navigate's Type branch does not handle it.
+                // The command parameter is the lodgment history link, which Navigate opens.
                 SecondButtonCommandParameter = Links.PRIBEZA.OnlineServices.LodgmentsHistory;
             }
             else

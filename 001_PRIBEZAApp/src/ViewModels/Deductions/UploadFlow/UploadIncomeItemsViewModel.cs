@@ -82,11 +82,11 @@ namespace PRIBEZA.App.ViewModels.Deductions.UploadFlow
         }
 
         /// <summary>
-        /// Always checks complete income, whatever CompletionCriteria is set to.
+        /// Checks the income of the list's CompletionCriteria.
         /// </summary>
         protected override bool ListItemsExist()
         {
-            return GeneralIncomeSummaryListViewModel.GetBusinessIncomeList(ModelData.FinancialYear, GeneralSummaryListItemModel.GeneralSummaryGroupType.Complete).Any();
+            return GeneralIncomeSummaryListViewModel.GetBusinessIncomeList(ModelData.FinancialYear, CompletionCriteria).Any();
         }
 
         protected ListItemTemplateModel GetCellFromIncome(GeneralIncomeModel incomeModel, bool indent)

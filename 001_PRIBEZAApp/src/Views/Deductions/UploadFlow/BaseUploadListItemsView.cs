@@ -10,7 +10,7 @@ namespace PRIBEZA.App.Views.Deductions.UploadFlow
     /// Base upload list items view.
     /// </summary>
     public abstract class BaseUploadListItemsView<TViewModel> : BaseUploadView<TViewModel>
-        where TViewModel : BaseUploadViewModel<TViewModel>
+        where TViewModel : BaseUploadListItemsViewModel<TViewModel>
     {
         #region Implementation
 

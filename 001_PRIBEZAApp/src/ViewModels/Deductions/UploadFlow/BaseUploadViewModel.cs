@@ -1,0 +1,40 @@
+using System;
+using PRIBEZA.App.Models;
+using PRIBEZA.App.Models.Deductions;
+using PRIBEZA.App.Utilities;
+using PRIBEZA.App.Models.Deductions.Upload;
+
+namespace PRIBEZA.App.ViewModels.Deductions.UploadFlow
+{
+    /// <summary>
+    /// Base of the upload flow's screens: each works on the flow's shared model.
+    /// </summary>
+    public abstract class BaseUploadViewModel<T> : BaseViewModel<T>
+    {
+        protected BaseUploadViewModel(Func<AnalyticsContext> analyticsContext, DeductionsUploadModel modelData) : base(analyticsContext)
+        {
+            ModelData = modelData;
+        }
+
+        public DeductionsUploadModel ModelData { get; private set; }
+
+        /// <summary>
+        /// Takes the flow's model.
+        /// </summary>
+        public virtual void LoadModelData(DeductionsUploadModel modelData)
+        {
+            ModelData = modelData;
+        }
+
+        /// <summary>
+        /// The income's amount, less the GST in it when it is dated while the user was registered
+        /// for GST (the whole year, or one of the periods given).
+        /// </summary>
+        protected decimal? CalculateIncomeAmountWithGst(GeneralIncomeModel income)
+        {
+            var inGstPeriod = ModelData.RegisteredForGst == true &&
+                              (ModelData.RegisteredForGstWholeYear == true || GstUtilities.IsDateRegisteredForGst(income.TransactionDate, ModelData.GSTRegisteredDates));
+            return inGstPeriod && income.GstIncluded && income.GstAmount.HasValue ? income.Amount - income.GstAmount : income.Amount;
+        }
+    }
+}
