@@ -16,9 +16,9 @@ namespace PRIBEZA.App.Managers.Reminders
     public static class ReminderManager
     {
         /// <summary>
-        /// The deep link a logbook reminder opens: the vehicle screen.
+        /// The deep link a logbook reminder opens: the vehicle screen, beside the backup link.
         /// </summary>
-        public const string VehicleUri = "atogovau://mobileApp/myDeductions/Vehicle";
+        public static readonly Uri VehicleUri = new Uri(new Uri(Common.Values.Deductions.UriValueBackup), "Vehicle");
 
         public static IReminderDatabase ReminderRepository => ServiceContainer.Resolve<IReminderDatabase>();
 
@@ -96,7 +96,7 @@ namespace PRIBEZA.App.Managers.Reminders
                     Description = $"Record the odometer reading of {vehicle.VehicleRegistration} at the start of the {financialYear.ToFinancialYearText(FinancialYearFormat.Short)} financial year to keep using its logbook.",
                     ReminderType = ReminderType.LogbookStartFinancialYear,
                     Feature = ReminderFeatures.myDeductions,
-                    ActionUri = new Uri(VehicleUri),
+                    ActionUri = VehicleUri,
                     FireDate = financialYear.GetStartOfFinancialYearDateTime()
                 });
 

@@ -99,7 +99,7 @@ namespace PRIBEZA.App.Tests.App.Trips
         });
 
         private void OpenLink(string path) =>
-            _app.Device.UiThread.Invoke(() => ServiceUtilities.Navigation.NavigateFromAppLink(new Uri("atogovau://mobileApp" + path)));
+            _app.Device.UiThread.Invoke(() => ServiceUtilities.Navigation.NavigateFromAppLink(new Uri(new Uri(PRIBEZA.App.Common.Values.Deductions.UriValueBackup), path)));
 
         private TripModel Trip(string description) =>
             _app.Device.UiThread.Invoke(() => TripManager.Instance.GetCompletedTrips(0).Concat(TripManager.Instance.GetIncompleteTrips(0)).FirstOrDefault(x => x.Description == description));
