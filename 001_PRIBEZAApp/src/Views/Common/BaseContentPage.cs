@@ -126,7 +126,7 @@ namespace PRIBEZA.App.Views.Common
         {
             // With no view model or no conditions, the help screen gets an empty condition list.
             // The command is passed along with the request.
-            await HelpContentManager.GetHelpScreen(AnalyticsContext, HelpScreenName, _viewModel?.HelpScreenConditions ?? new List<string>(), HelpScreenCommand);
+            await await HelpContentManager.GetHelpScreen(AnalyticsContext, HelpScreenName, _viewModel?.HelpScreenConditions ?? new List<string>(), HelpScreenCommand);
         }
 
         public async Task AnnounceFieldValidationErrors(string errorPrefixText = "Unable to save, error is detected.")
