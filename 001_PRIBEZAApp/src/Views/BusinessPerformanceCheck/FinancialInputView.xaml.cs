@@ -43,6 +43,16 @@ namespace PRIBEZA.App.Views.BusinessPerformanceCheck
         }
 
         /// <summary>
+        /// The optional-inputs page shares this view model and sets its help conditions; back on
+        /// this page its own help, with no conditions, applies again.
+        /// </summary>
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            ViewModel.HelpScreenConditions = null;
+        }
+
+        /// <summary>
         /// Keeps the figures entered so far, then leaves.
         /// </summary>
         public override async Task OnBack()
