@@ -4,7 +4,6 @@ using PRIBEZA.App.Data.Interfaces;
 using PRIBEZA.App.Models.Deductions;
 using PRIBEZA.App.Models.Messages;
 using PRIBEZA.App.Utilities;
-using TinyMessenger;
 using static PRIBEZA.App.Utilities.ServiceUtilities;
 
 namespace PRIBEZA.App.Managers.Deductions
@@ -12,20 +11,12 @@ namespace PRIBEZA.App.Managers.Deductions
     /// <summary>
     /// Reads and writes the vehicles' start-of-financial-year odometer readings.
     /// </summary>
-    public class FinancialYearOdometerReadingManager
+    public class FinancialYearOdometerReadingManager : DatabaseManager<IFinancialYearOdometerReadingDatabase>
     {
         static FinancialYearOdometerReadingManager _instance;
-        static IFinancialYearOdometerReadingDatabase _database;
-        TinyMessageSubscriptionToken _messageToken;
 
-        /// <summary>
-        /// The database is resolved again whenever UpdateDatabaseRepositoriesMessage arrives.
-        /// </summary>
         private FinancialYearOdometerReadingManager()
         {
-            _database = Services.ServiceContainer.Resolve<IFinancialYearOdometerReadingDatabase>();
-            _messageToken = Messenger.Subscribe<UpdateDatabaseRepositoriesMessage>((message) =>
-                _database = Services.ServiceContainer.Resolve<IFinancialYearOdometerReadingDatabase>());
         }
 
         public static FinancialYearOdometerReadingManager Instance => _instance ??= new FinancialYearOdometerReadingManager();
@@ -34,7 +25,7 @@ namespace PRIBEZA.App.Managers.Deductions
         /// The vehicle's reading for the financial year; null when none is stored.
         /// </summary>
         public FinancialYearOdometerReadingModel GetFinancialYearOdometerReading(int financialYear, Guid vehicleId) =>
-            _database.GetFinancialYearOdometerReading(financialYear, vehicleId).FirstOrDefault();
+            Database.GetFinancialYearOdometerReading(financialYear, vehicleId).FirstOrDefault();
 
         /// <summary>
         /// Stamps the modified date and saves the reading (a new one gets its key written back).
@@ -48,9 +39,9 @@ namespace PRIBEZA.App.Managers.Deductions
             }
 
             reading.LastModified = now;
-            return reading.PK = _database.InsertOrUpdate(reading);
+            return reading.PK = Database.InsertOrUpdate(reading);
         }
 
-        public int DeleteAllFinancialReadingForVehicle(Guid vehicleId) => _database.DeleteAllFinancialReadingForVehicle(vehicleId);
+        public int DeleteAllFinancialReadingForVehicle(Guid vehicleId) => Database.DeleteAllFinancialReadingForVehicle(vehicleId);
     }
 }

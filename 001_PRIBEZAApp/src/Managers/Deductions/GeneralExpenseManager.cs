@@ -9,7 +9,6 @@ using PRIBEZA.App.Models;
 using PRIBEZA.App.Models.Deductions;
 using PRIBEZA.App.Models.Messages;
 using PRIBEZA.App.Utilities;
-using TinyMessenger;
 using static PRIBEZA.App.Utilities.ServiceUtilities;
 
 namespace PRIBEZA.App.Managers.Deductions
@@ -18,25 +17,17 @@ namespace PRIBEZA.App.Managers.Deductions
     /// Reads and writes the user's expenses through the registered expense database, and holds the
     /// limits an expense amount or a distance must keep.
     /// </summary>
-    public class GeneralExpenseManager
+    public class GeneralExpenseManager : DatabaseManager<IGeneralExpenseDatabase>
     {
         static GeneralExpenseManager _instance;
-        static IGeneralExpenseDatabase _database;
-        TinyMessageSubscriptionToken _messageToken;
 
         /// <summary>
         /// The largest amount a cost or claim can hold.
         /// </summary>
         public const decimal ClaimedMaxAmount = 999999999.99M;
 
-        /// <summary>
-        /// The database is resolved again whenever UpdateDatabaseRepositoriesMessage arrives.
-        /// </summary>
         private GeneralExpenseManager()
         {
-            _database = Services.ServiceContainer.Resolve<IGeneralExpenseDatabase>();
-            _messageToken = Messenger.Subscribe<UpdateDatabaseRepositoriesMessage>((message) =>
-                _database = Services.ServiceContainer.Resolve<IGeneralExpenseDatabase>());
         }
 
         public static GeneralExpenseManager Instance => _instance ??= new GeneralExpenseManager();
@@ -63,7 +54,7 @@ namespace PRIBEZA.App.Managers.Deductions
 
         #region Records
 
-        public GeneralExpenseModel GetExpense(Guid id) => _database.SelectSingleRow(id);
+        public GeneralExpenseModel GetExpense(Guid id) => Database.SelectSingleRow(id);
 
         /// <summary>
         /// Stamps the created and modified dates, saves the expense and tells subscribers.
@@ -78,14 +69,14 @@ namespace PRIBEZA.App.Managers.Deductions
             }
 
             expense.LastModified = now;
-            expense.PK = _database.InsertOrUpdate(expense);
+            expense.PK = Database.InsertOrUpdate(expense);
             Messenger.Publish(new RecordsUpdatedMessage(expense, changeType, this));
             return expense.PK;
         }
 
         public int DeleteExpense(GeneralExpenseModel expense)
         {
-            var result = _database.DeleteSingleRow(expense.PK);
+            var result = Database.DeleteSingleRow(expense.PK);
             Messenger.Publish(new RecordsUpdatedMessage(expense, RecordChangeType.Delete, this));
             return result;
         }
@@ -94,51 +85,51 @@ namespace PRIBEZA.App.Managers.Deductions
 
         #region Queries
 
-        public int CountExpenses() => _database.CountAllRows();
+        public int CountExpenses() => Database.CountAllRows();
 
-        public int CountIncompleteExpenses(int financialYear) => _database.CountRecords(financialYear, CompletionInclusion.Incomplete);
+        public int CountIncompleteExpenses(int financialYear) => Database.CountRecords(financialYear, CompletionInclusion.Incomplete);
 
-        public int GetLastFinancialYear() => _database.GetLastFinancialYear();
+        public int GetLastFinancialYear() => Database.GetLastFinancialYear();
 
-        public bool HasInvalidClaimAmountRecords() => _database.CountInvalidClaimAmountRecords() > 0;
+        public bool HasInvalidClaimAmountRecords() => Database.CountInvalidClaimAmountRecords() > 0;
 
         public IEnumerable<QueryResult<string, decimal, decimal, int>> GetClaimAmountsByCompleteAndPrivate(int financialYear, List<ClientType> clientTypes) =>
-            _database.GetClaimAmountsByCompleteAndPrivate(financialYear, clientTypes).ToList();
+            Database.GetClaimAmountsByCompleteAndPrivate(financialYear, clientTypes).ToList();
 
         public IEnumerable<QueryResult<DateTime, decimal, int>> GetClaimAmountsByMonth(int financialYear, List<ClientType> clientTypes) =>
-            _database.GetClaimAmountsByMonth(financialYear, clientTypes).ToList();
+            Database.GetClaimAmountsByMonth(financialYear, clientTypes).ToList();
 
         public IEnumerable<QueryResult<DeductionType, decimal, int>> GetClaimAmountsByType(int financialYear, List<ClientType> clientTypes) =>
-            _database.GetClaimAmountsByType(financialYear, clientTypes).ToList();
+            Database.GetClaimAmountsByType(financialYear, clientTypes).ToList();
 
         public IEnumerable<GeneralExpenseModel> GetCompleteExpenses(int financialYear) =>
-            _database.GetExpenses(financialYear, CompletionInclusion.Complete).ToList();
+            Database.GetExpenses(financialYear, CompletionInclusion.Complete).ToList();
 
         public IEnumerable<GeneralExpenseModel> GetIncompleteExpenses(int financialYear, List<ClientType> clientTypes = null) =>
-            _database.GetExpenses(financialYear, CompletionInclusion.Incomplete, clientTypes).ToList();
+            Database.GetExpenses(financialYear, CompletionInclusion.Incomplete, clientTypes).ToList();
 
         public IEnumerable<GeneralExpenseModel> GetCompleteExpensesThatAreNotCompletelyPrivate(int financialYear, List<ClientType> clientTypes = null) =>
-            _database.GetExpensesThatAreNotCompletelyPrivate(financialYear, CompletionInclusion.Complete, clientTypes).ToList();
+            Database.GetExpensesThatAreNotCompletelyPrivate(financialYear, CompletionInclusion.Complete, clientTypes).ToList();
 
         public IEnumerable<GeneralExpenseModel> GetCompleteExpensesOfTypeThatAreNotCompletelyPrivate(int financialYear, List<DeductionType> types, List<ClientType> clientTypes = null) =>
-            _database.GetExpensesOfTypeThatAreNotCompletelyPrivate(types, financialYear, CompletionInclusion.Complete, clientTypes).ToList();
+            Database.GetExpensesOfTypeThatAreNotCompletelyPrivate(types, financialYear, CompletionInclusion.Complete, clientTypes).ToList();
 
         /// <summary>
         /// Complete expenses of the month that claim something, as the month groups of the summary
         /// total them.
         /// </summary>
         public IEnumerable<GeneralExpenseModel> GetCompletedExpensesForMonth(DateTime month, List<ClientType> clientTypes = null) =>
-            _database.GetExpensesForMonth(month, CompletionInclusion.Complete, clientTypes).Where(x => x.ClaimAmount.GetValueOrDefault() != 0).ToList();
+            Database.GetExpensesForMonth(month, CompletionInclusion.Complete, clientTypes).Where(x => x.ClaimAmount.GetValueOrDefault() != 0).ToList();
 
         public IEnumerable<GeneralExpenseModel> GetCompletelyPrivateExpenses(int financialYear, List<ClientType> clientTypes) =>
-            _database.GetCompletelyPrivateExpenses(financialYear, clientTypes).ToList();
+            Database.GetCompletelyPrivateExpenses(financialYear, clientTypes).ToList();
 
         /// <summary>
         /// Expenses with GST dated inside the registered periods; with no periods there are none.
         /// </summary>
         public bool HasExpensesWithGstInsideGstRegistrationPeriods(int financialYear, List<DateRangeModel> gstRegistrationPeriods) =>
             gstRegistrationPeriods?.Any() == true
-            && _database.CountExpensesWithGstInRegistrationPeriods(financialYear, gstRegistrationPeriods, true) > 0;
+            && Database.CountExpensesWithGstInRegistrationPeriods(financialYear, gstRegistrationPeriods, true) > 0;
 
         #endregion
     }

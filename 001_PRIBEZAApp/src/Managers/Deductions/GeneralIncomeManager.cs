@@ -7,7 +7,6 @@ using PRIBEZA.App.Models;
 using PRIBEZA.App.Models.Deductions;
 using PRIBEZA.App.Models.Messages;
 using PRIBEZA.App.Utilities;
-using TinyMessenger;
 using static PRIBEZA.App.Utilities.ServiceUtilities;
 
 namespace PRIBEZA.App.Managers.Deductions
@@ -15,27 +14,19 @@ namespace PRIBEZA.App.Managers.Deductions
     /// <summary>
     /// Reads and writes the user's business income through the registered income database.
     /// </summary>
-    public class GeneralIncomeManager
+    public class GeneralIncomeManager : DatabaseManager<IGeneralIncomeDatabase>
     {
         static GeneralIncomeManager _instance;
-        static IGeneralIncomeDatabase _database;
-        TinyMessageSubscriptionToken _messageToken;
 
-        /// <summary>
-        /// The database is resolved again whenever UpdateDatabaseRepositoriesMessage arrives.
-        /// </summary>
         private GeneralIncomeManager()
         {
-            _database = Services.ServiceContainer.Resolve<IGeneralIncomeDatabase>();
-            _messageToken = Messenger.Subscribe<UpdateDatabaseRepositoriesMessage>((message) =>
-                _database = Services.ServiceContainer.Resolve<IGeneralIncomeDatabase>());
         }
 
         public static GeneralIncomeManager Instance => _instance ??= new GeneralIncomeManager();
 
         #region Records
 
-        public GeneralIncomeModel GetIncome(Guid id) => _database.SelectSingleRow(id);
+        public GeneralIncomeModel GetIncome(Guid id) => Database.SelectSingleRow(id);
 
         /// <summary>
         /// Stamps the created and modified dates, saves the income and tells subscribers.
@@ -50,14 +41,14 @@ namespace PRIBEZA.App.Managers.Deductions
             }
 
             income.LastModified = now;
-            income.PK = _database.InsertOrUpdate(income);
+            income.PK = Database.InsertOrUpdate(income);
             Messenger.Publish(new RecordsUpdatedMessage(income, changeType, this));
             return income.PK;
         }
 
         public int DeleteIncome(GeneralIncomeModel income)
         {
-            var result = _database.DeleteSingleRow(income.PK);
+            var result = Database.DeleteSingleRow(income.PK);
             Messenger.Publish(new RecordsUpdatedMessage(income, RecordChangeType.Delete, this));
             return result;
         }
@@ -70,31 +61,31 @@ namespace PRIBEZA.App.Managers.Deductions
         /// Counts the income of the year (0 = every year) with the completion asked for.
         /// </summary>
         public int CountIncome(int financialYear = 0, CompletionInclusion completionInclusion = CompletionInclusion.All) =>
-            _database.CountRecords(financialYear, completionInclusion);
+            Database.CountRecords(financialYear, completionInclusion);
 
-        public int GetLastFinancialYear() => _database.GetLastFinancialYear();
+        public int GetLastFinancialYear() => Database.GetLastFinancialYear();
 
         public IEnumerable<GeneralIncomeModel> GetCompleteIncome(int financialYear) =>
-            _database.GetIncome(financialYear, CompletionInclusion.Complete).ToList();
+            Database.GetIncome(financialYear, CompletionInclusion.Complete).ToList();
 
         public IEnumerable<GeneralIncomeModel> GetIncompleteIncome(int financialYear) =>
-            _database.GetIncome(financialYear, CompletionInclusion.Incomplete).ToList();
+            Database.GetIncome(financialYear, CompletionInclusion.Incomplete).ToList();
 
         public IEnumerable<GeneralIncomeModel> GetCompleteIncomeForMonth(DateTime month) =>
-            _database.GetIncomeForMonth(month, CompletionInclusion.Complete).ToList();
+            Database.GetIncomeForMonth(month, CompletionInclusion.Complete).ToList();
 
         public IEnumerable<QueryResult<string, decimal, int>> GetIncomeAmountsByIncompleteAndComplete(int financialYear) =>
-            _database.GetIncomeAmountsByIncompleteAndComplete(financialYear).ToList();
+            Database.GetIncomeAmountsByIncompleteAndComplete(financialYear).ToList();
 
         public IEnumerable<QueryResult<DateTime, decimal, int>> GetIncomeAmountsByMonth(int financialYear) =>
-            _database.GetIncomeAmountsByMonth(financialYear).ToList();
+            Database.GetIncomeAmountsByMonth(financialYear).ToList();
 
         /// <summary>
         /// Income with GST dated inside the registered periods; with no periods there is none.
         /// </summary>
         public bool HasIncomeWithGstInsideGstRegistrationPeriods(int financialYear, List<DateRangeModel> gstRegistrationPeriods) =>
             gstRegistrationPeriods?.Any() == true
-            && _database.CountIncomeWithGstInRegistrationPeriods(financialYear, gstRegistrationPeriods, true) > 0;
+            && Database.CountIncomeWithGstInRegistrationPeriods(financialYear, gstRegistrationPeriods, true) > 0;
 
         /// <summary>
         /// Income with GST dated outside the registered periods; with no periods that is all the
@@ -102,8 +93,8 @@ namespace PRIBEZA.App.Managers.Deductions
         /// </summary>
         public bool HasIncomeWithGstOutsideGstRegistrationPeriods(int financialYear, List<DateRangeModel> gstRegistrationPeriods) =>
             gstRegistrationPeriods?.Any() == true
-                ? _database.CountIncomeWithGstInRegistrationPeriods(financialYear, gstRegistrationPeriods, true, dateRangeInclusion: DateRangeInclusion.Outside) > 0
-                : _database.CountIncomeWithGstInRegistrationPeriods(financialYear, null, true) > 0;
+                ? Database.CountIncomeWithGstInRegistrationPeriods(financialYear, gstRegistrationPeriods, true, dateRangeInclusion: DateRangeInclusion.Outside) > 0
+                : Database.CountIncomeWithGstInRegistrationPeriods(financialYear, null, true) > 0;
 
         #endregion
     }

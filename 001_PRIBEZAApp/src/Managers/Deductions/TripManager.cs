@@ -6,7 +6,6 @@ using PRIBEZA.App.Data.Interfaces;
 using PRIBEZA.App.Models.Deductions;
 using PRIBEZA.App.Models.Messages;
 using PRIBEZA.App.Utilities;
-using TinyMessenger;
 using static PRIBEZA.App.Utilities.ServiceUtilities;
 
 namespace PRIBEZA.App.Managers.Deductions
@@ -15,27 +14,19 @@ namespace PRIBEZA.App.Managers.Deductions
     /// Reads and writes the user's trips through the registered trip database. A financial year of
     /// 0 covers every year.
     /// </summary>
-    public class TripManager
+    public class TripManager : DatabaseManager<ITripDatabase>
     {
         static TripManager _instance;
-        static ITripDatabase _database;
-        TinyMessageSubscriptionToken _messageToken;
 
-        /// <summary>
-        /// The database is resolved again whenever UpdateDatabaseRepositoriesMessage arrives.
-        /// </summary>
         private TripManager()
         {
-            _database = Services.ServiceContainer.Resolve<ITripDatabase>();
-            _messageToken = Messenger.Subscribe<UpdateDatabaseRepositoriesMessage>((message) =>
-                _database = Services.ServiceContainer.Resolve<ITripDatabase>());
         }
 
         public static TripManager Instance => _instance ??= new TripManager();
 
         #region Records
 
-        public TripModel GetTrip(Guid id) => _database.SelectSingleRow(id);
+        public TripModel GetTrip(Guid id) => Database.SelectSingleRow(id);
 
         /// <summary>
         /// Stamps the created and modified dates, saves the trip (a new one gets its key written
@@ -51,14 +42,14 @@ namespace PRIBEZA.App.Managers.Deductions
             }
 
             trip.LastModified = now;
-            trip.PK = _database.InsertOrUpdate(trip);
+            trip.PK = Database.InsertOrUpdate(trip);
             Messenger.Publish(new RecordsUpdatedMessage(trip, changeType, this));
             return trip.PK;
         }
 
         public int DeleteTrip(TripModel trip)
         {
-            var result = _database.DeleteSingleRow(trip.PK);
+            var result = Database.DeleteSingleRow(trip.PK);
             Messenger.Publish(new RecordsUpdatedMessage(trip, RecordChangeType.Delete, this));
             return result;
         }
@@ -76,113 +67,113 @@ namespace PRIBEZA.App.Managers.Deductions
             }
         }
 
-        public IEnumerable<TripModel> GetFavouriteTrips() => _database.GetFavouriteTrips().ToList();
+        public IEnumerable<TripModel> GetFavouriteTrips() => Database.GetFavouriteTrips().ToList();
 
         #endregion
 
         #region Counts and totals
 
-        public int CountTrips() => _database.CountTrips(0);
+        public int CountTrips() => Database.CountTrips(0);
 
-        public int CountIncompleteTrips(int financialYear) => _database.CountTrips(financialYear, CompletionInclusion.Incomplete);
+        public int CountIncompleteTrips(int financialYear) => Database.CountTrips(financialYear, CompletionInclusion.Incomplete);
 
-        public int GetLastFinancialYear() => _database.GetLastFinancialYear();
+        public int GetLastFinancialYear() => Database.GetLastFinancialYear();
 
         /// <summary>
         /// The most recently entered incomplete trip of the selected financial year.
         /// </summary>
-        public TripModel GetLatestIncompleteTrip() => _database.GetLatestIncompleteTrip(Configuration.Settings.SelectedFinancialYear);
+        public TripModel GetLatestIncompleteTrip() => Database.GetLatestIncompleteTrip(Configuration.Settings.SelectedFinancialYear);
 
         public IEnumerable<QueryResult<string, decimal, int>> GetDistancesByCompleteAndPrivate(int financialYear, List<TripModel.TripUseType> tripTypes = null) =>
-            _database.GetDistancesByCompleteAndPrivate(financialYear, tripTypes).ToList();
+            Database.GetDistancesByCompleteAndPrivate(financialYear, tripTypes).ToList();
 
         public IEnumerable<QueryResult<DateTime, decimal, int>> GetDistancesByMonth(int financialYear, List<TripModel.TripUseType> tripTypes = null) =>
-            _database.GetDistancesByMonth(financialYear, tripTypes).ToList();
+            Database.GetDistancesByMonth(financialYear, tripTypes).ToList();
 
         public IEnumerable<QueryResult<TripModel.TripUseType, decimal, int>> GetDistancesByUseType(int financialYear, List<TripModel.TripUseType> tripTypes = null) =>
-            _database.GetDistancesByUseType(financialYear, tripTypes).ToList();
+            Database.GetDistancesByUseType(financialYear, tripTypes).ToList();
 
         public IEnumerable<QueryResult<TripModel.TrackingMethod, decimal, int>> GetDistancesByTrackingMethod(int financialYear, List<TripModel.TripUseType> tripTypes = null) =>
-            _database.GetDistancesByTrackingMethod(financialYear, tripTypes).ToList();
+            Database.GetDistancesByTrackingMethod(financialYear, tripTypes).ToList();
 
         public IEnumerable<QueryResult<string, decimal, int>> GetDistancesByVehicle(int financialYear, List<TripModel.TripUseType> tripTypes = null) =>
-            _database.GetDistancesByVehicle(financialYear, tripTypes).ToList();
+            Database.GetDistancesByVehicle(financialYear, tripTypes).ToList();
 
         /// <summary>
         /// The deductible distance of the vehicle's trips in the financial year, leaving out the
         /// given trips.
         /// </summary>
         public decimal SumDeductibleTripsDistanceForVehicle(Guid vehicleId, int financialYear, IEnumerable<Guid> tripsToExclude = null) =>
-            _database.SumDeductibleTripsDistanceForVehicle(vehicleId, financialYear, CompletionInclusion.All, tripsToExclude);
+            Database.SumDeductibleTripsDistanceForVehicle(vehicleId, financialYear, CompletionInclusion.All, tripsToExclude);
 
         #endregion
 
         #region Lists
 
-        public IEnumerable<TripModel> GetCompletedTrips(int financialYear) => _database.GetTrips(financialYear, CompletionInclusion.Complete).ToList();
+        public IEnumerable<TripModel> GetCompletedTrips(int financialYear) => Database.GetTrips(financialYear, CompletionInclusion.Complete).ToList();
 
         public IEnumerable<TripModel> GetIncompleteTrips(int financialYear, List<TripModel.TripUseType> tripTypes = null) =>
-            _database.GetTrips(financialYear, CompletionInclusion.Incomplete, tripTypes).ToList();
+            Database.GetTrips(financialYear, CompletionInclusion.Incomplete, tripTypes).ToList();
 
         public IEnumerable<TripModel> GetCompletedTripsNonPrivate(int financialYear, List<TripModel.TripUseType> tripTypes = null) =>
-            _database.GetTrips(financialYear, CompletionInclusion.Complete, tripTypes).Where(x => x.TripType != TripModel.TripUseType.Private).ToList();
+            Database.GetTrips(financialYear, CompletionInclusion.Complete, tripTypes).Where(x => x.TripType != TripModel.TripUseType.Private).ToList();
 
         public IEnumerable<TripModel> GetCompletedTripsPrivate(int financialYear) =>
-            _database.GetTripsForUseType(TripModel.TripUseType.Private, financialYear, CompletionInclusion.Complete).ToList();
+            Database.GetTripsForUseType(TripModel.TripUseType.Private, financialYear, CompletionInclusion.Complete).ToList();
 
         /// <summary>
         /// The completed non-private trips of the month that starts at the given date.
         /// </summary>
         public IEnumerable<TripModel> GetCompletedTripsForMonth(DateTime month, List<TripModel.TripUseType> tripTypes = null) =>
-            _database.GetTripsForMonth(month, CompletionInclusion.Complete).Where(x => tripTypes == null || !tripTypes.Any() || tripTypes.Contains(x.TripType)).ToList();
+            Database.GetTripsForMonth(month, CompletionInclusion.Complete).Where(x => tripTypes == null || !tripTypes.Any() || tripTypes.Contains(x.TripType)).ToList();
 
         public IEnumerable<TripModel> GetCompletedTripsForUseType(int financialYear, TripModel.TripUseType tripUseType) =>
-            _database.GetTripsForUseType(tripUseType, financialYear, CompletionInclusion.Complete).ToList();
+            Database.GetTripsForUseType(tripUseType, financialYear, CompletionInclusion.Complete).ToList();
 
         public IEnumerable<TripModel> GetCompletedTripsForTrackingMethod(int financialYear, TripModel.TrackingMethod trackingMethod, List<TripModel.TripUseType> tripTypes = null) =>
-            _database.GetTrips(financialYear, CompletionInclusion.Complete, tripTypes).Where(x => x.TripTrackingMethod == trackingMethod).ToList();
+            Database.GetTrips(financialYear, CompletionInclusion.Complete, tripTypes).Where(x => x.TripTrackingMethod == trackingMethod).ToList();
 
         /// <summary>
         /// The completed trips of the vehicle with the given registration.
         /// </summary>
         public IEnumerable<TripModel> GetCompletedTripsForVehicle(int financialYear, string vehicleRegistration, List<TripModel.TripUseType> tripTypes = null) =>
-            _database.GetCompletedTripsForVehicle(financialYear, vehicleRegistration, tripTypes).ToList();
+            Database.GetCompletedTripsForVehicle(financialYear, vehicleRegistration, tripTypes).ToList();
 
         public IEnumerable<TripModel> GetAllTripsByVehicleType(Guid vehicleId, int financialYear, VehicleInclusion vehicleInclusion, CompletionInclusion completionInclusion = CompletionInclusion.All) =>
-            _database.GetAllTripsByVehicleType(vehicleId, financialYear, vehicleInclusion, completionInclusion).ToList();
+            Database.GetAllTripsByVehicleType(vehicleId, financialYear, vehicleInclusion, completionInclusion).ToList();
 
-        public IEnumerable<TripModel> GetNonDeductibleTrips(int financialYear) => _database.GetNonDeductibleTrips(financialYear).ToList();
+        public IEnumerable<TripModel> GetNonDeductibleTrips(int financialYear) => Database.GetNonDeductibleTrips(financialYear).ToList();
 
-        public IEnumerable<TripModel> GetInvalidAddressTrips() => _database.GetInvalidAddressTrips().ToList();
+        public IEnumerable<TripModel> GetInvalidAddressTrips() => Database.GetInvalidAddressTrips().ToList();
 
         #endregion
 
         #region Vehicles and logbooks
 
-        public TripModel GetEarliestTripForVehicle(Guid vehicleId) => _database.GetEarliestTripForVehicle(vehicleId);
+        public TripModel GetEarliestTripForVehicle(Guid vehicleId) => Database.GetEarliestTripForVehicle(vehicleId);
 
         /// <summary>
         /// The trip reading with the lowest (or highest) odometer value of the vehicle; null when
         /// no trip of it has one.
         /// </summary>
         public TripOdometerReadingModel GetLowestOrHighestOdometerReading(Guid vehicleId, bool lowest = true) =>
-            _database.GetLowestOrHighestOdometerReading(vehicleId, lowest).FirstOrDefault();
+            Database.GetLowestOrHighestOdometerReading(vehicleId, lowest).FirstOrDefault();
 
         public IEnumerable<TripOdometerReadingModel> GetTripsOdometerReadings(Guid vehicleId, DateTime date, TripOdometerReadingModel excludeTripReading = null) =>
-            _database.GetTripsOdometerReadings(vehicleId, date, excludeTripReading).ToList();
+            Database.GetTripsOdometerReadings(vehicleId, date, excludeTripReading).ToList();
 
         public int AddTripsToLogbook(decimal startLogbookReading, Guid logbookId, Guid vehicleId) =>
-            _database.AddTripsToLogbook(startLogbookReading, logbookId, vehicleId);
+            Database.AddTripsToLogbook(startLogbookReading, logbookId, vehicleId);
 
         public int RemoveLogbookForTripsOutsideLogbookPeriod(DateTime logbookCloseDate, Guid logbookId, decimal closeReading, Guid vehicleId) =>
-            _database.RemoveLogbookForTripsOutsideLogbookPeriod(logbookCloseDate, logbookId, closeReading, vehicleId);
+            Database.RemoveLogbookForTripsOutsideLogbookPeriod(logbookCloseDate, logbookId, closeReading, vehicleId);
 
         /// <summary>
         /// Detaches every trip from the logbook.
         /// </summary>
         public void RemoveLogbookFromTrips(VehicleLogbookModel logbook)
         {
-            foreach (var trip in _database.GetTripsForLogbook(logbook.PK).ToList())
+            foreach (var trip in Database.GetTripsForLogbook(logbook.PK).ToList())
             {
                 trip.VehicleLogbookId = null;
                 trip.TripOrderPosition = TripModel.TripOrderPositionType.None;
@@ -194,9 +185,9 @@ namespace PRIBEZA.App.Managers.Deductions
         /// The logbook's trip with the latest date.
         /// </summary>
         public TripModel GetLastestTripByLogbookId(Guid logbookId) =>
-            _database.GetTripsForLogbook(logbookId).OrderByDescending(x => x.Date).ThenByDescending(x => x.CreatedDate).FirstOrDefault();
+            Database.GetTripsForLogbook(logbookId).OrderByDescending(x => x.Date).ThenByDescending(x => x.CreatedDate).FirstOrDefault();
 
-        public decimal GetTotalTripTypeDistanceForLogbook(Guid logbookId, TripModel.TripUseType type) => _database.GetTotalTripTypeDistanceForLogbook(logbookId, type);
+        public decimal GetTotalTripTypeDistanceForLogbook(Guid logbookId, TripModel.TripUseType type) => Database.GetTotalTripTypeDistanceForLogbook(logbookId, type);
 
         #endregion
     }

@@ -5,7 +5,6 @@ using PRIBEZA.App.Data.Interfaces;
 using PRIBEZA.App.Models.Deductions;
 using PRIBEZA.App.Models.Messages;
 using PRIBEZA.App.Utilities;
-using TinyMessenger;
 using static PRIBEZA.App.Utilities.ServiceUtilities;
 
 namespace PRIBEZA.App.Managers.Deductions
@@ -14,27 +13,19 @@ namespace PRIBEZA.App.Managers.Deductions
     /// Reads and writes the vehicle logbooks. A logbook with no finish date is open; the year
     /// queries cover the logbooks that can apply to the financial year.
     /// </summary>
-    public class VehicleLogbookManager
+    public class VehicleLogbookManager : DatabaseManager<IVehicleLogbookDatabase>
     {
         static VehicleLogbookManager _instance;
-        static IVehicleLogbookDatabase _database;
-        TinyMessageSubscriptionToken _messageToken;
 
-        /// <summary>
-        /// The database is resolved again whenever UpdateDatabaseRepositoriesMessage arrives.
-        /// </summary>
         private VehicleLogbookManager()
         {
-            _database = Services.ServiceContainer.Resolve<IVehicleLogbookDatabase>();
-            _messageToken = Messenger.Subscribe<UpdateDatabaseRepositoriesMessage>((message) =>
-                _database = Services.ServiceContainer.Resolve<IVehicleLogbookDatabase>());
         }
 
         public static VehicleLogbookManager Instance => _instance ??= new VehicleLogbookManager();
 
         #region Records
 
-        public VehicleLogbookModel GetVehicleLogbook(Guid id) => _database.SelectSingleRow(id);
+        public VehicleLogbookModel GetVehicleLogbook(Guid id) => Database.SelectSingleRow(id);
 
         /// <summary>
         /// Stamps the created and modified dates, saves the logbook (a new one gets its key written
@@ -50,14 +41,14 @@ namespace PRIBEZA.App.Managers.Deductions
             }
 
             logbook.LastModified = now;
-            logbook.PK = _database.InsertOrUpdate(logbook);
+            logbook.PK = Database.InsertOrUpdate(logbook);
             Messenger.Publish(new RecordsUpdatedMessage(logbook, changeType, this));
             return logbook.PK;
         }
 
         public int DeleteLogbook(VehicleLogbookModel logbook)
         {
-            var result = _database.DeleteSingleRow(logbook.PK);
+            var result = Database.DeleteSingleRow(logbook.PK);
             Messenger.Publish(new RecordsUpdatedMessage(logbook, RecordChangeType.Delete, this));
             return result;
         }
@@ -95,34 +86,34 @@ namespace PRIBEZA.App.Managers.Deductions
         /// <summary>
         /// The vehicle's open logbook; null when none is open.
         /// </summary>
-        public VehicleLogbookModel GetOpenLogbook(Guid vehicleId) => _database.GetOpenLogbook(vehicleId).FirstOrDefault();
+        public VehicleLogbookModel GetOpenLogbook(Guid vehicleId) => Database.GetOpenLogbook(vehicleId).FirstOrDefault();
 
-        public IEnumerable<VehicleLogbookModel> GetOpenLogbooks(int financialYear) => _database.GetVehicleLogbooks(financialYear, CompletionInclusion.Incomplete).ToList();
+        public IEnumerable<VehicleLogbookModel> GetOpenLogbooks(int financialYear) => Database.GetVehicleLogbooks(financialYear, CompletionInclusion.Incomplete).ToList();
 
-        public IEnumerable<VehicleLogbookModel> GetClosedLogbooks(int financialYear) => _database.GetVehicleLogbooks(financialYear, CompletionInclusion.Complete).ToList();
+        public IEnumerable<VehicleLogbookModel> GetClosedLogbooks(int financialYear) => Database.GetVehicleLogbooks(financialYear, CompletionInclusion.Complete).ToList();
 
         /// <summary>
         /// The vehicle's closed logbook that finished last among those that apply to the year.
         /// </summary>
         public VehicleLogbookModel GetLatestClosedLogbookByVehicle(Guid vehicleId, int financialYear) =>
-            _database.GetVehicleLogbooksForVehicle(vehicleId, financialYear, CompletionInclusion.Complete).FirstOrDefault();
+            Database.GetVehicleLogbooksForVehicle(vehicleId, financialYear, CompletionInclusion.Complete).FirstOrDefault();
 
         /// <summary>
         /// The vehicle's latest odometer logbook that applies to the year.
         /// </summary>
         public VehicleLogbookModel GetLastestClosedTripTypeLogbook(Guid vehicleId, int financialYear) =>
-            _database.GetLastestClosedTripTypeLogbook(vehicleId, financialYear).FirstOrDefault();
+            Database.GetLastestClosedTripTypeLogbook(vehicleId, financialYear).FirstOrDefault();
 
         public IEnumerable<VehicleLogbookModel> GetLatestClosedLogbooksForVehicleTypeWithUsePercentage(int financialYear, UseInclusion useInclusion, VehicleInclusion vehicleInclusion) =>
-            _database.GetLatestLogbooksForVehicleTypeWithUsePercentage(financialYear, useInclusion, vehicleInclusion, CompletionInclusion.Complete).ToList();
+            Database.GetLatestLogbooksForVehicleTypeWithUsePercentage(financialYear, useInclusion, vehicleInclusion, CompletionInclusion.Complete).ToList();
 
-        public int CountClosedLogbooksByVehicle(Guid vehicleId) => _database.GetVehicleLogbooksForVehicle(vehicleId).Count(x => x.LogbookFinishDate != null);
+        public int CountClosedLogbooksByVehicle(Guid vehicleId) => Database.GetVehicleLogbooksForVehicle(vehicleId).Count(x => x.LogbookFinishDate != null);
 
         /// <summary>
         /// Every logbook of the vehicle, the open one first.
         /// </summary>
         public IEnumerable<VehicleLogbookModel> GetVehicleLogbooks(Guid vehicleId) =>
-            _database.GetVehicleLogbooksForVehicle(vehicleId).OrderBy(x => x.LogbookFinishDate.HasValue).ThenByDescending(x => x.LogbookStartDate).ToList();
+            Database.GetVehicleLogbooksForVehicle(vehicleId).OrderBy(x => x.LogbookFinishDate.HasValue).ThenByDescending(x => x.LogbookStartDate).ToList();
 
         #endregion
     }

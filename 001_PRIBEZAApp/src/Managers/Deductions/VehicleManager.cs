@@ -6,7 +6,6 @@ using PRIBEZA.App.Data.Interfaces;
 using PRIBEZA.App.Models.Deductions;
 using PRIBEZA.App.Models.Messages;
 using PRIBEZA.App.Utilities;
-using TinyMessenger;
 using static PRIBEZA.App.Utilities.ServiceUtilities;
 
 namespace PRIBEZA.App.Managers.Deductions
@@ -14,20 +13,12 @@ namespace PRIBEZA.App.Managers.Deductions
     /// <summary>
     /// Reads and writes the user's vehicles, and holds the cents-per-kilometre distance rule.
     /// </summary>
-    public class VehicleManager
+    public class VehicleManager : DatabaseManager<IVehicleDatabase>
     {
         static VehicleManager _instance;
-        static IVehicleDatabase _database;
-        TinyMessageSubscriptionToken _messageToken;
 
-        /// <summary>
-        /// The database is resolved again whenever UpdateDatabaseRepositoriesMessage arrives.
-        /// </summary>
         private VehicleManager()
         {
-            _database = Services.ServiceContainer.Resolve<IVehicleDatabase>();
-            _messageToken = Messenger.Subscribe<UpdateDatabaseRepositoriesMessage>((message) =>
-                _database = Services.ServiceContainer.Resolve<IVehicleDatabase>());
         }
 
         public static VehicleManager Instance => _instance ??= new VehicleManager();
@@ -35,11 +26,11 @@ namespace PRIBEZA.App.Managers.Deductions
         /// <summary>
         /// Every vehicle, in the order they were added.
         /// </summary>
-        public IEnumerable<VehicleModel> GetAllVehicles() => _database.SelectAllRows().OrderBy(x => x.VehicleAddedDate).ToList();
+        public IEnumerable<VehicleModel> GetAllVehicles() => Database.SelectAllRows().OrderBy(x => x.VehicleAddedDate).ToList();
 
-        public int GetAllVehiclesCount() => _database.CountAllRows();
+        public int GetAllVehiclesCount() => Database.CountAllRows();
 
-        public VehicleModel GetVehicle(Guid id) => _database.SelectSingleRow(id);
+        public VehicleModel GetVehicle(Guid id) => Database.SelectSingleRow(id);
 
         /// <summary>
         /// Stamps the added, created and modified dates, saves the vehicle (a new one gets its key
@@ -59,7 +50,7 @@ namespace PRIBEZA.App.Managers.Deductions
             }
 
             vehicle.LastModified = now;
-            vehicle.PK = _database.InsertOrUpdate(vehicle);
+            vehicle.PK = Database.InsertOrUpdate(vehicle);
             Messenger.Publish(new RecordsUpdatedMessage(vehicle, changeType, this));
             return vehicle.PK;
         }
