@@ -298,6 +298,30 @@ namespace PRIBEZA.App.Resx {
             }
         }
         
+        public static string UploadVehicleExpenses {
+            get {
+                return ResourceManager.GetString("UploadVehicleExpenses", resourceCulture);
+            }
+        }
+        
+        public static string UploadVehicleLogbookSelfEdUse {
+            get {
+                return ResourceManager.GetString("UploadVehicleLogbookSelfEdUse", resourceCulture);
+            }
+        }
+        
+        public static string UploadVehicleTrips {
+            get {
+                return ResourceManager.GetString("UploadVehicleTrips", resourceCulture);
+            }
+        }
+        
+        public static string WorkRelatedSelfEducationExpenses {
+            get {
+                return ResourceManager.GetString("WorkRelatedSelfEducationExpenses", resourceCulture);
+            }
+        }
+        
         public static string Income {
             get {
                 return ResourceManager.GetString("Income", resourceCulture);

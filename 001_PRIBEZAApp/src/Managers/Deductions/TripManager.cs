@@ -130,6 +130,9 @@ namespace PRIBEZA.App.Managers.Deductions
         public IEnumerable<TripModel> GetCompletedTripsForUseType(int financialYear, TripModel.TripUseType tripUseType) =>
             Database.GetTripsForUseType(tripUseType, financialYear, CompletionInclusion.Complete).ToList();
 
+        public IEnumerable<TripModel> GetCompletedTripsForUseAndVehicleType(int financialYear, TripModel.TripUseType tripUseType, VehicleInclusion vehicleInclusion) =>
+            Database.GetTripsForUseAndVehicleType(tripUseType, financialYear, vehicleInclusion, CompletionInclusion.Complete).ToList();
+
         public IEnumerable<TripModel> GetCompletedTripsForTrackingMethod(int financialYear, TripModel.TrackingMethod trackingMethod, List<TripModel.TripUseType> tripTypes = null) =>
             Database.GetTrips(financialYear, CompletionInclusion.Complete, tripTypes).Where(x => x.TripTrackingMethod == trackingMethod).ToList();
 

@@ -48,7 +48,7 @@ namespace PRIBEZA.App.Tests.App.Deductions
 
         /// <summary>
         /// Opens myDeductions from the dashboard. The first opening goes through the onboarding,
-        /// skipping the cloud drive, and the profile, choosing employee and business.
+        /// connecting the cloud drive through its guide, and the profile, choosing employee and business.
         /// </summary>
         private string OpenHome()
         {
@@ -56,11 +56,12 @@ namespace PRIBEZA.App.Tests.App.Deductions
             if (_firstOpenScreens == null)
             {
                 var screens = new[] { screen }.ToList();
-                while (!screen.StartsWith("== Personalise ==") && screens.Count < 8)
+                while (!screen.StartsWith("== Personalise ==") && screens.Count < 10)
                 {
-                    screen = screen.Contains("[ Connect ]") ? Toolbar(screen, "Skip") : _app.Tap("[ Next ]", "[ Get started ]");
+                    screen = screen.Contains(" is connected ==") ? _app.Tap("[ Continue ]") : _app.Tap("[ Connect ]", "[ Next ]", "[ Get started ]");
                     screens.Add(screen);
                 }
+                Directory.Delete(Path.Combine(_app.DataFolder, "cloud"), true);
                 Toggle(screen, 0);
                 screen = Toggle(_app.Device.Show(), 1);
                 Type(screen, "Business name", "Plumbing Co");
@@ -107,9 +108,12 @@ namespace PRIBEZA.App.Tests.App.Deductions
             // the welcome page comes first only for a user with no records yet
             var pages = _firstOpenScreens.SkipWhile(x => x.Contains("Welcome to myDeductions")).ToList();
             Assert.Contains("Capture your records", pages[0]);
-            Assert.Contains("Back up your records", pages[1]);
-            Assert.Contains("Upload at tax time", pages[2]);
-            Assert.StartsWith("== Personalise ==", pages[3]);
+            Assert.Contains("Upload at tax time", pages[1]);
+            Assert.Contains("Back up your records", pages[2]);
+            // the cloud page's guide connects the cloud drive
+            Assert.StartsWith("== Connect cloud drive ==", pages[3]);
+            Assert.StartsWith("== Your Google Drive is connected ==", pages[4]);
+            Assert.StartsWith("== Personalise ==", pages[5]);
             Assert.Contains("Plumbing Co records summary", _firstOpenScreens.Last());
             Assert.True(_app.Device.UiThread.Invoke(() => ClientTypeManager.Instance.HasSetProfile()));
         }

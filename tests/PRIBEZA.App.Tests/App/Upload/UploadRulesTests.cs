@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using PRIBEZA.App.Extensions;
 using PRIBEZA.App.Managers.Deductions;
@@ -8,6 +9,7 @@ using PRIBEZA.App.Models.Deductions;
 using PRIBEZA.App.Models.Deductions.Upload;
 using PRIBEZA.App.Tests.App.Start;
 using PRIBEZA.App.Utilities;
+using PRIBEZA.App.ViewModels.Deductions.UploadFlow;
 using Xunit;
 
 namespace PRIBEZA.App.Tests.App.Upload
@@ -85,6 +87,82 @@ namespace PRIBEZA.App.Tests.App.Upload
                     DeductionsUploadRecordManager.Instance.DeleteUploadRecords();
                     new[] { trip, incompleteTrip, oldTrip }.ToList().ForEach(x => TripManager.Instance.DeleteTrip(x));
                     new[] { expense, oldExpense }.ToList().ForEach(x => GeneralExpenseManager.Instance.DeleteExpense(x));
+                    return PRIBEZA.App.Data.DbAccessor.GetUserDatabaseConnection().Delete(vehicle);
+                });
+            }
+        }
+
+        /// <summary>
+        /// The self-education review of the year, as its list shows it.
+        /// </summary>
+        private List<ListItemTemplateModel> SelfEducationReview(int year) => Run(() =>
+        {
+            var review = new UploadSelfEducationExpenseItemsViewModel(() => null, new DeductionsUploadModel { FinancialYear = year });
+            review.InitialiseData();
+            return review.ListItems.ToList();
+        });
+
+        private static GeneralExpenseModel SelfEducationExpense(int year, DeductionType type, DeductionSubType subType, decimal amount, Guid? vehicleId = null) => new GeneralExpenseModel
+        {
+            Date = year.GetEndOfFinancialYearDateTime().Date, Type = type, SubType = subType, ClientType = ClientType.Employee, Cost = amount, ClaimAmount = amount, Description = subType.ToString(), VehicleId = vehicleId
+        };
+
+        [Fact]
+        public void SelfEducationReview_TakesOffTheFirst250BeforeFY2022_LessTheNonDeductibleExpenses()
+        {
+            var expenses = new[] { 2021, 2022 }.SelectMany(year => new[]
+            {
+                SelfEducationExpense(year, DeductionType.WorkRelatedSelfEducation, DeductionSubType.GeneralExcludingCarExpenses, 400m),
+                SelfEducationExpense(year, DeductionType.WorkRelatedSelfEducation, DeductionSubType.NonDeductibleExpenses, 100m)
+            }).ToList();
+            Run(() => { expenses.ForEach(x => GeneralExpenseManager.Instance.SaveExpense(x)); return true; });
+            try
+            {
+                // $400 less what the $100 of non-deductible expenses leaves of the first $250
+                Assert.Equal(250m.FormatCurrencyRemoveCent(), SelfEducationReview(2021)[0].DisplayValue);
+                Assert.Equal(400m.FormatCurrencyRemoveCent(), SelfEducationReview(2022)[0].DisplayValue);
+            }
+            finally
+            {
+                Run(() => { expenses.ForEach(x => GeneralExpenseManager.Instance.DeleteExpense(x)); return true; });
+            }
+        }
+
+        [Fact]
+        public void SelfEducationReview_ClaimsAVehicleByTheHigherMethod()
+        {
+            const int year = 2024;
+            var start = year.GetStartOfFinancialYearDateTime();
+            var vehicle = new VehicleModel { VehicleRegistration = "SED001", VehicleOwnership = VehicleOwnership.OwnLeaseOrHirePurchase, VehicleCapacity = VehicleCapacity.Car, VehicleAddedDate = start };
+            var logbook = new VehicleLogbookModel { LogbookStartDate = start, LogbookFinishDate = start.AddDays(90), LogbookRecordType = VehicleLogbookModel.LogbookType.WithFinancialYear, StartOdometer = 1000, EndOdometer = 3000, SelfEducationPercentage = 50, SelfEducationTripsFlag = true };
+            var trip = new TripModel { Date = start.AddDays(10), TripType = TripModel.TripUseType.SelfEducation, TripTrackingMethod = TripModel.TrackingMethod.P2P, ClientType = ClientType.Employee, StartLocation = "Home", EndLocation = "College", TotalDistance = 100m, CanClaimFlag = true, Description = "To college" };
+            Run(() =>
+            {
+                VehicleManager.Instance.SaveVehicle(vehicle);
+                logbook.VehicleID = trip.VehicleId = vehicle.PK;
+                new PRIBEZA.App.Data.Deductions.VehicleLogbookDatabase().InsertOrUpdate(logbook);
+                return TripManager.Instance.SaveTrip(trip);
+            });
+            var fuel = SelfEducationExpense(year, DeductionType.CarExpensesWorkSelfEd, DeductionSubType.FuelOil, 1000m, vehicle.PK);
+            try
+            {
+                // the logbook's half of $1,000 beats 100 km at the year's rate
+                Run(() => { GeneralExpenseManager.Instance.SaveExpense(fuel); return true; });
+                var review = SelfEducationReview(year);
+                Assert.Equal(500m.FormatCurrency(), review.Single(x => x.Title == "SED001").DisplayValue);
+                Assert.Contains(review, x => x is ListItemAlertModel && x.Description.Contains("The logbook method"));
+
+                // with no expenses, the trips are claimed by the kilometre
+                Run(() => { GeneralExpenseManager.Instance.DeleteExpense(fuel); return true; });
+                Assert.Equal((100m * CarExpenseRateManager.GetCentsPerKM(year)).FormatCurrency(), SelfEducationReview(year).Single(x => x.Title == "SED001").DisplayValue);
+            }
+            finally
+            {
+                Run(() =>
+                {
+                    GeneralExpenseManager.Instance.DeleteExpense(fuel);
+                    TripManager.Instance.DeleteTrip(trip);
+                    PRIBEZA.App.Data.DbAccessor.GetUserDatabaseConnection().Delete(logbook);
                     return PRIBEZA.App.Data.DbAccessor.GetUserDatabaseConnection().Delete(vehicle);
                 });
             }

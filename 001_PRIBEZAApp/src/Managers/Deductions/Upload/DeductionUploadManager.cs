@@ -4,6 +4,8 @@ using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
+using PRIBEZA.App.Common;
+using PRIBEZA.App.Data.Interfaces;
 using PRIBEZA.App.Extensions;
 using PRIBEZA.App.Managers.ExportMethods;
 using PRIBEZA.App.Models.Deductions;
@@ -96,7 +98,7 @@ namespace PRIBEZA.App.Managers.Deductions.Upload
             }));
 
             var logbooks = VehicleLogbookManager.Instance.GetClosedLogbooks(financialYear).ToList();
-            foreach (var vehicleTrips in TripManager.Instance.GetCompletedTrips(financialYear).Where(x => x.VehicleId.HasValue && vehicles.ContainsKey(x.VehicleId.Value)).GroupBy(x => x.VehicleId.Value))
+            foreach (var vehicleTrips in FilterValidTripsForUpload(TripManager.Instance.GetCompletedTrips(financialYear)).GroupBy(x => x.VehicleId.Value))
             {
                 var vehicle = vehicles[vehicleTrips.Key];
                 var vehicleRequest = new AddDeductionsRequestModel.VehicleModel
@@ -143,6 +145,24 @@ namespace PRIBEZA.App.Managers.Deductions.Upload
 
             return request;
         }
+
+        /// <summary>
+        /// The trips that can be uploaded: those of a vehicle still kept.
+        /// </summary>
+        public static IEnumerable<TripModel> FilterValidTripsForUpload(IEnumerable<TripModel> trips)
+        {
+            var vehicles = new HashSet<Guid>(VehicleManager.Instance.GetAllVehicles().Select(x => x.PK));
+            return trips.Where(x => x.VehicleId.HasValue && vehicles.Contains(x.VehicleId.Value));
+        }
+
+        /// <summary>
+        /// True when the year has work-related self-education records to review: expenses, claimable
+        /// trips in the user's own cars, or, before FY2022, non-deductible trips.
+        /// </summary>
+        public static bool HasValidWorkRelatedSelfEducationExpensesScreenItems(int financialYear) =>
+            GeneralExpenseManager.Instance.GetCompleteExpensesOfTypeThatAreNotCompletelyPrivate(financialYear, new List<DeductionType> { DeductionType.WorkRelatedSelfEducation }).Any() ||
+            FilterValidTripsForUpload(TripManager.Instance.GetCompletedTripsForUseAndVehicleType(financialYear, TripModel.TripUseType.SelfEducation, VehicleInclusion.CarsIOwnLeaseOrHirePurchase).Where(x => x.CanClaimFlag)).Any() ||
+            (DeductionYearsManager.IsGreaterThan(FinancialYear.FY2022, financialYear) && TripManager.Instance.GetNonDeductibleTrips(financialYear).Any());
 
         private static AddDeductionsRequestModel.VehicleModel.LogBookModel.TripModel CreateTrip(TripModel trip) => new AddDeductionsRequestModel.VehicleModel.LogBookModel.TripModel
         {

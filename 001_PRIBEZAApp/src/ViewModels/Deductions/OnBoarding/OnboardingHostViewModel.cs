@@ -8,6 +8,7 @@ using PRIBEZA.App.Managers.Deductions;
 using PRIBEZA.App.Messages;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.Utilities;
+using PRIBEZA.App.Views.Deductions.BackupShare.Cloud;
 using PRIBEZA.App.Views.Deductions.OnBoarding;
 using PRIBEZA.App.Views.Deductions.Personalisation;
 using TinyMessenger;
@@ -17,9 +18,10 @@ namespace PRIBEZA.App.ViewModels.Deductions.OnBoarding
 {
     /// <summary>
     /// Steps through the myDeductions onboarding pages: welcome (new users only), capturing
-    /// records, cloud backup and upload. On the cloud page the button connects the cloud drive,
-    /// and the page can be skipped while no drive is connected. The last page closes onboarding
-    /// and opens the profile setup when the profile is not set yet.
+    /// records, upload and cloud backup. On the cloud page the button opens the guide to connecting
+    /// the cloud drive, which goes on from there, and the page can be skipped while no drive is
+    /// connected. The last page closes onboarding and opens the profile setup when the profile is
+    /// not set yet.
     /// </summary>
     public class OnboardingHostViewModel : BaseViewModel<OnboardingHostViewModel>
     {
@@ -38,8 +40,8 @@ namespace PRIBEZA.App.ViewModels.Deductions.OnBoarding
             }
 
             views.Add(new RecordOnboardingView(analyticsContext));
-            views.Add(new CloudBackupOnboardingView(analyticsContext, hasRecords));
             views.Add(new UploadOnboardingView(analyticsContext));
+            views.Add(new CloudBackupOnboardingView(analyticsContext, hasRecords));
             ViewList = new ObservableCollection<ContentView>(views);
             UpdateProperties();
         }
@@ -129,12 +131,8 @@ namespace PRIBEZA.App.ViewModels.Deductions.OnBoarding
             {
                 if (IsCloudPage && !ServiceUtilities.CloudBackupService.HasConnected())
                 {
-                    await ServiceUtilities.CloudBackupService.Connect();
-                    UpdateProperties();
-                    if (!ServiceUtilities.CloudBackupService.HasConnected())
-                    {
-                        return;
-                    }
+                    await AppNavigation.PushPage(new OnboardingCloudGuideView(), popPreviousPage: true);
+                    return;
                 }
 
                 await Next();

@@ -1,4 +1,6 @@
 using System;
+using PRIBEZA.App.Common;
+using PRIBEZA.App.Managers.Deductions;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.Models.Deductions;
 using PRIBEZA.App.Utilities;
@@ -17,6 +19,16 @@ namespace PRIBEZA.App.ViewModels.Deductions.UploadFlow
         }
 
         public DeductionsUploadModel ModelData { get; private set; }
+
+        /// <summary>
+        /// From FY2017 on, the review shows its totals.
+        /// </summary>
+        public bool IsPostFY2017 => !DeductionYearsManager.IsGreaterThan(FinancialYear.FY2017, ModelData.FinancialYear);
+
+        /// <summary>
+        /// From FY2022 on, non-deductible self-education trips no longer count.
+        /// </summary>
+        public bool IsPostFY2022 => !DeductionYearsManager.IsGreaterThan(FinancialYear.FY2022, ModelData.FinancialYear);
 
         /// <summary>
         /// Takes the flow's model.

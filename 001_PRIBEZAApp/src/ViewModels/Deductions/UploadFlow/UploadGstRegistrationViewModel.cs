@@ -5,7 +5,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using PRIBEZA.App.Extensions;
-using PRIBEZA.App.Managers.Deductions.Upload;
+using PRIBEZA.App.Utilities;
+using PRIBEZA.App.Views.Deductions.UploadFlow;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.Models.Deductions.Upload;
 using PRIBEZA.App.ViewModels.ListItems;
@@ -65,7 +66,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.UploadFlow
         public ICommand NextCommand => new Command(async () => await Next());
 
         /// <summary>
-        /// Keeps the answer and uploads; an answer missing, or a part of the year with no valid
+        /// Keeps the answer and goes on to the review; an answer missing, or a part of the year with no valid
         /// period, shows why instead.
         /// </summary>
         private async Task Next()
@@ -80,7 +81,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.UploadFlow
             ModelData.RegisteredForGst = SelectedGstOption != GstOptionType.NoneOfTheYear;
             ModelData.RegisteredForGstWholeYear = SelectedGstOption == GstOptionType.AllOfTheYear;
             ModelData.GSTRegisteredDates = IsPartOfTheYear ? DateRanges.Select(x => x.ToDateRangeModel()).ToList() : new List<DateRangeModel>();
-            await DeductionUploadManager.UploadAndShowResult(ModelData);
+            await AppNavigation.PushPage(new UploadSummaryView(ModelData));
         }
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using PRIBEZA.App.Managers.Deductions;
-using PRIBEZA.App.Managers.Deductions.Upload;
 using PRIBEZA.App.Models.Deductions;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.Models.Deductions.Upload;
@@ -23,8 +22,8 @@ namespace PRIBEZA.App.ViewModels.Deductions.UploadFlow
         public ICommand AgreeCommand => new Command(async () => await Agree());
 
         /// <summary>
-        /// A year with business records first asks about GST registration; otherwise the records
-        /// are uploaded.
+        /// A year with business records first asks about GST registration; then the records are
+        /// reviewed before the upload.
         /// </summary>
         private async Task Agree()
         {
@@ -34,7 +33,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.UploadFlow
                 return;
             }
 
-            await DeductionUploadManager.UploadAndShowResult(ModelData);
+            await AppNavigation.PushPage(new UploadSummaryView(ModelData));
         }
     }
 }

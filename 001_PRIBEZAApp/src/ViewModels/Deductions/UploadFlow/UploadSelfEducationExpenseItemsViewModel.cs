@@ -502,7 +502,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.UploadFlow
                     }
 
                     listForVehicle.AddRange(vehicleExpenses
-                        .Select(x => CreateExpenseCell(x, vehicle.VehicleRegistration, showSubText: false)));
+                        .Select(x => CreateExpenseCell(x, vehicle.VehicleRegistration)));
                 }
 
                 // Create vehicle header + res

@@ -23,7 +23,7 @@ namespace PRIBEZA.App.Views.Deductions.UploadFlow
             Content = DeductionViews.FormContent(
                 new Label { Text = "Privacy", FontAttributes = FontAttributes.Bold },
                 new Label { Text = "Your records of the year are sent to the tax office and made available in your tax return, to you and your tax agent. They are used to prefill and check your tax return." },
-                DeductionViews.CommandButton("Agree and upload", nameof(UploadPrivacyViewModel.AgreeCommand)));
+                DeductionViews.CommandButton("Agree", nameof(UploadPrivacyViewModel.AgreeCommand)));
         }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using PRIBEZA.App.Utilities;
 using PRIBEZA.App.ViewModels.Deductions.BackupShare.Cloud;
 using PRIBEZA.App.Views.Common;
@@ -6,23 +7,46 @@ using Xamarin.Forms;
 namespace PRIBEZA.App.Views.Deductions.BackupShare.Cloud
 {
     /// <summary>
-    /// The guide to connecting the cloud drive, shown as a modal from the backup screen.
+    /// The guide to connecting the cloud drive.
     /// </summary>
-    public class CloudGuideView : BaseContentPage<CloudGuideViewModel>
+    public abstract class CloudGuideView<TViewModel> : BaseContentPage<TViewModel>
+        where TViewModel : BaseCloudGuideViewModel<TViewModel>
+    {
+        public override FeatureName AnalyticsFeatureName => FeatureName.MyDeductions;
+
+        protected CloudGuideView(Func<Func<Models.AnalyticsContext>, TViewModel> createViewModel)
+        {
+            Title = "Connect cloud drive";
+            BindingContext = ViewModel = createViewModel(AnalyticsContext);
+            Content = DeductionViews.FormContent(
+                new Label { Text = $"Connect {ViewModel.ProviderName} to keep a copy of your records and photos there." },
+                DeductionViews.CommandButton("Connect", nameof(ViewModel.ConnectCommand)),
+                DeductionViews.CommandButton("Done", nameof(ViewModel.DoneCommand)),
+                DeductionViews.CommandButton("Do it later", nameof(ViewModel.DoItLaterCommand)));
+        }
+    }
+
+    /// <summary>
+    /// The guide shown as a modal from the backup screen.
+    /// </summary>
+    public class CloudGuideView : CloudGuideView<CloudGuideViewModel>
     {
         public override string AnalyticsScreenName => "myDeductions Cloud Guide";
 
-        public override FeatureName AnalyticsFeatureName => FeatureName.MyDeductions;
-
-        public CloudGuideView()
+        public CloudGuideView() : base(context => new CloudGuideViewModel(context))
         {
-            Title = "Connect cloud drive";
-            BindingContext = ViewModel = new CloudGuideViewModel(AnalyticsContext);
-            Content = DeductionViews.FormContent(
-                new Label { Text = $"Connect {ViewModel.ProviderName} to keep a copy of your records and photos there." },
-                DeductionViews.CommandButton("Connect", nameof(CloudGuideViewModel.ConnectCommand)),
-                DeductionViews.CommandButton("Done", nameof(CloudGuideViewModel.DoneCommand)),
-                DeductionViews.CommandButton("Do it later", nameof(CloudGuideViewModel.DoItLaterCommand)));
+        }
+    }
+
+    /// <summary>
+    /// The guide shown from the onboarding's cloud backup page.
+    /// </summary>
+    public class OnboardingCloudGuideView : CloudGuideView<OnboardingCloudGuideViewModel>
+    {
+        public override string AnalyticsScreenName => "myDeductions Onboarding Cloud Guide";
+
+        public OnboardingCloudGuideView() : base(context => new OnboardingCloudGuideViewModel(context))
+        {
         }
     }
 }
