@@ -2,12 +2,14 @@ using PRIBEZA.App.Extensions;
 using PRIBEZA.App.Utilities;
 using PRIBEZA.App.ViewModels.Deductions.Options;
 using PRIBEZA.App.Views.Common;
+using PRIBEZA.App.Views.Deductions.UploadedSummaryReports;
 using Xamarin.Forms;
 
 namespace PRIBEZA.App.Views.Deductions.Options
 {
     /// <summary>
-    /// The myDeductions options: which kinds of records the user keeps.
+    /// The myDeductions options: which kinds of records the user keeps, and the summaries of the
+    /// uploads.
     /// </summary>
     public class OptionsView : BaseContentPage<OptionsViewModel>
     {
@@ -20,7 +22,7 @@ namespace PRIBEZA.App.Views.Deductions.Options
             Title = "Options";
             BindingContext = ViewModel = new OptionsViewModel(AnalyticsContext);
             AddToolbarItem(ToolbarItemType.Save, ViewModel.SaveCommand, null, false);
-            Content = CreateContent();
+            Content = CreateContent(new Button { Text = "Uploaded summaries", Command = new Command(async () => await AppNavigation.PushPage(new UploadedSummaryReportsView())) });
         }
 
         /// <summary>
