@@ -7,9 +7,6 @@ using PRIBEZA.App.Data.Interfaces;
 using PRIBEZA.App.Extensions;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.Models.Deductions;
-using PRIBEZA.App.Models.Messages;
-using PRIBEZA.App.Utilities;
-using static PRIBEZA.App.Utilities.ServiceUtilities;
 
 namespace PRIBEZA.App.Managers.Deductions
 {
@@ -17,7 +14,7 @@ namespace PRIBEZA.App.Managers.Deductions
     /// Reads and writes the user's expenses through the registered expense database, and holds the
     /// limits an expense amount or a distance must keep.
     /// </summary>
-    public class GeneralExpenseManager : DatabaseManager<IGeneralExpenseDatabase>
+    public class GeneralExpenseManager : RecordManager<IGeneralExpenseDatabase, GeneralExpenseModel>
     {
         static GeneralExpenseManager _instance;
 
@@ -56,30 +53,9 @@ namespace PRIBEZA.App.Managers.Deductions
 
         public GeneralExpenseModel GetExpense(Guid id) => Database.SelectSingleRow(id);
 
-        /// <summary>
-        /// Stamps the created and modified dates, saves the expense and tells subscribers.
-        /// </summary>
-        public Guid SaveExpense(GeneralExpenseModel expense)
-        {
-            var changeType = expense.PK == Guid.Empty ? RecordChangeType.Create : RecordChangeType.Update;
-            var now = DateUtilities.DateTime.Now;
-            if (changeType == RecordChangeType.Create)
-            {
-                expense.CreatedDate = now;
-            }
+        public Guid SaveExpense(GeneralExpenseModel expense) => Save(expense);
 
-            expense.LastModified = now;
-            expense.PK = Database.InsertOrUpdate(expense);
-            Messenger.Publish(new RecordsUpdatedMessage(expense, changeType, this));
-            return expense.PK;
-        }
-
-        public int DeleteExpense(GeneralExpenseModel expense)
-        {
-            var result = Database.DeleteSingleRow(expense.PK);
-            Messenger.Publish(new RecordsUpdatedMessage(expense, RecordChangeType.Delete, this));
-            return result;
-        }
+        public int DeleteExpense(GeneralExpenseModel expense) => Delete(expense);
 
         #endregion
 

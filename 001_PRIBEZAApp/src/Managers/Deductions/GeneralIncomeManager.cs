@@ -5,16 +5,13 @@ using PRIBEZA.App.Data;
 using PRIBEZA.App.Data.Interfaces;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.Models.Deductions;
-using PRIBEZA.App.Models.Messages;
-using PRIBEZA.App.Utilities;
-using static PRIBEZA.App.Utilities.ServiceUtilities;
 
 namespace PRIBEZA.App.Managers.Deductions
 {
     /// <summary>
     /// Reads and writes the user's business income through the registered income database.
     /// </summary>
-    public class GeneralIncomeManager : DatabaseManager<IGeneralIncomeDatabase>
+    public class GeneralIncomeManager : RecordManager<IGeneralIncomeDatabase, GeneralIncomeModel>
     {
         static GeneralIncomeManager _instance;
 
@@ -28,30 +25,9 @@ namespace PRIBEZA.App.Managers.Deductions
 
         public GeneralIncomeModel GetIncome(Guid id) => Database.SelectSingleRow(id);
 
-        /// <summary>
-        /// Stamps the created and modified dates, saves the income and tells subscribers.
-        /// </summary>
-        public Guid SaveIncome(GeneralIncomeModel income)
-        {
-            var changeType = income.PK == Guid.Empty ? RecordChangeType.Create : RecordChangeType.Update;
-            var now = DateUtilities.DateTime.Now;
-            if (changeType == RecordChangeType.Create)
-            {
-                income.CreatedDate = now;
-            }
+        public Guid SaveIncome(GeneralIncomeModel income) => Save(income);
 
-            income.LastModified = now;
-            income.PK = Database.InsertOrUpdate(income);
-            Messenger.Publish(new RecordsUpdatedMessage(income, changeType, this));
-            return income.PK;
-        }
-
-        public int DeleteIncome(GeneralIncomeModel income)
-        {
-            var result = Database.DeleteSingleRow(income.PK);
-            Messenger.Publish(new RecordsUpdatedMessage(income, RecordChangeType.Delete, this));
-            return result;
-        }
+        public int DeleteIncome(GeneralIncomeModel income) => Delete(income);
 
         #endregion
 

@@ -4,9 +4,6 @@ using System.Linq;
 using PRIBEZA.App.Data;
 using PRIBEZA.App.Data.Interfaces;
 using PRIBEZA.App.Models.Deductions;
-using PRIBEZA.App.Models.Messages;
-using PRIBEZA.App.Utilities;
-using static PRIBEZA.App.Utilities.ServiceUtilities;
 
 namespace PRIBEZA.App.Managers.Deductions
 {
@@ -14,7 +11,7 @@ namespace PRIBEZA.App.Managers.Deductions
     /// Reads and writes the user's trips through the registered trip database. A financial year of
     /// 0 covers every year.
     /// </summary>
-    public class TripManager : DatabaseManager<ITripDatabase>
+    public class TripManager : RecordManager<ITripDatabase, TripModel>
     {
         static TripManager _instance;
 
@@ -28,31 +25,9 @@ namespace PRIBEZA.App.Managers.Deductions
 
         public TripModel GetTrip(Guid id) => Database.SelectSingleRow(id);
 
-        /// <summary>
-        /// Stamps the created and modified dates, saves the trip (a new one gets its key written
-        /// back) and tells subscribers.
-        /// </summary>
-        public Guid SaveTrip(TripModel trip)
-        {
-            var changeType = trip.PK == Guid.Empty ? RecordChangeType.Create : RecordChangeType.Update;
-            var now = DateUtilities.DateTime.Now;
-            if (changeType == RecordChangeType.Create || trip.CreatedDate == default)
-            {
-                trip.CreatedDate = now;
-            }
+        public Guid SaveTrip(TripModel trip) => Save(trip);
 
-            trip.LastModified = now;
-            trip.PK = Database.InsertOrUpdate(trip);
-            Messenger.Publish(new RecordsUpdatedMessage(trip, changeType, this));
-            return trip.PK;
-        }
-
-        public int DeleteTrip(TripModel trip)
-        {
-            var result = Database.DeleteSingleRow(trip.PK);
-            Messenger.Publish(new RecordsUpdatedMessage(trip, RecordChangeType.Delete, this));
-            return result;
-        }
+        public int DeleteTrip(TripModel trip) => Delete(trip);
 
         /// <summary>
         /// Marks the saved trip as a favourite or not.

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using PRIBEZA.App.Data.Interfaces;
 using PRIBEZA.App.Models.Deductions;
-using PRIBEZA.App.Models.Messages;
-using PRIBEZA.App.Utilities;
-using static PRIBEZA.App.Utilities.ServiceUtilities;
 
 namespace PRIBEZA.App.Managers.Deductions
 {
@@ -13,7 +10,7 @@ namespace PRIBEZA.App.Managers.Deductions
     /// Reads and writes the vehicle logbooks. A logbook with no finish date is open; the year
     /// queries cover the logbooks that can apply to the financial year.
     /// </summary>
-    public class VehicleLogbookManager : DatabaseManager<IVehicleLogbookDatabase>
+    public class VehicleLogbookManager : RecordManager<IVehicleLogbookDatabase, VehicleLogbookModel>
     {
         static VehicleLogbookManager _instance;
 
@@ -27,31 +24,9 @@ namespace PRIBEZA.App.Managers.Deductions
 
         public VehicleLogbookModel GetVehicleLogbook(Guid id) => Database.SelectSingleRow(id);
 
-        /// <summary>
-        /// Stamps the created and modified dates, saves the logbook (a new one gets its key written
-        /// back) and tells subscribers.
-        /// </summary>
-        public Guid SaveVehicleLogbook(VehicleLogbookModel logbook)
-        {
-            var changeType = logbook.PK == Guid.Empty ? RecordChangeType.Create : RecordChangeType.Update;
-            var now = DateUtilities.DateTime.Now;
-            if (changeType == RecordChangeType.Create || logbook.CreatedDate == default)
-            {
-                logbook.CreatedDate = now;
-            }
+        public Guid SaveVehicleLogbook(VehicleLogbookModel logbook) => Save(logbook);
 
-            logbook.LastModified = now;
-            logbook.PK = Database.InsertOrUpdate(logbook);
-            Messenger.Publish(new RecordsUpdatedMessage(logbook, changeType, this));
-            return logbook.PK;
-        }
-
-        public int DeleteLogbook(VehicleLogbookModel logbook)
-        {
-            var result = Database.DeleteSingleRow(logbook.PK);
-            Messenger.Publish(new RecordsUpdatedMessage(logbook, RecordChangeType.Delete, this));
-            return result;
-        }
+        public int DeleteLogbook(VehicleLogbookModel logbook) => Delete(logbook);
 
         /// <summary>
         /// Works out the closed logbook's use percentages from its odometer trips over the distance

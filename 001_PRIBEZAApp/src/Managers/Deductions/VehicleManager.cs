@@ -4,16 +4,14 @@ using System.Linq;
 using PRIBEZA.App.Common;
 using PRIBEZA.App.Data.Interfaces;
 using PRIBEZA.App.Models.Deductions;
-using PRIBEZA.App.Models.Messages;
 using PRIBEZA.App.Utilities;
-using static PRIBEZA.App.Utilities.ServiceUtilities;
 
 namespace PRIBEZA.App.Managers.Deductions
 {
     /// <summary>
     /// Reads and writes the user's vehicles, and holds the cents-per-kilometre distance rule.
     /// </summary>
-    public class VehicleManager : DatabaseManager<IVehicleDatabase>
+    public class VehicleManager : RecordManager<IVehicleDatabase, VehicleModel>
     {
         static VehicleManager _instance;
 
@@ -33,26 +31,16 @@ namespace PRIBEZA.App.Managers.Deductions
         public VehicleModel GetVehicle(Guid id) => Database.SelectSingleRow(id);
 
         /// <summary>
-        /// Stamps the added, created and modified dates, saves the vehicle (a new one gets its key
-        /// written back) and tells subscribers.
+        /// Saves the vehicle; one not yet added is added now.
         /// </summary>
         public Guid SaveVehicle(VehicleModel vehicle)
         {
-            var changeType = vehicle.PK == Guid.Empty ? RecordChangeType.Create : RecordChangeType.Update;
-            var now = DateUtilities.DateTime.Now;
-            if (changeType == RecordChangeType.Create)
+            if (vehicle.VehicleAddedDate == default)
             {
-                vehicle.CreatedDate = now;
-                if (vehicle.VehicleAddedDate == default)
-                {
-                    vehicle.VehicleAddedDate = now;
-                }
+                vehicle.VehicleAddedDate = DateUtilities.DateTime.Now;
             }
 
-            vehicle.LastModified = now;
-            vehicle.PK = Database.InsertOrUpdate(vehicle);
-            Messenger.Publish(new RecordsUpdatedMessage(vehicle, changeType, this));
-            return vehicle.PK;
+            return Save(vehicle);
         }
 
         /// <summary>

@@ -9,7 +9,7 @@ namespace PRIBEZA.App.Models.Deductions
     /// <summary>
     /// An expense row in the user database (table GeneralExpenseModel). Date is stored as ticks.
     /// </summary>
-    public class GeneralExpenseModel : IBaseDatabaseTable<Guid>
+    public class GeneralExpenseModel : IRecordModel
     {
         [PrimaryKey, AutoIncrement, Column("_id"), Unique]
         public Guid PK { get; set; }

@@ -8,7 +8,7 @@ namespace PRIBEZA.App.Models.Deductions
     /// An income row in the user database (table GeneralIncomeModel). TransactionDate is stored as
     /// ticks.
     /// </summary>
-    public class GeneralIncomeModel : IBaseDatabaseTable<Guid>
+    public class GeneralIncomeModel : IRecordModel
     {
         [PrimaryKey, AutoIncrement, Column("_id"), Unique]
         public Guid PK { get; set; }

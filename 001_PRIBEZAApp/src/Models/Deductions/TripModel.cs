@@ -8,7 +8,7 @@ namespace PRIBEZA.App.Models.Deductions
     /// <summary>
     /// A trip row in the user database (table TripModel). Dates are stored as ticks.
     /// </summary>
-    public class TripModel : IBaseDatabaseTable<Guid>
+    public class TripModel : IRecordModel
     {
         /// <summary>
         /// The use a trip is recorded for; stored as its number in TripType.

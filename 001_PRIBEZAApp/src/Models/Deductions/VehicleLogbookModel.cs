@@ -8,7 +8,7 @@ namespace PRIBEZA.App.Models.Deductions
     /// A vehicle logbook row in the user database (table VehicleLogbookModel). A logbook with no
     /// LogbookFinishDate is open.
     /// </summary>
-    public class VehicleLogbookModel : IBaseDatabaseTable<Guid>
+    public class VehicleLogbookModel : IRecordModel
     {
         /// <summary>
         /// How the logbook was started; stored as its number in LogbookRecordType.

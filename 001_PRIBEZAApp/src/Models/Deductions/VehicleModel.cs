@@ -7,7 +7,7 @@ namespace PRIBEZA.App.Models.Deductions
     /// <summary>
     /// A vehicle row in the user database (table VehicleModel).
     /// </summary>
-    public class VehicleModel : IBaseDatabaseTable<Guid>
+    public class VehicleModel : IRecordModel
     {
         [PrimaryKey, AutoIncrement, Column("_id"), Unique]
         public Guid PK { get; set; }

@@ -18,20 +18,13 @@ namespace PRIBEZA.App.ViewModels.Deductions.Expense
     /// claim total, the completed expenses grouped by month or by category, and rows for the
     /// incomplete and the completely private expenses. Each row opens its list.
     /// </summary>
-    public class GeneralExpenseSummaryViewModel : BaseViewModel<GeneralExpenseSummaryViewModel>
+    public class GeneralExpenseSummaryViewModel : BaseSummaryViewModel<GeneralExpenseSummaryViewModel>
     {
-        private const string CompleteIdentifier = "Complete";
-        private const string IncompleteIdentifier = "Incomplete";
-        private const string PrivateIdentifier = "Private";
-
         private readonly List<ClientType> _clientTypes;
         private string _expenseTotal;
-        private int _groupByIndex;
-        private List<ListItemTemplateModel> _listItems;
 
-        public GeneralExpenseSummaryViewModel(Func<AnalyticsContext> analyticsContext, ClientType clientType) : base(analyticsContext)
+        public GeneralExpenseSummaryViewModel(Func<AnalyticsContext> analyticsContext, ClientType clientType) : base(analyticsContext, clientType)
         {
-            ClientType = clientType;
             // Employee and general expenses are shown together, as in the expense lists.
             _clientTypes = clientType == ClientType.SoleTrader
                 ? new List<ClientType> { ClientType.SoleTrader }
@@ -40,12 +33,6 @@ namespace PRIBEZA.App.ViewModels.Deductions.Expense
 
         #region Properties
 
-        public ClientType ClientType { get; }
-
-        public int FinancialYear => Configuration.Settings.SelectedFinancialYear;
-
-        public string FinancialYearText => FinancialYear.ToFinancialYearText(FinancialYearFormat.Long);
-
         public string ExpenseTotal
         {
             get => _expenseTotal;
@@ -53,28 +40,6 @@ namespace PRIBEZA.App.ViewModels.Deductions.Expense
         }
 
         public List<string> GroupByOptions { get; } = new List<string> { "By month", "By category" };
-
-        /// <summary>
-        /// 0 groups the completed expenses by month, 1 by category.
-        /// </summary>
-        public int GroupByIndex
-        {
-            get => _groupByIndex;
-            set
-            {
-                if (SetProperty(ref _groupByIndex, value))
-                {
-                    DataStale = true;
-                    InitialiseData();
-                }
-            }
-        }
-
-        public List<ListItemTemplateModel> ListItems
-        {
-            get => _listItems;
-            set => SetProperty(ref _listItems, value);
-        }
 
         #endregion
 
@@ -135,40 +100,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.Expense
             return true;
         }
 
-        private ListItemTemplateModel CreateItem(string title, string displayValue, GeneralSummaryListItemModel.GeneralSummaryGroupType groupType, string groupFilter)
-        {
-            return new ListItemTemplateModel
-            {
-                Title = title,
-                DisplayValue = displayValue,
-                ShowChevron = true,
-                Tapped = async () => await AppNavigation.PushPage(new GeneralExpenseSummaryListView(new GeneralSummaryListItemModel
-                {
-                    FinancialYear = FinancialYear,
-                    GroupType = groupType,
-                    GroupFilter = groupFilter,
-                    ClientType = ClientType,
-                    DataChangedCompletionHandler = () => DataStale = true
-                }))
-            };
-        }
-
-        /// <summary>
-        /// Runs after a new expense is saved: reloads the summary and closes the form.
-        /// </summary>
-        private async void OnDataChanged()
-        {
-            try
-            {
-                DataStale = true;
-                InitialiseData();
-                await AppNavigation.PopCurrentPage();
-            }
-            catch (Exception ex)
-            {
-                ServiceUtilities.Logging.LogError(ex);
-            }
-        }
+        protected override Page CreateListView(GeneralSummaryListItemModel model) => new GeneralExpenseSummaryListView(model);
 
         #endregion
     }

@@ -1,18 +1,14 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using FluentValidation;
-using PRIBEZA.App.Common;
 using PRIBEZA.App.Extensions;
 using PRIBEZA.App.Managers.Deductions;
 using PRIBEZA.App.Messages;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.Models.Deductions;
-using PRIBEZA.App.Services;
-using PRIBEZA.App.Services.Interfaces;
 using PRIBEZA.App.Utilities;
 using PRIBEZA.App.Validations;
 using PRIBEZA.App.Validations.Deductions;
@@ -27,17 +23,15 @@ namespace PRIBEZA.App.ViewModels.Deductions.Expense
     /// pickers and a receipt photo. An expense may be saved incomplete; the rules only stop values
     /// that cannot be stored.
     /// </summary>
-    public class GeneralExpenseViewModel : BaseViewModel<GeneralExpenseViewModel>
+    public class GeneralExpenseViewModel : BaseRecordFormViewModel<GeneralExpenseViewModel>
     {
-        private readonly GeneralExpenseListItemModel _listItemModel;
         private readonly GeneralExpenseModel _expense;
         private readonly TinyMessageSubscriptionToken _typeUpdatedToken;
         private bool _gstIncluded;
-        private string _photoPath;
 
         public GeneralExpenseViewModel(Func<AnalyticsContext> analyticsContext, GeneralExpenseListItemModel listItemModel) : base(analyticsContext)
         {
-            _listItemModel = listItemModel;
+            DataChangedCompletionHandler = listItemModel.DataChangedCompletionHandler;
             _expense = listItemModel.GeneralExpenseID.HasValue
                 ? GeneralExpenseManager.Instance.GetExpense(listItemModel.GeneralExpenseID.Value)
                 : new GeneralExpenseModel { Date = DateUtilities.DateTime.Now.Date, ClientType = listItemModel.ClientType };
@@ -48,7 +42,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.Expense
             ClaimAmount = new ValidatableObject<GeneralExpenseViewModel, string>(this, nameof(ClaimAmount), _expense.ClaimAmount?.ToString("0.00"));
             GstAmount = new ValidatableObject<GeneralExpenseViewModel, string>(this, nameof(GstAmount), _expense.GstAmount?.ToString("0.00"));
             _gstIncluded = _expense.GstIncluded;
-            _photoPath = _expense.PhotoPath;
+            PhotoPath = _expense.PhotoPath;
 
             SelectionModel = new GeneralExpenseTypeSelectionModel
             {
@@ -143,8 +137,6 @@ namespace PRIBEZA.App.ViewModels.Deductions.Expense
             }
         }
 
-        public string PhotoText => string.IsNullOrEmpty(_photoPath) ? "Add receipt photo" : "View receipt photo";
-
         /// <summary>
         /// The client type the chosen category belongs to; with no category it is the one the form
         /// was opened for.
@@ -165,50 +157,13 @@ namespace PRIBEZA.App.ViewModels.Deductions.Expense
             await AppNavigation.PushPage(new GeneralExpenseTypeSelectionView(SelectionModel));
         });
 
-        public ICommand PhotoCommand => new Command(async () => await HandlePhoto());
-
         public ICommand SaveCommand => new Command(async () => await Save());
 
-        public ICommand DeleteCommand => new Command(async () => await Delete());
-
-        public ICommand CancelCommand => new Command(async () => await Close(false));
+        public ICommand DeleteCommand => new Command(async () => await Delete("expense", () => GeneralExpenseManager.Instance.DeleteExpense(_expense)));
 
         #endregion
 
         #region Methods
-
-        private async Task HandlePhoto()
-        {
-            try
-            {
-                var photoService = ServiceContainer.Resolve<IPhotoService>();
-                if (!string.IsNullOrEmpty(_photoPath))
-                {
-                    photoService.DisplayPhoto(Path.Combine(StoragePaths.MyDeductionsPhotoPath, _photoPath), () =>
-                    {
-                        SetPhoto(null);
-                        return Task.FromResult(true);
-                    });
-                    return;
-                }
-
-                var fileName = $"{Guid.NewGuid()}.jpg";
-                if (await photoService.ChoosePhoto(Path.Combine(StoragePaths.MyDeductionsPhotoPath, fileName), true) == PhotoResult.Saved)
-                {
-                    SetPhoto(fileName);
-                }
-            }
-            catch (Exception ex)
-            {
-                ServiceUtilities.Logging.LogError(ex);
-            }
-        }
-
-        private void SetPhoto(string fileName)
-        {
-            _photoPath = fileName;
-            TriggerPropertyChanged(nameof(PhotoText));
-        }
 
         /// <summary>
         /// Validates the form and, when every field holds a storable value, saves the expense.
@@ -229,41 +184,18 @@ namespace PRIBEZA.App.ViewModels.Deductions.Expense
             _expense.ClaimAmount = ToAmount(ClaimAmount.Value);
             _expense.GstIncluded = GstIncluded;
             _expense.GstAmount = GstIncluded ? ToAmount(GstAmount.Value) : null;
-            _expense.PhotoPath = _photoPath;
+            _expense.PhotoPath = PhotoPath;
 
             GeneralExpenseManager.Instance.SaveExpense(_expense);
             await Close(true);
             return true;
         }
 
-        private async Task Delete()
-        {
-            if (!await ServiceUtilities.Dialog.ShowMessageDialog("Delete expense", "Do you want to delete this expense?", "Delete", "Cancel"))
-            {
-                return;
-            }
-
-            GeneralExpenseManager.Instance.DeleteExpense(_expense);
-            await Close(true);
-        }
-
-        /// <summary>
-        /// After a change the opener's handler closes the form; otherwise the form closes itself.
-        /// </summary>
-        private async Task Close(bool changed)
+        protected override Task Close(bool changed)
         {
             ServiceUtilities.Messenger.Unsubscribe<GeneralExpenseTypeUpdatedMessage>(_typeUpdatedToken);
-            if (changed && _listItemModel.DataChangedCompletionHandler != null)
-            {
-                _listItemModel.DataChangedCompletionHandler();
-                return;
-            }
-
-            await AppNavigation.PopCurrentPage();
+            return base.Close(changed);
         }
-
-        private static decimal? ToAmount(string value) =>
-            string.IsNullOrWhiteSpace(value) ? (decimal?)null : value.StringToDecimal();
 
         #endregion
     }

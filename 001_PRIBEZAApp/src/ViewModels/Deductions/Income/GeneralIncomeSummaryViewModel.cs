@@ -16,34 +16,20 @@ namespace PRIBEZA.App.ViewModels.Deductions.Income
     /// The business income summary of the selected financial year: the completed total, the
     /// completed income by month and a row for the incomplete income. Each row opens its list.
     /// </summary>
-    public class GeneralIncomeSummaryViewModel : BaseViewModel<GeneralIncomeSummaryViewModel>
+    public class GeneralIncomeSummaryViewModel : BaseSummaryViewModel<GeneralIncomeSummaryViewModel>
     {
-        private const string CompleteIdentifier = "Complete";
-        private const string IncompleteIdentifier = "Incomplete";
-
         private string _incomeTotal;
-        private List<ListItemTemplateModel> _listItems;
 
-        public GeneralIncomeSummaryViewModel(Func<AnalyticsContext> analyticsContext) : base(analyticsContext)
+        public GeneralIncomeSummaryViewModel(Func<AnalyticsContext> analyticsContext) : base(analyticsContext, ClientType.SoleTrader)
         {
         }
 
         #region Properties
 
-        public int FinancialYear => Configuration.Settings.SelectedFinancialYear;
-
-        public string FinancialYearText => FinancialYear.ToFinancialYearText(FinancialYearFormat.Long);
-
         public string IncomeTotal
         {
             get => _incomeTotal;
             set => SetProperty(ref _incomeTotal, value);
-        }
-
-        public List<ListItemTemplateModel> ListItems
-        {
-            get => _listItems;
-            set => SetProperty(ref _listItems, value);
         }
 
         #endregion
@@ -88,40 +74,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.Income
             return true;
         }
 
-        private ListItemTemplateModel CreateItem(string title, string displayValue, GeneralSummaryListItemModel.GeneralSummaryGroupType groupType, string groupFilter)
-        {
-            return new ListItemTemplateModel
-            {
-                Title = title,
-                DisplayValue = displayValue,
-                ShowChevron = true,
-                Tapped = async () => await AppNavigation.PushPage(new GeneralIncomeSummaryListView(new GeneralSummaryListItemModel
-                {
-                    FinancialYear = FinancialYear,
-                    GroupType = groupType,
-                    GroupFilter = groupFilter,
-                    ClientType = ClientType.SoleTrader,
-                    DataChangedCompletionHandler = () => DataStale = true
-                }))
-            };
-        }
-
-        /// <summary>
-        /// Runs after new income is saved: reloads the summary and closes the form.
-        /// </summary>
-        private async void OnDataChanged()
-        {
-            try
-            {
-                DataStale = true;
-                InitialiseData();
-                await AppNavigation.PopCurrentPage();
-            }
-            catch (Exception ex)
-            {
-                ServiceUtilities.Logging.LogError(ex);
-            }
-        }
+        protected override Page CreateListView(GeneralSummaryListItemModel model) => new GeneralIncomeSummaryListView(model);
 
         #endregion
     }

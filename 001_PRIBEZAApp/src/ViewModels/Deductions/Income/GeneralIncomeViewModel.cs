@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
@@ -10,8 +9,6 @@ using PRIBEZA.App.Extensions;
 using PRIBEZA.App.Managers.Deductions;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.Models.Deductions;
-using PRIBEZA.App.Services;
-using PRIBEZA.App.Services.Interfaces;
 using PRIBEZA.App.Utilities;
 using PRIBEZA.App.Validations;
 using PRIBEZA.App.Validations.Deductions;
@@ -24,17 +21,15 @@ namespace PRIBEZA.App.ViewModels.Deductions.Income
     /// a receipt photo. Income may be saved incomplete; the rules only stop values that cannot be
     /// stored.
     /// </summary>
-    public class GeneralIncomeViewModel : BaseViewModel<GeneralIncomeViewModel>
+    public class GeneralIncomeViewModel : BaseRecordFormViewModel<GeneralIncomeViewModel>
     {
-        private readonly GeneralIncomeListItemModel _listItemModel;
         private readonly GeneralIncomeModel _income;
         private bool _gstIncluded;
         private int _paymentMethodIndex;
-        private string _photoPath;
 
         public GeneralIncomeViewModel(Func<AnalyticsContext> analyticsContext, GeneralIncomeListItemModel listItemModel) : base(analyticsContext)
         {
-            _listItemModel = listItemModel;
+            DataChangedCompletionHandler = listItemModel.DataChangedCompletionHandler;
             _income = listItemModel.GeneralIncomeID.HasValue
                 ? GeneralIncomeManager.Instance.GetIncome(listItemModel.GeneralIncomeID.Value)
                 : new GeneralIncomeModel { TransactionDate = DateUtilities.DateTime.Now.Date };
@@ -44,7 +39,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.Income
             GstAmount = new ValidatableObject<GeneralIncomeViewModel, string>(this, nameof(GstAmount), _income.GstAmount?.ToString("0.00"));
             Description = new ValidatableObject<GeneralIncomeViewModel, string>(this, nameof(Description), _income.Description);
             _gstIncluded = _income.GstIncluded;
-            _photoPath = _income.PhotoPath;
+            PhotoPath = _income.PhotoPath;
             _paymentMethodIndex = Array.IndexOf(PaymentMethodManager.IncomePaymentMethods, (PaymentMethod)_income.PaymentMethod);
 
             RuleFor(x => x.TransactionDate).MustBeValidDateForClientType(x => ClientType.SoleTrader)
@@ -102,56 +97,17 @@ namespace PRIBEZA.App.ViewModels.Deductions.Income
             set => SetProperty(ref _paymentMethodIndex, value);
         }
 
-        public string PhotoText => string.IsNullOrEmpty(_photoPath) ? "Add receipt photo" : "View receipt photo";
-
         #endregion
 
         #region Commands
 
-        public ICommand PhotoCommand => new Command(async () => await HandlePhoto());
-
         public ICommand SaveCommand => new Command(async () => await Save());
 
-        public ICommand DeleteCommand => new Command(async () => await Delete());
-
-        public ICommand CancelCommand => new Command(async () => await Close(false));
+        public ICommand DeleteCommand => new Command(async () => await Delete("income", () => GeneralIncomeManager.Instance.DeleteIncome(_income)));
 
         #endregion
 
         #region Methods
-
-        private async Task HandlePhoto()
-        {
-            try
-            {
-                var photoService = ServiceContainer.Resolve<IPhotoService>();
-                if (!string.IsNullOrEmpty(_photoPath))
-                {
-                    photoService.DisplayPhoto(Path.Combine(StoragePaths.MyDeductionsPhotoPath, _photoPath), () =>
-                    {
-                        SetPhoto(null);
-                        return Task.FromResult(true);
-                    });
-                    return;
-                }
-
-                var fileName = $"{Guid.NewGuid()}.jpg";
-                if (await photoService.ChoosePhoto(Path.Combine(StoragePaths.MyDeductionsPhotoPath, fileName), true) == PhotoResult.Saved)
-                {
-                    SetPhoto(fileName);
-                }
-            }
-            catch (Exception ex)
-            {
-                ServiceUtilities.Logging.LogError(ex);
-            }
-        }
-
-        private void SetPhoto(string fileName)
-        {
-            _photoPath = fileName;
-            TriggerPropertyChanged(nameof(PhotoText));
-        }
 
         /// <summary>
         /// Validates the form and, when every field holds a storable value, saves the income.
@@ -169,40 +125,12 @@ namespace PRIBEZA.App.ViewModels.Deductions.Income
             _income.GstAmount = GstIncluded ? ToAmount(GstAmount.Value) : null;
             _income.Description = Description.Value?.Trim();
             _income.PaymentMethod = PaymentMethodIndex >= 0 ? (int)PaymentMethodManager.IncomePaymentMethods[PaymentMethodIndex] : 0;
-            _income.PhotoPath = _photoPath;
+            _income.PhotoPath = PhotoPath;
 
             GeneralIncomeManager.Instance.SaveIncome(_income);
             await Close(true);
             return true;
         }
-
-        private async Task Delete()
-        {
-            if (!await ServiceUtilities.Dialog.ShowMessageDialog("Delete income", "Do you want to delete this income?", "Delete", "Cancel"))
-            {
-                return;
-            }
-
-            GeneralIncomeManager.Instance.DeleteIncome(_income);
-            await Close(true);
-        }
-
-        /// <summary>
-        /// After a change the opener's handler closes the form; otherwise the form closes itself.
-        /// </summary>
-        private async Task Close(bool changed)
-        {
-            if (changed && _listItemModel.DataChangedCompletionHandler != null)
-            {
-                _listItemModel.DataChangedCompletionHandler();
-                return;
-            }
-
-            await AppNavigation.PopCurrentPage();
-        }
-
-        private static decimal? ToAmount(string value) =>
-            string.IsNullOrWhiteSpace(value) ? (decimal?)null : value.StringToDecimal();
 
         #endregion
     }

@@ -8,6 +8,7 @@ using PRIBEZA.App.Models;
 using PRIBEZA.App.Models.Deductions;
 using PRIBEZA.App.Utilities;
 using PRIBEZA.App.Views.Deductions.Trip;
+using Xamarin.Forms;
 
 namespace PRIBEZA.App.ViewModels.Deductions.Trip
 {
@@ -16,31 +17,18 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
     /// completed distance, the completed trips grouped by month, use, method or vehicle, and rows
     /// for the incomplete and the private trips. Each row opens its list.
     /// </summary>
-    public class TripSummaryViewModel : BaseViewModel<TripSummaryViewModel>
+    public class TripSummaryViewModel : BaseSummaryViewModel<TripSummaryViewModel>
     {
-        private const string CompleteIdentifier = "Complete";
-        private const string IncompleteIdentifier = "Incomplete";
-        private const string PrivateIdentifier = "Private";
-
         private string _distanceTotal;
-        private int _groupByIndex;
-        private List<ListItemTemplateModel> _listItems;
 
-        public TripSummaryViewModel(Func<AnalyticsContext> analyticsContext, ClientType clientType) : base(analyticsContext)
+        public TripSummaryViewModel(Func<AnalyticsContext> analyticsContext, ClientType clientType) : base(analyticsContext, clientType)
         {
-            ClientType = clientType;
             TripTypes = clientType == ClientType.SoleTrader ? Values.Deductions.SoleTraderTripTypes : Values.Deductions.EmployeeTripTypes;
         }
 
         #region Properties
 
-        public ClientType ClientType { get; }
-
         public List<TripModel.TripUseType> TripTypes { get; }
-
-        public int FinancialYear => Configuration.Settings.SelectedFinancialYear;
-
-        public string FinancialYearText => FinancialYear.ToFinancialYearText(FinancialYearFormat.Long);
 
         public string DistanceTotal
         {
@@ -49,28 +37,6 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
         }
 
         public List<string> GroupByOptions { get; } = new List<string> { "By month", "By use", "By method", "By vehicle" };
-
-        /// <summary>
-        /// 0 groups the completed trips by month, 1 by use, 2 by method, 3 by vehicle.
-        /// </summary>
-        public int GroupByIndex
-        {
-            get => _groupByIndex;
-            set
-            {
-                if (SetProperty(ref _groupByIndex, value))
-                {
-                    DataStale = true;
-                    InitialiseData();
-                }
-            }
-        }
-
-        public List<ListItemTemplateModel> ListItems
-        {
-            get => _listItems;
-            set => SetProperty(ref _listItems, value);
-        }
 
         #endregion
 
@@ -127,24 +93,10 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
             return true;
         }
 
-        private ListItemTemplateModel CreateItem(string title, string displayValue, GeneralSummaryListItemModel.GeneralSummaryGroupType groupType, string groupFilter)
+        protected override Page CreateListView(GeneralSummaryListItemModel model)
         {
-            return new ListItemTemplateModel
-            {
-                Title = title,
-                DisplayValue = displayValue,
-                ShowChevron = true,
-                Template = ListItemTemplateModel.ItemTemplate.Trip,
-                Tapped = async () => await AppNavigation.PushPage(new TripSummaryListView(new GeneralSummaryListItemModel
-                {
-                    FinancialYear = FinancialYear,
-                    GroupType = groupType,
-                    GroupFilter = groupFilter,
-                    TripTypes = TripTypes,
-                    ClientType = ClientType,
-                    DataChangedCompletionHandler = () => DataStale = true
-                }))
-            };
+            model.TripTypes = TripTypes;
+            return new TripSummaryListView(model);
         }
 
         #endregion
