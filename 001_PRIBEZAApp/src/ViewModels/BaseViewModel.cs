@@ -1,4 +1,5 @@
 using PRIBEZA.App.Contracts;
+using PRIBEZA.App.Extensions;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.Utilities;
 using FluentValidation;
@@ -128,6 +129,51 @@ namespace PRIBEZA.App.ViewModels
             finally
             {
                 await ServiceUtilities.Dialog.HideProgressOverlay();
+            }
+        }
+
+        /// <summary>
+        /// Loads stale data from the services: offline, the offline message is shown (the data
+        /// stays stale when there is a retry); a failure shows its error message.
+        /// </summary>
+        protected async Task<bool> LoadServiceDataAsync(Func<Task> load, ICommand retryCommand, DataInitialisationOptions options)
+        {
+            if (IsBusy)
+            {
+                return false;
+            }
+
+            try
+            {
+                IsBusy = true;
+
+                if (!DataStale)
+                {
+                    return true;
+                }
+
+                if (!options.SkipNetworkChecks() && !HttpUtilities.IsConnected())
+                {
+                    DataStale = retryCommand != null;
+                    await ServiceUtilities.Dialog.HideProgressOverlay();
+                    await Managers.ErrorMessageManager.DisplayOfflineMessage(retryCommand, options);
+                    return false;
+                }
+
+                DataStale = false;
+                await load();
+                await ServiceUtilities.Dialog.HideProgressOverlay();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                await ServiceUtilities.Dialog.HideProgressOverlay();
+                await Managers.ErrorMessageManager.DisplayErrorMessage(ex, options);
+                return false;
+            }
+            finally
+            {
+                IsBusy = false;
             }
         }
 

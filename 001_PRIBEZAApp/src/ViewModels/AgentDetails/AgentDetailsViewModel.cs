@@ -6,7 +6,6 @@ using System.Windows.Input;
 using PRIBEZA.App.Common;
 using PRIBEZA.App.Contracts;
 using PRIBEZA.App.Extensions;
-using PRIBEZA.App.Managers;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.Models.Services;
 using PRIBEZA.App.ServiceClient.Interfaces;
@@ -80,46 +79,8 @@ namespace PRIBEZA.App.ViewModels.AgentDetails
             await AppNavigation.OpenInAppBrowser(Links.PRIBEZA.OnlineServices.Home);
         });
 
-        public override async Task<bool> InitialiseDataAsync(ICommand retryCommand = null, DataInitialisationOptions options = DataInitialisationOptions.None)
-        {
-            if (IsBusy)
-            {
-                return false;
-            }
-
-            try
-            {
-                IsBusy = true;
-
-                if (!DataStale)
-                {
-                    return true;
-                }
-
-                if (!options.SkipNetworkChecks() && !HttpUtilities.IsConnected())
-                {
-                    DataStale = retryCommand != null;
-                    await ServiceUtilities.Dialog.HideProgressOverlay();
-                    await ErrorMessageManager.DisplayOfflineMessage(retryCommand, options);
-                    return false;
-                }
-
-                DataStale = false;
-                await LoadAsync();
-                await ServiceUtilities.Dialog.HideProgressOverlay();
-                return true;
-            }
-            catch (Exception ex)
-            {
-                await ServiceUtilities.Dialog.HideProgressOverlay();
-                await ErrorMessageManager.DisplayErrorMessage(ex, options);
-                return false;
-            }
-            finally
-            {
-                IsBusy = false;
-            }
-        }
+        public override Task<bool> InitialiseDataAsync(ICommand retryCommand = null, DataInitialisationOptions options = DataInitialisationOptions.None) =>
+            LoadServiceDataAsync(LoadAsync, retryCommand, options);
 
         /// <summary>
         /// Reads the agents linked to the user, the communications delegated to them, and the

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using PRIBEZA.App.Contracts;
 using PRIBEZA.App.Extensions;
-using PRIBEZA.App.Managers;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.Models.Services;
 using PRIBEZA.App.ServiceClient.Interfaces;
@@ -32,70 +31,40 @@ namespace PRIBEZA.App.ViewModels.Details
 
         public List<TitleValueItem<string>> BankAccounts { get; private set; } = new List<TitleValueItem<string>>();
 
-        public override async Task<bool> InitialiseDataAsync(ICommand retryCommand = null, DataInitialisationOptions options = DataInitialisationOptions.None)
+        public override Task<bool> InitialiseDataAsync(ICommand retryCommand = null, DataInitialisationOptions options = DataInitialisationOptions.None) =>
+            LoadServiceDataAsync(LoadAsync, retryCommand, options);
+
+        /// <summary>
+        /// Reads the user's name, date of birth, addresses and bank accounts.
+        /// </summary>
+        private async Task LoadAsync()
         {
-            if (IsBusy)
-            {
-                return false;
-            }
+            var client = ServiceContainer.Resolve<IDetailsServiceClient>();
 
-            try
-            {
-                IsBusy = true;
+            var names = await (await client.GetClientNames()).DeserializeAndValidateResponseModel<GetNameListResponseModel>(ValidationMode.IgnoreProcessMessages);
+            Name = names.Response?.ClientNames?.FirstOrDefault()?.UnstructuredFullName;
 
-                if (!DataStale)
+            var details = (await (await client.GetClientDetails()).DeserializeAndValidateResponseModel<GetClntDtlsOrch2ResponseModel>(ValidationMode.IgnoreProcessMessages)).Response;
+            DateOfBirth = details?.IndividualBirthYear == null
+                ? null
+                : $"{details.IndividualBirthDayNumber:00}/{details.IndividualBirthMonthNumber:00}/{details.IndividualBirthYear}";
+
+            var addresses = await (await client.GetAddressList()).DeserializeAndValidateResponseModel<GetAddrDtlsList2ResponseModel>(ValidationMode.IgnoreProcessMessages);
+            Addresses = (addresses.Response?.ClientAddresses ?? new List<GetAddrDtlsList2ResponseModel.ClientAddressModel>())
+                .Select(x => new TitleValueItem<string>
                 {
-                    return true;
-                }
+                    Title = x.AddressTypeCode,
+                    Value = string.Join(" ", new[] { x.SemiStructuredGeographicAddressLine1, x.SemiStructuredGeographicAddressLine2, x.StructuredGeographicAddressLocalityName, x.StructuredGeographicAddressStateCode, x.StructuredGeographicAddressPostcode }
+                        .Where(y => !string.IsNullOrWhiteSpace(y)))
+                })
+                .ToList();
 
-                if (!options.SkipNetworkChecks() && !HttpUtilities.IsConnected())
-                {
-                    DataStale = retryCommand != null;
-                    await ServiceUtilities.Dialog.HideProgressOverlay();
-                    await ErrorMessageManager.DisplayOfflineMessage(retryCommand, options);
-                    return false;
-                }
+            var accounts = await (await client.GetFIAList()).DeserializeAndValidateResponseModel<GetFIADetailListResponseModel>(ValidationMode.IgnoreProcessMessages);
+            BankAccounts = (accounts.Response?.FinancialInstitutionAccount ?? new List<GetFIADetailListResponseModel.FinancialInstitutionAccountModel>())
+                .Select(x => new TitleValueItem<string> { Title = x.FinancialInstitutionAccountName, Value = $"BSB {x.BankStateBranchNumber} Account {x.FinancialInstitutionAccountNumber}" })
+                .ToList();
 
-                DataStale = false;
-                var client = ServiceContainer.Resolve<IDetailsServiceClient>();
-
-                var names = await (await client.GetClientNames()).DeserializeAndValidateResponseModel<GetNameListResponseModel>(ValidationMode.IgnoreProcessMessages);
-                Name = names.Response?.ClientNames?.FirstOrDefault()?.UnstructuredFullName;
-
-                var details = (await (await client.GetClientDetails()).DeserializeAndValidateResponseModel<GetClntDtlsOrch2ResponseModel>(ValidationMode.IgnoreProcessMessages)).Response;
-                DateOfBirth = details?.IndividualBirthYear == null
-                    ? null
-                    : $"{details.IndividualBirthDayNumber:00}/{details.IndividualBirthMonthNumber:00}/{details.IndividualBirthYear}";
-
-                var addresses = await (await client.GetAddressList()).DeserializeAndValidateResponseModel<GetAddrDtlsList2ResponseModel>(ValidationMode.IgnoreProcessMessages);
-                Addresses = (addresses.Response?.ClientAddresses ?? new List<GetAddrDtlsList2ResponseModel.ClientAddressModel>())
-                    .Select(x => new TitleValueItem<string>
-                    {
-                        Title = x.AddressTypeCode,
-                        Value = string.Join(" ", new[] { x.SemiStructuredGeographicAddressLine1, x.SemiStructuredGeographicAddressLine2, x.StructuredGeographicAddressLocalityName, x.StructuredGeographicAddressStateCode, x.StructuredGeographicAddressPostcode }
-                            .Where(y => !string.IsNullOrWhiteSpace(y)))
-                    })
-                    .ToList();
-
-                var accounts = await (await client.GetFIAList()).DeserializeAndValidateResponseModel<GetFIADetailListResponseModel>(ValidationMode.IgnoreProcessMessages);
-                BankAccounts = (accounts.Response?.FinancialInstitutionAccount ?? new List<GetFIADetailListResponseModel.FinancialInstitutionAccountModel>())
-                    .Select(x => new TitleValueItem<string> { Title = x.FinancialInstitutionAccountName, Value = $"BSB {x.BankStateBranchNumber} Account {x.FinancialInstitutionAccountNumber}" })
-                    .ToList();
-
-                TriggerPropertyChanged(string.Empty);
-                await ServiceUtilities.Dialog.HideProgressOverlay();
-                return true;
-            }
-            catch (Exception ex)
-            {
-                await ServiceUtilities.Dialog.HideProgressOverlay();
-                await ErrorMessageManager.DisplayErrorMessage(ex, options);
-                return false;
-            }
-            finally
-            {
-                IsBusy = false;
-            }
+            TriggerPropertyChanged(string.Empty);
         }
     }
 }
