@@ -96,7 +96,6 @@ namespace PRIBEZA.App.Servers
             return Payload(new XElement(Ns + "request"),
                            new XElement(Ns + "searchResultsList",
                                         Element("numberOfRecords", Math.Min(records.Count, maximum)),
-                                        Element("exceedsMaximum", records.Count > maximum ? "Y" : "N"),
                                         records.Take(maximum)));
         }
 
@@ -108,8 +107,6 @@ namespace PRIBEZA.App.Servers
             var document = new XElement(Ns + "ABRPayloadSearchResults",
                                         request,
                                         new XElement(Ns + "response",
-                                                     Element("usageStatement", "A stand-in register of invented businesses."),
-                                                     Element("dateRegisterLastUpdated", File.GetLastWriteTime(_settings.Register).ToString("yyyy-MM-dd")),
                                                      Element("dateTimeRetrieved", XmlConvert.ToString(DateTime.Now, XmlDateTimeSerializationMode.Local)),
                                                      item));
 
@@ -129,7 +126,7 @@ namespace PRIBEZA.App.Servers
 
             return new XElement(Ns + "businessEntity201205",
                                 Element("recordLastUpdatedDate", Text(entity, "updated")),
-                                new XElement(Ns + "ABN", Element("identifierValue", Text(entity, "abn")), Element("isCurrentIndicator", "Y"), Element("replacedFrom", Current)),
+                                new XElement(Ns + "ABN", Element("identifierValue", Text(entity, "abn")), Element("isCurrentIndicator", "Y")),
                                 cancelled ? Period("entityStatus", "entityStatusCode", "Cancelled", DateTime.Parse(to).AddDays(1).ToString("yyyy-MM-dd"), null) : null,
                                 Period("entityStatus", "entityStatusCode", "Active", from, cancelled ? to : null),
                                 Text(entity, "acn") is string acn ? Element("ASICNumber", acn) : null,
@@ -236,7 +233,7 @@ namespace PRIBEZA.App.Servers
                && (10 - value.Take(8).Select((x, i) => (x - '0') * (8 - i)).Sum() % 10) % 10 == value[8] - '0';
 
         private static XElement Exception(string description)
-            => new XElement(Ns + "exception", Element("exceptionDescription", description), Element("exceptionCode", "SEARCH"));
+            => new XElement(Ns + "exception", Element("exceptionDescription", description));
 
         /// <summary>
         /// An element with an optional named value and a from and to date (current when there is none).

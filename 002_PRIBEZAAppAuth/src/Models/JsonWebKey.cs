@@ -11,12 +11,6 @@ namespace PRIBEZA.App.Auth.Models
     /// </summary>
     internal class JsonWebKey
     {
-        [JsonProperty("kty")]
-        public string KeyType { get; set; }
-
-        [JsonProperty("use")]
-        public string Use { get; set; }
-
         [JsonProperty("kid")]
         public string KeyId { get; set; }
 

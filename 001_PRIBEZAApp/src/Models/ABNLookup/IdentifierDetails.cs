@@ -1,4 +1,3 @@
-using System;
 using System.Xml.Serialization;
 
 namespace PRIBEZA.App.Models.ABNLookup
@@ -20,11 +19,5 @@ namespace PRIBEZA.App.Models.ABNLookup
         /// </summary>
         [XmlElement("isCurrentIndicator")]
         public YesNo IsCurrentIndicator { get; set; }
-
-        /// <summary>
-        /// The date it replaced an earlier number; DateTime.MinValue when it replaced none.
-        /// </summary>
-        [XmlElement("replacedFrom", DataType = "date")]
-        public DateTime ReplacedFrom { get; set; }
     }
 }

@@ -10,18 +10,6 @@ namespace PRIBEZA.App.Models.ABNLookup
     public class PayloadResponse
     {
         /// <summary>
-        /// The register's usage statement.
-        /// </summary>
-        [XmlElement("usageStatement")]
-        public string UsageStatement { get; set; }
-
-        /// <summary>
-        /// When the register was last updated.
-        /// </summary>
-        [XmlElement("dateRegisterLastUpdated", DataType = "date")]
-        public DateTime DateRegisterLastUpdated { get; set; }
-
-        /// <summary>
         /// When this answer was produced.
         /// </summary>
         [XmlElement("dateTimeRetrieved")]

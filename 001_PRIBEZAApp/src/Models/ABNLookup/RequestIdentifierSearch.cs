@@ -19,11 +19,5 @@ namespace PRIBEZA.App.Models.ABNLookup
         /// </summary>
         [XmlElement("identifierValue")]
         public string IdentifierValue { get; set; }
-
-        /// <summary>
-        /// Whether historical details were asked for.
-        /// </summary>
-        [XmlElement("history")]
-        public YesNo History { get; set; }
     }
 }

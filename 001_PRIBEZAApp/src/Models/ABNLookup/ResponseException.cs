@@ -13,11 +13,5 @@ namespace PRIBEZA.App.Models.ABNLookup
         /// </summary>
         [XmlElement("exceptionDescription")]
         public string ExceptionDescription { get; set; }
-
-        /// <summary>
-        /// The register's code for the reason.
-        /// </summary>
-        [XmlElement("exceptionCode")]
-        public string ExceptionCode { get; set; }
     }
 }

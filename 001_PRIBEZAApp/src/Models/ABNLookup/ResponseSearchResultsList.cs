@@ -16,12 +16,6 @@ namespace PRIBEZA.App.Models.ABNLookup
         public int NumberOfRecords { get; set; }
 
         /// <summary>
-        /// Whether there were more matches than could be returned.
-        /// </summary>
-        [XmlElement("exceedsMaximum")]
-        public YesNo ExceedsMaximum { get; set; }
-
-        /// <summary>
         /// The matches, best first.
         /// </summary>
         [XmlElement("searchResultsRecord")]
