@@ -1,6 +1,7 @@
 using PRIBEZA.App.Models.Deductions.Upload;
 using PRIBEZA.App.Resx;
 using PRIBEZA.App.ViewModels.Deductions.UploadFlow;
+using Xamarin.Forms;
 
 namespace PRIBEZA.App.Views.Deductions.UploadFlow
 {
@@ -10,9 +11,11 @@ namespace PRIBEZA.App.Views.Deductions.UploadFlow
     public class UploadSummaryView : UploadListItemsView<UploadSummaryViewModel>
     {
         public UploadSummaryView(DeductionsUploadModel modelData)
-            : base(AppText.UploadToTaxReturn, context => new UploadSummaryViewModel(context, modelData),
-                DeductionViews.CommandButton("Upload", nameof(UploadSummaryViewModel.UploadCommand)))
+            : base(AppText.UploadToTaxReturn, context => new UploadSummaryViewModel(context, modelData))
         {
         }
+
+        protected override View CreateViewContent() =>
+            new StackLayout { Children = { base.CreateViewContent(), DeductionViews.CommandButton("Upload", nameof(UploadSummaryViewModel.UploadCommand)) } };
     }
 }
