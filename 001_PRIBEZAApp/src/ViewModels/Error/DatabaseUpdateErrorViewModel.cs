@@ -5,6 +5,7 @@ using PRIBEZA.App.Managers.Deductions;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.Resx;
 using static PRIBEZA.App.Utilities.ServiceUtilities;
+using PRIBEZA.App.Views.Dashboard;
 using Microsoft.AppCenter.Crashes;
 using System;
 using System.Windows.Input;
@@ -38,7 +39,7 @@ namespace PRIBEZA.App.ViewModels.Error
         {
             get
             {
-                return new Command(ContinueStartup);
+                return new Command(SetDashboardAsRootPage);
             }
         }
         
@@ -56,12 +57,13 @@ namespace PRIBEZA.App.ViewModels.Error
                     try
                     {
                         // Assigned before the export starts, so it is already set while the export
-                        // runs. It switches to the main thread because it navigates.
+                        // runs. It switches to the main thread because it replaces the app's main
+                        // page.
                         ContinueAfterBackup = () =>
                         {
                             MainThread.BeginInvokeOnMainThread(() =>
                             {
-                                ContinueStartup();
+                                SetDashboardAsRootPage();
                             });
                         };
 
@@ -91,12 +93,15 @@ namespace PRIBEZA.App.ViewModels.Error
             }
         }
 
-        private async void ContinueStartup()
+        private void SetDashboardAsRootPage()
         {
-            // Back on the startup page, the startup actions run on past the failed upgrade: system
-            // messages, then onboarding or the dashboard.
+            // Updated before MainPage so AppNavigation refers to the page that becomes the root.
+            // The old navigation stack is discarded.
+            AppNavigation.MainNavigationPage = new CustomNavigationPage(new DashboardView());
+            Application.Current.MainPage = AppNavigation.MainNavigationPage;
+            // The startup that stopped at the failed update ends here, as it does when it sets the
+            // main page itself, so a later launch or import runs it again.
             StartupManager.HasActionedStartup = false;
-            await AppNavigation.PopCurrentPage();
         }
     }
 }

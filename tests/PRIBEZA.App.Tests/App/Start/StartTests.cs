@@ -44,7 +44,7 @@ namespace PRIBEZA.App.Tests.App.Start
         }
 
         [Fact]
-        public void RecordsThatCannotBeUpdated_ShowTheErrorScreen_SkipGoesOnWithTheStart()
+        public void RecordsThatCannotBeUpdated_ShowTheErrorScreen_SkipOpensTheDashboard()
         {
             // records of an older layout (version 12) whose update fails: a view stands where one
             // of the tables belongs, and a view takes no new columns
@@ -58,8 +58,8 @@ namespace PRIBEZA.App.Tests.App.Start
                 _app.Relaunch();
                 Assert.StartsWith("== Update error ==", _app.Device.WaitFor("== Update error =="));
 
-                // Skip goes on with the start: onboarding not yet seen to its end comes first
-                Assert.StartsWith("== Updated ==", _app.Tap("[ Skip ]"));
+                // Skip opens the dashboard straight away, past the onboarding not yet seen to its end
+                Assert.StartsWith(AppFixture.Dashboard, _app.Tap("[ Skip ]"));
             }
             finally
             {
