@@ -318,8 +318,8 @@ namespace PRIBEZA.App.ViewModels.BusinessPerformanceCheck
 
     /// <summary>
     /// Property names arrive as "Field.Value". A months change updates visibility, the description
-    /// and the model, then returns. Any other field's value change re-raises CanSaveOptionalInputs
-    /// so the pop-up's save state follows each keystroke.
+    /// and the model, then returns. Any other field's value change validates the pop-up's inputs and
+    /// re-raises CanSaveOptionalInputs, so the pop-up's save state follows each keystroke.
     /// </summary>
     protected override void OnPropertyChanged(object sender, PropertyChangedEventArgs e)
     {
@@ -341,8 +341,11 @@ namespace PRIBEZA.App.ViewModels.BusinessPerformanceCheck
         }
 
         // Every validatable field, Income included, passes this test, not only the optional ones.
+        // The pop-up's inputs are checked against their rules, so a field shows its error and Save
+        // stays disabled while any of them is invalid.
         if (e.PropertyName.EndsWith($".{value}"))
         {
+          AllOptionalInputsWithValues.ForEach(x => x.Validate());
           TriggerPropertyChanged(nameof(CanSaveOptionalInputs));
         }
       }

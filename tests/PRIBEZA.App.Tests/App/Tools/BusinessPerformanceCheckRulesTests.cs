@@ -3,14 +3,17 @@ using PRIBEZA.App.Common;
 using PRIBEZA.App.Managers.BusinessPerformanceCheck;
 using PRIBEZA.App.Models.BusinessPerformanceCheck;
 using PRIBEZA.App.Models.Rates;
+using PRIBEZA.App.Resx;
 using PRIBEZA.App.Tests.App.Start;
+using PRIBEZA.App.ViewModels.BusinessPerformanceCheck;
 using Xunit;
 
 namespace PRIBEZA.App.Tests.App.Tools
 {
     /// <summary>
     /// The business performance check against the bundled benchmarks: the industry of each
-    /// benchmarked business, the turnover band and the ratio ranges a result is compared with.
+    /// benchmarked business, the turnover band and the ratio ranges a result is compared with; and
+    /// the whole-dollar amounts its form takes.
     /// The result's texts are Forms spans, so the app runs.
     /// </summary>
     [Collection(AppCollection.Name)]
@@ -85,6 +88,21 @@ namespace PRIBEZA.App.Tests.App.Tools
         {
             Assert.Equal(1.5m, BusinessPerformanceCheckManager.GetWorkingCapitalRatio(new FinancialModel { CashAmount = 1000, AmountOwedByClient = 1000, CurrentStockOnHand = 1000, AmountOwedByYou = 1500, BankOverDraft = 500 }));
             Assert.Null(BusinessPerformanceCheckManager.GetWorkingCapitalRatio(new FinancialModel { CashAmount = 1000 }));
+        }
+
+        [Fact]
+        public void AnOptionalAmountIsCheckedAsItChanges_SaveWaitsWhileOneHasCents()
+        {
+            var form = new FinancialInputViewModel(null, null, BusinessCode.Autom001);
+
+            form.WageAmount.Value = "60000.50";
+            Assert.False(form.WageAmount.IsValid);
+            Assert.Equal(AppText.VAL0047, form.WageAmount.ErrorText);
+            Assert.False(form.CanSaveOptionalInputs);
+
+            form.WageAmount.Value = "60000";
+            Assert.True(form.WageAmount.IsValid);
+            Assert.True(form.CanSaveOptionalInputs);
         }
     }
 }
