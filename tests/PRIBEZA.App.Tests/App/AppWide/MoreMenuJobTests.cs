@@ -8,8 +8,8 @@ namespace PRIBEZA.App.Tests.App.AppWide
 {
     /// <summary>
     /// The app-wide jobs under the dashboard's More menu, through the app as the host starts it:
-    /// feedback with its pop-up on failure, settings, help and support with phone us, and the
-    /// about pages.
+    /// feedback with its pop-up on failure, settings, help and support with phone us, the links,
+    /// and the about pages.
     /// </summary>
     [Collection(AppCollection.Name)]
     public class MoreMenuJobTests
@@ -120,8 +120,11 @@ namespace PRIBEZA.App.Tests.App.AppWide
         }
 
         [Fact]
-        public void AboutPages_OpenTheirLinks()
+        public void LinksAndAboutPages_OpenTheirLinks()
         {
+            Assert.StartsWith("== Links ==", OpenFromMore("Links"));
+            Assert.Contains("web: https://www.pribeza.example/", _app.Tap("(Visit pribeza.gov.au)"));
+
             OpenFromMore("About");
 
             Assert.StartsWith("== Our commitment to you ==", _app.Tap("(Our commitment to you)"));

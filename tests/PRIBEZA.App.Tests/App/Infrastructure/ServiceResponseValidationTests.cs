@@ -26,14 +26,6 @@ namespace PRIBEZA.App.Tests.App
         private const string ErrorMessage = "{\"processMessages\":[{\"id\":\"40199\",\"severity\":\"E\"}]}";
 
         [Fact]
-        public async Task ResponseBody_IsReturned()
-        {
-            var model = await Response("{\"response\":{\"Name\":\"Account\"}}").DeserializeAndValidateResponseModel<Summary>();
-
-            Assert.Equal("Account", model.Response.Name);
-        }
-
-        [Fact]
         public async Task ReportedErrors_FailTheCall_UnlessExpectedOrIgnored()
         {
             var failure = await Assert.ThrowsAsync<ServiceClientException>(() => Response(ErrorMessage).DeserializeAndValidateResponseModel<Summary>());

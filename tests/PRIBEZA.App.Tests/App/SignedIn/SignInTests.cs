@@ -1,3 +1,4 @@
+using System.Linq;
 using PRIBEZA.App.Tests.App.Start;
 using PRIBEZA.App.Utilities;
 using Xunit;
@@ -6,8 +7,8 @@ namespace PRIBEZA.App.Tests.App.SignedIn
 {
     /// <summary>
     /// Signing in from the dashboard on the sign-in stand-in: the browser login, the access
-    /// strength notice, quick login set up with a credential, signing out, and quick login with
-    /// the biometric prompt.
+    /// strength notice, quick login set up with a credential, signing out, quick login with the
+    /// biometric prompt, and secure login in the settings, shown once signed in, turning it off.
     /// </summary>
     [Collection(AppCollection.Name)]
     public class SignInTests
@@ -29,6 +30,8 @@ namespace PRIBEZA.App.Tests.App.SignedIn
                     _app.Tap("Log out");
                 }
                 ForgetSignIn();
+                Assert.DoesNotContain("(Secure login)", OpenSettings());
+                _app.ReturnToDashboard();
                 _app.Tap("Log in");
                 // the stand-in's user has a standard identity strength, which the app tells
                 Assert.Contains("Your online access strength is now Standard", _app.Device.WaitFor("online access strength", 20000));
@@ -58,10 +61,28 @@ namespace PRIBEZA.App.Tests.App.SignedIn
                 Assert.StartsWith(AppFixture.Dashboard, screen);
                 Assert.Equal("123456782", _app.Device.UiThread.Invoke(() => ServiceUtilities.Authentication.User?.TFN));
 
+                // secure login in the settings turns quick login off
+                OpenSettings();
+                Assert.StartsWith("== Secure login ==", _app.Tap("(Secure login)"));
+                var line = _app.Device.Show().Split('\n').SkipWhile(x => !x.Contains("Use biometrics")).First(x => x.Contains("switch"));
+                Assert.Contains("switch: off", _app.Send("toggle " + line.Substring(0, line.IndexOf('.'))));
+                Assert.False(_app.Device.UiThread.Invoke(() => global::PRIBEZA.App.Auth.Configuration.Settings.LocalAuthenticationEnabled));
+
+                _app.ReturnToDashboard();
                 _app.Tap("Log out");
                 _app.Device.WaitFor("Log in");
                 ForgetSignIn();
             }
+        }
+
+        /// <summary>
+        /// Opens the settings from the dashboard's More menu, and returns the screen.
+        /// </summary>
+        private string OpenSettings()
+        {
+            _app.ReturnToDashboard();
+            _app.Tap("[ More ]");
+            return _app.Tap("(Settings)");
         }
 
         /// <summary>

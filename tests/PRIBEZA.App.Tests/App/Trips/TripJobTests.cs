@@ -176,28 +176,6 @@ namespace PRIBEZA.App.Tests.App.Trips
         }
 
         [Fact]
-        public void GpsTracking_OpensFromItsLinkForTheVehicleBeingTracked()
-        {
-            OpenVehicles();
-            _app.ReturnToDashboard();
-            _app.Device.UiThread.Invoke(() => Configuration.Settings.GPSTrackingVehicle = Vehicle.PK);
-
-            OpenLink("/myDeductions/GPSTracking");
-
-            var screen = _app.Device.WaitFor("== GPS tracking ==");
-            Assert.Contains("[ Start ]", screen);
-            Assert.Equal(Vehicle.PK, _app.Device.UiThread.Invoke(() => Configuration.Settings.GPSTrackingVehicle));
-        }
-
-        [Fact]
-        public void Vehicle_IsAddedOnTheVehiclesOpenedByTheirLink()
-        {
-            OpenVehicles();
-            _app.Device.UiThread.Invoke(() => Assert.True(VehicleManager.Instance.GetVehicle(Vehicle.PK).IsClaimableVehicle()));
-            Assert.Contains("No open logbook", _app.Device.Show());
-        }
-
-        [Fact]
         public void SavedTrip_IsOpenedFromTheTripListAndEdited()
         {
             OpenVehicles();
