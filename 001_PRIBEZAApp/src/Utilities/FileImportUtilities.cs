@@ -342,8 +342,8 @@ namespace PRIBEZA.App.Utilities
 
         /// <summary>
         /// Order: the database entry is checked, everything is extracted, the database is replaced,
-        /// then the photos are moved. A photo failure returns ImportFailed with the database
-        /// already replaced.
+        /// then the photos are moved over those of the same name. A photo failure returns
+        /// ImportFailed with the database already replaced.
         /// </summary>
         public async Task<ImportResult> ExtractBackupFile(string zipPath, string extractFolder, IProgress<DownloadProgress> progressReport = null)
         {
@@ -388,7 +388,7 @@ namespace PRIBEZA.App.Utilities
 
         /// <summary>
         /// Moves every ".jpg" (any case) from the folder's top level into the photo folder, keeping
-        /// file names. A null, empty or missing folder returns true. Any error returns false and
+        /// file names and replacing a photo of the same name. A null, empty or missing folder returns true. Any error returns false and
         /// leaves already moved photos where they are.
         /// </summary>
         public async Task<bool> MoveFilesIntoDeductionsPhotoLocation(string attachmentFolder, IProgress<DownloadProgress> progressReport = null)
@@ -416,7 +416,7 @@ namespace PRIBEZA.App.Utilities
                                 progressReport?.Report(new DownloadProgress(progressText, i, total));
   
                                 var destinationFilePath = Path.Combine(StoragePaths.MyDeductionsPhotoPath, Path.GetFileName(imageFile));
-                                ServiceUtilities.FileSystem.FileMove(imageFile, destinationFilePath);
+                                ServiceUtilities.FileSystem.FileMove(imageFile, destinationFilePath, true);
                                 i++;
                             }
                         }

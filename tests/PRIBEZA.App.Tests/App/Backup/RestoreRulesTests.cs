@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using PRIBEZA.App.Common;
 using PRIBEZA.App.Data;
 using PRIBEZA.App.Managers.Deductions;
 using PRIBEZA.App.Models.Deductions;
@@ -53,6 +54,21 @@ namespace PRIBEZA.App.Tests.App.Backup
             {
                 Assert.Equal(FileImportUtilities.ImportResult.Success, Import(current));
             }
+        }
+
+        [Fact]
+        public void RestoringOnTheDeviceThatMadeTheBackup_ReplacesItsPhotos()
+        {
+            var photo = Path.Combine(StoragePaths.MyDeductionsPhotoPath, $"{Guid.NewGuid():N}.jpg");
+            Directory.CreateDirectory(StoragePaths.MyDeductionsPhotoPath);
+            File.WriteAllBytes(photo, new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 });
+            var expense = new GeneralExpenseModel { Date = DateTime.Today, Type = DeductionType.WorkRelatedUniform, ClientType = ClientType.Employee, Cost = 5m, ClaimAmount = 5m, Description = "Receipt kept", PhotoPath = photo };
+            _app.Device.UiThread.Invoke(() => GeneralExpenseManager.Instance.SaveExpense(expense));
+            var backup = _app.Device.UiThread.Invoke(() => ExportManager.CreateBackup(true));
+
+            Assert.Equal(FileImportUtilities.ImportResult.Success, Import(backup));
+            Assert.True(File.Exists(photo));
+            _app.Device.UiThread.Invoke(() => GeneralExpenseManager.Instance.DeleteExpense(expense));
         }
     }
 }
