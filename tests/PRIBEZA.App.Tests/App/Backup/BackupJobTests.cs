@@ -112,6 +112,7 @@ namespace PRIBEZA.App.Tests.App.Backup
                 File.Move(Directory.GetFiles(cloud).Single(), older);
                 screen = _app.Tap("[ Back up to Google Drive ]");
                 Assert.StartsWith("== Backup complete ==", screen);
+                Assert.DoesNotContain("(loading", screen);
                 var line = screen.Split('\n').TakeWhile(x => !x.Contains("PRIBEZA_myDeductions_(2020-01-01_10-00)")).Last(x => x.Contains("checkbox"));
                 _app.Send("toggle " + line.Substring(0, line.IndexOf('.')));
                 Assert.Contains("Delete backups?", _app.Tap("[ Delete ]"));

@@ -150,6 +150,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.BackupShare
             finally
             {
                 IsBusy = false;
+                await Dialog.HideProgressOverlay();
             }
         }
 
