@@ -304,38 +304,42 @@ namespace PRIBEZA.App.Configuration
         }
 
         /// <summary>
-        /// Whether the non-deductible expenses message is still to be shown.
+        /// Whether the non-deductible expenses message is still to be shown; the
+        /// upgrade of an older user database sets it.
         /// </summary>
         public static bool DisplayNonDeductibleExpensesMessage
         {
-            get => Get(DisplayNonDeductibleExpensesMessageKey, true);
+            get => Get(DisplayNonDeductibleExpensesMessageKey, false);
             set => Set(DisplayNonDeductibleExpensesMessageKey, value);
         }
 
         /// <summary>
-        /// Whether the incomplete managing tax affairs message is still to be shown.
+        /// Whether the incomplete managing tax affairs message is still to be shown; the
+        /// upgrade of an older user database sets it.
         /// </summary>
         public static bool DisplayIncompleteManagingTaxAffairsMessage
         {
-            get => Get(DisplayIncompleteManagingTaxAffairsMessageKey, true);
+            get => Get(DisplayIncompleteManagingTaxAffairsMessageKey, false);
             set => Set(DisplayIncompleteManagingTaxAffairsMessageKey, value);
         }
 
         /// <summary>
-        /// Whether the deduction sub type 15 upgrade message is still to be shown.
+        /// Whether the deduction sub type 15 upgrade message is still to be shown; the
+        /// upgrade of an older user database sets it.
         /// </summary>
         public static bool DisplayDeductionSubType15UpgradeMessage
         {
-            get => Get(DisplayDeductionSubType15UpgradeMessageKey, true);
+            get => Get(DisplayDeductionSubType15UpgradeMessageKey, false);
             set => Set(DisplayDeductionSubType15UpgradeMessageKey, value);
         }
 
         /// <summary>
-        /// Whether the work related uniform upgrade message is still to be shown.
+        /// Whether the work related uniform upgrade message is still to be shown; the
+        /// upgrade of an older user database sets it.
         /// </summary>
         public static bool DisplayWorkRelatedUniformUpgradeMessage
         {
-            get => Get(DisplayWorkRelatedUniformUpgradeMessageKey, true);
+            get => Get(DisplayWorkRelatedUniformUpgradeMessageKey, false);
             set => Set(DisplayWorkRelatedUniformUpgradeMessageKey, value);
         }
 
