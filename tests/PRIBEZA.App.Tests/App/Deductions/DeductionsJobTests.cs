@@ -37,8 +37,14 @@ namespace PRIBEZA.App.Tests.App.Deductions
         {
             _app.ReturnToDashboard();
             _app.Tap("[ More ]");
-            var screen = _app.Tap("(myDeductions)");
-            // the home's one-off notices come first
+            return PastNotices(_app.Tap("(myDeductions)"));
+        }
+
+        /// <summary>
+        /// The home's one-off notices come first: each is left with OK.
+        /// </summary>
+        private string PastNotices(string screen)
+        {
             for (var i = 0; i < 8 && !screen.StartsWith(Home) && screen.Contains("[ OK ]"); i++)
             {
                 screen = _app.Tap("[ OK ]");
@@ -65,8 +71,8 @@ namespace PRIBEZA.App.Tests.App.Deductions
                 Toggle(screen, 0);
                 screen = Toggle(_app.Device.Show(), 1);
                 Type(screen, "Business name", "Plumbing Co");
-                _app.Tap("[ Continue ]");
-                screens.Add(screen = OpenFromMore());
+                // the profile's Continue opens the home in the onboarding's place
+                screens.Add(screen = PastNotices(_app.Tap("[ Continue ]")));
                 _firstOpenScreens = screens.ToArray();
             }
             Assert.StartsWith(Home, screen);
@@ -170,8 +176,10 @@ namespace PRIBEZA.App.Tests.App.Deductions
             form = _app.Send($"pick {LineOf(form, "picker 'Payment method'")} 0");
             Toolbar(form, "Save");
 
-            // other income of this month may be listed too
-            Assert.Contains("Invoice 17 | $550.00", _app.Tap(DateTime.Now.ToString("MMMM yyyy")));
+            // other income of this month may be listed too, under the month's header alone
+            var month = _app.Tap(DateTime.Now.ToString("MMMM yyyy"));
+            Assert.Contains("Invoice 17 | $550.00", month);
+            Assert.Single(month.Split('\n'), x => x.Contains(DateTime.Now.ToString("MMMM yyyy") + " |"));
             form = _app.Tap("Invoice 17");
             Assert.Contains("picker 'Payment method': Bank transfer", form);
             var list = Toolbar(Type(form, "Amount", "600.00"), "Save");

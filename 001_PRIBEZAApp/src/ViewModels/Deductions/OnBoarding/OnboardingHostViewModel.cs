@@ -8,6 +8,7 @@ using PRIBEZA.App.Managers.Deductions;
 using PRIBEZA.App.Messages;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.Utilities;
+using PRIBEZA.App.Views.Deductions;
 using PRIBEZA.App.Views.Deductions.BackupShare.Cloud;
 using PRIBEZA.App.Views.Deductions.OnBoarding;
 using PRIBEZA.App.Views.Deductions.Personalisation;
@@ -20,8 +21,8 @@ namespace PRIBEZA.App.ViewModels.Deductions.OnBoarding
     /// Steps through the myDeductions onboarding pages: welcome (new users only), capturing
     /// records, upload and cloud backup. On the cloud page the button opens the guide to connecting
     /// the cloud drive, which goes on from there, and the page can be skipped while no drive is
-    /// connected. The last page closes onboarding and opens the profile setup when the profile is
-    /// not set yet.
+    /// connected. The last page opens myDeductions' home in the onboarding's place, or the profile
+    /// setup when the profile is not set yet.
     /// </summary>
     public class OnboardingHostViewModel : BaseViewModel<OnboardingHostViewModel>
     {
@@ -152,15 +153,15 @@ namespace PRIBEZA.App.ViewModels.Deductions.OnBoarding
             }
 
             Teardown();
-            if (ClientTypeManager.Instance.HasSetProfile())
-            {
-                await AppNavigation.PopCurrentPage();
-            }
-            else
-            {
-                await AppNavigation.PushPage(new PersonalisationInitialiseView(null), popPreviousPage: true);
-            }
+            await End();
         }
+
+        /// <summary>
+        /// The onboarding's end: myDeductions' home, or its profile setup while the profile is not
+        /// set, opens in place of the page on top, as the onboarding stood in place of the home.
+        /// </summary>
+        public static Task End() =>
+            AppNavigation.PushPage(ClientTypeManager.Instance.HasSetProfile() ? new MyDeductionsView() : (Page)new PersonalisationInitialiseView(null), popPreviousPage: true);
 
         private void UpdateProperties()
         {

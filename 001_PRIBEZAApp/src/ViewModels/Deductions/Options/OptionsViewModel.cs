@@ -7,6 +7,7 @@ using PRIBEZA.App.Managers.Deductions;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.Models.Deductions;
 using PRIBEZA.App.Utilities;
+using PRIBEZA.App.ViewModels.Deductions.OnBoarding;
 using Xamarin.Forms;
 
 namespace PRIBEZA.App.ViewModels.Deductions.Options
@@ -60,18 +61,23 @@ namespace PRIBEZA.App.ViewModels.Deductions.Options
 
         #endregion
 
-        public ICommand SaveCommand => new Command(async () => await Save());
+        public ICommand SaveCommand => new Command(async () => await Save(AppNavigation.PopCurrentPage));
 
         /// <summary>
-        /// Stores the choices on the three client type rows, marks them prompted and closes the page.
+        /// The profile setup's Continue: myDeductions' home opens in its place.
         /// </summary>
-        public async Task Save()
+        public ICommand ContinueCommand => new Command(async () => await Save(OnboardingHostViewModel.End));
+
+        /// <summary>
+        /// Stores the choices on the three client type rows, marks them prompted and leaves the page.
+        /// </summary>
+        public async Task Save(Func<Task> leave)
         {
             Update(ClientType.Employee, IsEmployee, null);
             Update(ClientType.SoleTrader, IsSoleTrader, BusinessName?.Trim());
             Update(ClientType.General, IsGeneral, null);
             ClientTypeManager.Instance.SaveClientTypes(_clientTypes);
-            await AppNavigation.PopCurrentPage();
+            await leave();
         }
 
         private void Update(ClientType clientType, bool isActive, string name)

@@ -9,7 +9,7 @@ namespace PRIBEZA.App.Views.Deductions.Personalisation
 {
     /// <summary>
     /// The first profile setup of myDeductions: the options' client type choices with a continue
-    /// button, which saves them and returns to myDeductions.
+    /// button, which saves them and opens myDeductions' home in its place.
     /// </summary>
     public class PersonalisationInitialiseView : BaseContentPage<OptionsViewModel>
     {
@@ -22,7 +22,7 @@ namespace PRIBEZA.App.Views.Deductions.Personalisation
             Title = "Personalise";
             BindingContext = ViewModel = new OptionsViewModel(AnalyticsContext);
             var content = (ScrollView)OptionsView.CreateContent(new Label { Text = "Tell us which records you keep, so myDeductions shows what applies to you." });
-            ((StackLayout)content.Content).Children.Add(DeductionViews.CommandButton("Continue", nameof(OptionsViewModel.SaveCommand)));
+            ((StackLayout)content.Content).Children.Add(DeductionViews.CommandButton("Continue", nameof(OptionsViewModel.ContinueCommand)));
             Content = content;
         }
     }

@@ -1,14 +1,12 @@
 using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using PRIBEZA.App.Managers.Deductions;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.Resx;
 using PRIBEZA.App.Services.Interfaces;
 using PRIBEZA.App.Utilities;
-using PRIBEZA.App.Views.Deductions;
+using PRIBEZA.App.ViewModels.Deductions.OnBoarding;
 using PRIBEZA.App.Views.Deductions.BackupShare.Cloud;
-using PRIBEZA.App.Views.Deductions.Personalisation;
 using Xamarin.Forms;
 
 namespace PRIBEZA.App.ViewModels.Deductions.BackupShare.Cloud
@@ -42,7 +40,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.BackupShare.Cloud
         private static async Task Continue()
         {
             AppNavigation.PopTargetPage(typeof(OnboardingCloudGuideView));
-            await AppNavigation.PushPage(ClientTypeManager.Instance.HasSetProfile() ? new MyDeductionsView() : (Page)new PersonalisationInitialiseView(null), popPreviousPage: true);
+            await OnboardingHostViewModel.End();
         }
     }
 
