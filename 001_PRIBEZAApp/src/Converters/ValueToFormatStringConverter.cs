@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using PRIBEZA.App.Extensions;
 using Xamarin.Forms;
 
 namespace PRIBEZA.App.Converters
@@ -15,7 +16,7 @@ namespace PRIBEZA.App.Converters
         public enum FormatType
         {
             /// <summary>
-            /// Kilometres with up to one decimal place, for example "1,234.5 km".
+            /// Kilometres as FormatDistance shows them, for example "1,234.56 km".
             /// </summary>
             Distance
         }
@@ -40,7 +41,7 @@ namespace PRIBEZA.App.Converters
             {
                 case FormatType.Distance:
                 default:
-                    return $"{number.ToString("#,##0.#", CultureInfo.InvariantCulture)} km";
+                    return number.FormatDistance();
             }
         }
 

@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using PRIBEZA.App.Common;
+using PRIBEZA.App.Data.Interfaces;
 using PRIBEZA.App.Extensions;
 using PRIBEZA.App.Models.Deductions;
+using PRIBEZA.App.Services;
 using PRIBEZA.App.Utilities;
 
 namespace PRIBEZA.App.Managers.Deductions
@@ -22,11 +24,20 @@ namespace PRIBEZA.App.Managers.Deductions
         #region Odometer readings
 
         /// <summary>
-        /// The vehicle's odometer trips on the date and its nearest odometer trips before and after.
+        /// The vehicle's odometer trips on the date and its nearest odometer trips before and after,
+        /// with the readings the field type names: for a trip field (a logbook's close reading) the
+        /// start readings of the vehicle's logbooks, for a financial-year field the vehicle's
+        /// start-of-year readings of the other financial years.
         /// </summary>
         public static List<TripOdometerReadingModel> GetOdometerReadings(Guid vehicleId, DateTime date, TripOdometerReadingModel.FieldType fieldType)
         {
-            return TripManager.Instance.GetTripsOdometerReadings(vehicleId, date).ToList();
+            var readings = fieldType == TripOdometerReadingModel.FieldType.TripField
+                ? VehicleLogbookManager.Instance.GetVehicleLogbooks(vehicleId).Where(x => x.StartOdometer.HasValue && x.LogbookStartDate.HasValue)
+                    .Select(x => (Reading: x.StartOdometer, Date: x.LogbookStartDate.Value))
+                : ServiceContainer.Resolve<IFinancialYearOdometerReadingDatabase>().GetAllReadingsForVehicle(vehicleId).Where(x => x.StartOdometerReading.HasValue && x.FinancialYear != date.FinancialYear())
+                    .Select(x => (Reading: x.StartOdometerReading, Date: new DateTime(x.FinancialYear - 1, 7, 1)));
+            return TripManager.Instance.GetTripsOdometerReadings(vehicleId, date)
+                .Concat(readings.Select(x => new TripOdometerReadingModel { StartReading = x.Reading, EndReading = x.Reading, TripDate = x.Date })).ToList();
         }
 
         /// <summary>

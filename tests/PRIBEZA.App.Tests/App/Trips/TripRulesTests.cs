@@ -6,6 +6,7 @@ using PRIBEZA.App.Managers.Deductions;
 using PRIBEZA.App.Models.Deductions;
 using PRIBEZA.App.Services;
 using PRIBEZA.App.Tests.App.Deductions;
+using PRIBEZA.App.ViewModels.Deductions.Trip;
 using Xunit;
 
 namespace PRIBEZA.App.Tests.App.Trips
@@ -91,6 +92,33 @@ namespace PRIBEZA.App.Tests.App.Trips
             Assert.Equal(message, MyDeductionsValidationManager.ValidateOdometerReading("1500.5", readings, message));
             Assert.Equal(message, MyDeductionsValidationManager.ValidateOdometerReading("1099", readings, message));
             Assert.NotEmpty(MyDeductionsValidationManager.ValidateOdometerReading("12a", readings, message));
+        }
+
+        [Fact]
+        public void ClosingReading_IsBoundedByTheLogbooksStart_AndAStartOfYearReadingByTheOtherYears()
+        {
+            VehicleLogbookManager.Instance.SaveVehicleLogbook(new VehicleLogbookModel { VehicleID = _car.PK, LogbookStartDate = new DateTime(2024, 1, 1), StartOdometer = 45000m });
+            FinancialYearOdometerReadingManager.Instance.SaveFinancialYearOdometerReading(new FinancialYearOdometerReadingModel { VehicleId = _car.PK, FinancialYear = 2024, StartOdometerReading = 40000m });
+            FinancialYearOdometerReadingManager.Instance.SaveFinancialYearOdometerReading(new FinancialYearOdometerReadingModel { VehicleId = _car.PK, FinancialYear = 2025, StartOdometerReading = 50000m });
+
+            string Bounds(DateTime date, TripOdometerReadingModel.FieldType field)
+            {
+                var found = false;
+                return MyDeductionsValidationManager.GetReadingsMessageDetails(MyDeductionsValidationManager.GetNewAvailableReadings(MyDeductionsValidationManager.GetOdometerReadings(_car.PK, date, field), date, true), ref found, false);
+            }
+
+            Assert.Equal("Odometer reading must be at least 45000", Bounds(new DateTime(2024, 5, 1), TripOdometerReadingModel.FieldType.TripField));
+            // the year's own reading, which the field edits, does not bound it
+            Assert.Equal("Odometer reading must be at least 40000", Bounds(new DateTime(2024, 7, 1), TripOdometerReadingModel.FieldType.FinancialYearField));
+        }
+
+        [Fact]
+        public void TripList_GroupSubtotalsShowTheDistanceAsTheirTripsDo()
+        {
+            var trip = SaveTrip(new DateTime(2024, 3, 1), 267.58m);
+            var list = new TripSummaryListViewModel(null, new GeneralSummaryListItemModel { GroupType = GeneralSummaryListItemModel.GeneralSummaryGroupType.Use, GroupFilter = "Work" }).GetListItems(new[] { trip });
+
+            Assert.Equal(new[] { "267.58 km", "267.58 km" }, list.Select(x => x.DisplayValue));
         }
 
         [Fact]
