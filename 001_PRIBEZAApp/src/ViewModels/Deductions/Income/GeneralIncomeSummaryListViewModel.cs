@@ -181,16 +181,21 @@ namespace PRIBEZA.App.ViewModels.Deductions.Income
 
 			foreach (var item in model)
 			{
-				var converter = new CurrencyWithFormattedZeroConverter();
+				// A zero total shows "-", as an income with no amount does.
+				var converter = new CurrencyWithFormattedZeroConverter("-");
 
-				listItems.Add(new ListItemTemplateModel
+				// A month's page is one group, which the page's header already shows.
+				if (ModelData.GroupType != GeneralSummaryListItemModel.GeneralSummaryGroupType.Month)
 				{
-					Title = item.Title,
-					DisplayValue = converter.Convert(item.ValueTotal, typeof(string), null, System.Globalization.CultureInfo.DefaultThreadCurrentCulture).ToString(),
-					Value = item.ValueTotal,
-					IsGroupHeader = true,
-					Template = ListItemTemplateModel.ItemTemplate.GroupHeader
-				});
+					listItems.Add(new ListItemTemplateModel
+					{
+						Title = item.Title,
+						DisplayValue = converter.Convert(item.ValueTotal, typeof(string), null, System.Globalization.CultureInfo.DefaultThreadCurrentCulture).ToString(),
+						Value = item.ValueTotal,
+						IsGroupHeader = true,
+						Template = ListItemTemplateModel.ItemTemplate.GroupHeader
+					});
+				}
 
 				foreach (var details in item)
 				{
