@@ -16,16 +16,35 @@ namespace PRIBEZA.App.ViewModels.Accounts
         /// payable amount of the account's balance summary, when there is one, is overdue.
         /// </summary>
         public AccountItem(AccountType accountType, GetAccountListSummary3ResponseModel.AccountSummaryDetailModel account, decimal? dueAndPayableAmount)
+            : this(accountType, account, account.AccountingTreatmentTypeConcatenateName ?? account.UnstructuredFullName,
+                   account.ClientAccountCurrentBalanceAmount, account.PaymentArrangementID, dueAndPayableAmount)
         {
-            var balance = account.ClientAccountCurrentBalanceAmount ?? 0;
+        }
+
+        /// <summary>
+        /// A role of the account, listed under its role name with its own balance, payment plan and
+        /// due and payable amount; its links are built from its role type code.
+        /// </summary>
+        public AccountItem(AccountType accountType, GetAccountListSummary3ResponseModel.AccountSummaryDetailModel account,
+            GetRoleListSummaryResponseModel.RoleListDetailModel role, decimal? dueAndPayableAmount)
+            : this(accountType, account, role.ClientRoleName, role.CurrentBalanceAmount, (long?)role.PaymentArrangementID, dueAndPayableAmount)
+        {
+            IsRole = true;
+            RoleTypeCode = role.ClientRoleTypeCode;
+        }
+
+        private AccountItem(AccountType accountType, GetAccountListSummary3ResponseModel.AccountSummaryDetailModel account, string title,
+            decimal? balanceAmount, long? paymentArrangementId, decimal? dueAndPayableAmount)
+        {
+            var balance = balanceAmount ?? 0;
 
             AccountType = accountType;
             AccountTypeCode = account.ClientAccountTypeCode;
             AccountTypeDescription = account.AccountingTreatmentTypeConcatenateName;
-            Title = account.AccountingTreatmentTypeConcatenateName ?? account.UnstructuredFullName;
+            Title = title;
             ClientAccountId = account.ClientAccountID;
-            PaymentArrangementId = account.PaymentArrangementID;
-            HasPaymentPlan = account.PaymentArrangementID > 0;
+            PaymentArrangementId = paymentArrangementId;
+            HasPaymentPlan = paymentArrangementId > 0;
             BalanceText = balance == 0 ? 0m.FormatCurrency() : $"{Math.Abs(balance).FormatCurrency()} {(balance > 0 ? "DR" : "CR")}";
             DisplayOverdue = dueAndPayableAmount > 0;
             OverdueText = DisplayOverdue ? dueAndPayableAmount.FormatCurrency() : null;
@@ -44,11 +63,11 @@ namespace PRIBEZA.App.ViewModels.Accounts
         public string ClientAccountId { get; }
 
         /// <summary>
-        /// Accounts are listed by account; roles of an account are not listed on their own.
+        /// True for a role of an account, listed on its own.
         /// </summary>
-        public bool IsRole => false;
+        public bool IsRole { get; }
 
-        public string RoleTypeCode => null;
+        public string RoleTypeCode { get; }
 
         public long? PaymentArrangementId { get; }
 

@@ -122,11 +122,23 @@ namespace PRIBEZA.App.ViewModels.Accounts
                     recordStartNumber += balances.ControlRecordsCount ?? 0;
                 } while (balances.ControlRecordsCount > 0 && recordStartNumber <= balances.Pagination?.RecordTotalCount);
 
+                // Accounts of type 400 hold their amounts in roles: each role is listed on its own,
+                // overdue by the due and payable amount of its role balance summary.
+                var roles = new List<AccountItem>();
+                foreach (var account in accounts.Where(x => x.ClientAccountTypeCode == "400"))
+                {
+                    var roleSummaries = (await (await client.GetRoleSummaries(account.ClientAccountID)).DeserializeAndValidateResponseModel<GetRoleListSummaryResponseModel>()).Response;
+                    var roleBalances = (await (await client.GetRolesListBalanceSummary(account.ClientAccountID)).DeserializeAndValidateResponseModel<GetRoleListBalanceResponseModel>()).Response;
+                    roles.AddRange(roleSummaries.RoleListDetails.Select(role => WithOptions(new AccountItem(AccountType.SuperGuarantee, account, role,
+                        roleBalances.RoleBalDetails.FirstOrDefault(x => x.ClientRoleTypeCode == role.ClientRoleTypeCode)?.DueAndPayableAmount))));
+                }
+
+                SuperGuaranteeAccounts = roles;
                 TaxAccounts = Group<TaxAccountsOrder>(AccountType.Tax, accounts, dueAmounts);
                 ExciseAccounts = Group<ExciseAccountsOrder>(AccountType.Excise, accounts, dueAmounts);
                 ResourceRentAccounts = Group<ResourceRentAccountsOrder>(AccountType.ResourceRent, accounts, dueAmounts);
                 LoanAccounts = Group<LoanAccountsOrder>(AccountType.Loan, accounts, dueAmounts);
-                HasAccounts = TaxAccounts.Any() || ExciseAccounts.Any() || ResourceRentAccounts.Any() || LoanAccounts.Any();
+                HasAccounts = TaxAccounts.Any() || SuperGuaranteeAccounts.Any() || ExciseAccounts.Any() || ResourceRentAccounts.Any() || LoanAccounts.Any();
                 DataStale = false;
 
                 // The page rebuilds its list when the accounts change; it does so on the UI thread.
@@ -155,11 +167,18 @@ namespace PRIBEZA.App.ViewModels.Accounts
                 .Select(x =>
                 {
                     dueAmounts.TryGetValue(x.ClientAccountID ?? string.Empty, out var due);
-                    var item = new AccountItem(type, x, due);
-                    item.ViewCommand = new AsyncCommand(async () => await AppNavigation.PushPopup(new OptionsView(item, () => RefreshCommand.Execute(null))));
-                    return item;
+                    return WithOptions(new AccountItem(type, x, due));
                 })
                 .ToList();
+        }
+
+        /// <summary>
+        /// The item, whose view command opens its payment options.
+        /// </summary>
+        private AccountItem WithOptions(AccountItem item)
+        {
+            item.ViewCommand = new AsyncCommand(async () => await AppNavigation.PushPopup(new OptionsView(item, () => RefreshCommand.Execute(null))));
+            return item;
         }
     }
 }

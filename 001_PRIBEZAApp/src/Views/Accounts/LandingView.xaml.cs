@@ -53,8 +53,6 @@ namespace PRIBEZA.App.Views.Accounts
 
         protected override void OnAppearing()
         {
-            // TopLayout stays hidden until the next BindData shows it again.
-            TopLayout.IsVisible = false;
             NavigationPage.SetBackButtonTitle(this, AppResources.AccountsTabTitle);
             base.OnAppearing();
         }
@@ -75,13 +73,14 @@ namespace PRIBEZA.App.Views.Accounts
             if (accounts.Accounts != null && accounts.Accounts.Count > 0)
             {
                 var accountsList = new AccountsList();
+                ViewModel.HasAccounts = true;
                 accountsList.HasAccounts = ViewModel.HasAccounts;
                 accountsList.DisplayData(accounts);
                 accountsList.BindingContext = ViewModel;
                 AddContentToIndex(accountsList, 2);
             }
-            // ResetApp set HasAccounts to false, so the fallback section shows unless something
-            // during this bind sets it back to true.
+            // ResetApp set HasAccounts to false; binding the accounts above sets it back, so the
+            // fallback section shows only when no accounts are shown.
             BottomLayout.IsVisible = !ViewModel.HasAccounts;
         }
 
