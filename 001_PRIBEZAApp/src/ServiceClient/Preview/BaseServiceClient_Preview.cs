@@ -22,7 +22,9 @@ namespace PRIBEZA.App.ServiceClient.Preview
     {
         private readonly Dictionary<string, string> _fileExtensionMappings = new Dictionary<string, string>
         {
-            { "application/json", "json" }
+            { "application/json", "json" },
+            // a body is read as text, so a PDF body is written in plain ASCII
+            { "application/pdf", "pdf" }
         };
 
         protected async Task<HttpResponseMessage> GetResponse(string responsePath, Dictionary<string, string> substitutionValues = null)

@@ -19,14 +19,17 @@ namespace PRIBEZA.App.ServiceClient.Preview
     {
         public async Task<HttpResponseMessage> GetNoticeOfAssessment(string documentID)
         {
-            // Every document ID returns the same sample.
+            // Every document ID returns the same sample PDF.
             return await GetResponse("TaxTimeLifeCycle.documents.json");
         }
 
         public async Task<HttpResponseMessage> GetProgressOfReturn(int year)
         {
-            // The year is not used; the same outcome sample is returned for any year.
-            return await GetResponse("TaxTimeLifeCycle.lodgment_outcome_views.json");
+            // The return of the year just finished, or of a later year, is not lodged yet; the
+            // return of any earlier year was received and assessed.
+            var received = year < DateUtilities.DateTime.Now.FinancialYear() - 1;
+            return await GetResponse(received ? "TaxTimeLifeCycle.lodgment_outcome_views_received.json" : "TaxTimeLifeCycle.lodgment_outcome_views.json",
+                new Dictionary<string, string> { { "FINANCIAL_YEAR", year.ToString() } });
         }
 
         public async Task<HttpResponseMessage> GetNonLodgmentAdvice(UpdateRnnFrnnForNlaRequestModel data)

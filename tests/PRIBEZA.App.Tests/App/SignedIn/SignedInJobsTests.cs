@@ -2,20 +2,21 @@ using System;
 using System.IO;
 using System.Threading.Tasks;
 using PRIBEZA.App.Common;
-using PRIBEZA.App.Managers.TaxTimeLifecycle;
-using PRIBEZA.App.Models.Services;
+using PRIBEZA.App.Extensions;
+using PRIBEZA.App.Managers;
+using PRIBEZA.App.Services;
+using PRIBEZA.App.Services.Interfaces;
 using PRIBEZA.App.Tests.App.Start;
-using PRIBEZA.App.Views.Accounts;
+using PRIBEZA.App.Utilities;
 using PRIBEZA.App.Views.Details;
-using PRIBEZA.App.Views.TaxTimeLifeCycle;
 using Xunit;
 
 namespace PRIBEZA.App.Tests.App.SignedIn
 {
     /// <summary>
-    /// The signed-in jobs in preview mode, through the text screen: tax time from its first
-    /// screen to agent details, the progress of a lodged return to its notice of assessment, my
-    /// details, and the accounts with their payment options.
+    /// The signed-in jobs in preview mode, through the text screen: tax time from Home to agent
+    /// details, the progress of a lodged return from Home to its notice of assessment, my
+    /// details, and the payments and accounts with their payment options.
     /// </summary>
     [Collection(AppCollection.Name)]
     public class SignedInJobsTests
@@ -28,57 +29,67 @@ namespace PRIBEZA.App.Tests.App.SignedIn
         }
 
         [Fact]
-        public void TaxTime_AdviceOnboardingPrefillCheckAndHowToLodge()
+        public void TaxTime_FromHome_AdviceOnboardingPrefillCheckAndHowToLodge()
         {
-            using (var preview = new PreviewSession(_app))
+            // tax time's year published as the year just finished, whose return is not lodged yet
+            var year = DateUtilities.DateTime.Now.FinancialYear() - 1;
+            var remoteConfiguration = new TestRemoteConfigurationService();
+            var previous = ServiceContainer.Resolve<IRemoteConfigurationService>();
+            ServiceContainer.RegisterSingleton<IRemoteConfigurationService>(remoteConfiguration);
+            try
             {
-                preview.Run(async () =>
+                RemoteConfigurationManager.Initialise().Wait();
+                remoteConfiguration.PublishedValues["feature_taxtimelifecycle_latest_year"] = year.ToFinancialYearText(FinancialYearFormat.Short);
+                using (var preview = new PreviewSession(_app))
                 {
-                    Configuration.Settings.OnboardingHistory = new Models.TaxTimeLifecycleHistory();
-                    Configuration.Settings.DoNotShowTTLCNLAAgainHistory = new Models.TaxTimeLifecycleHistory();
-                    // as the dashboard opens the current tax return
-                    var status = await TaxTimeLifecycleManager.GetLodgementStatus(TaxTimeLifecycleManager.FinancialYear, false);
-                    await AppNavigation.PushPage(status.Page());
-                });
+                    preview.Run(() =>
+                    {
+                        Configuration.Settings.OnboardingHistory = new Models.TaxTimeLifecycleHistory();
+                        Configuration.Settings.DoNotShowTTLCNLAAgainHistory = new Models.TaxTimeLifecycleHistory();
+                        return Task.CompletedTask;
+                    });
+                    _app.Device.WaitFor($"Jul {year - 1} - Jun {year} Tax return | 31/10/{year}");
+                    _app.Tap("Tax return");
 
-                Assert.Contains("Non lodgment advice received", _app.Device.WaitFor("Non lodgment advice"));
-                Assert.Contains("Your tax return for 2022-23", _app.Tap("Continue"));
-                _app.Tap("Get started");
-                var summary = _app.Device.WaitFor("Information is ready");
+                    Assert.Contains("Non lodgment advice received", _app.Device.WaitFor("Non lodgment advice"));
+                    Assert.Contains($"Your tax return for {year.ToFinancialYearText(FinancialYearFormat.Short)}", _app.Tap("Continue"));
+                    _app.Tap("Get started");
+                    var summary = _app.Device.WaitFor("Information is ready");
 
-                Assert.Contains("Tax ready", _app.Tap("Employment income"));
-                Assert.Contains("Example Employer Pty Ltd", _app.Device.Show());
-                _app.Send("back");
-                Assert.Contains("Example Bank", _app.Tap("Other information"));
-                _app.Send("back");
+                    Assert.Contains("Tax ready", _app.Tap("Employment income"));
+                    Assert.Contains("Example Employer Pty Ltd", _app.Device.Show());
+                    _app.Send("back");
+                    Assert.Contains("Example Bank", _app.Tap("Other information"));
+                    _app.Send("back");
 
-                Assert.Contains("Prepare and lodge now", _app.Tap("Prepare tax return"));
-                _app.Tap("View agent details");
-                var agent = _app.Device.WaitFor("Example Tax Agents");
-                Assert.Contains("Notices of assessment", agent);
+                    Assert.Contains("Prepare and lodge now", _app.Tap("Prepare tax return"));
+                    _app.Tap("View agent details");
+                    var agent = _app.Device.WaitFor("Example Tax Agents");
+                    Assert.Contains("Notices of assessment", agent);
+                }
+            }
+            finally
+            {
+                ServiceContainer.RegisterSingleton(previous);
             }
         }
 
         [Fact]
-        public void ProgressOfReturn_FinalisedShowsOutcomeAndNoticeOfAssessment()
+        public void ProgressOfReturn_FromHome_ReceivedReturnAssessedWithItsNoticeOfAssessment()
         {
             using (var preview = new PreviewSession(_app))
             {
-                var lodgement = new ProgressOfReturn2ResponseModel.LodgementsReceivedViewModel
-                {
-                    ReturnProgressStatusCode = "5",
-                    NoticeOutcomeAmount = -500,
-                    FormReceivedDate = new DateTime(2023, 7, 20),
-                    CoreProcessingTransactionEffectiveDate = new DateTime(2023, 8, 1),
-                    FormTransactionID = 123
-                };
-                var screen = preview.Open(() => new ProgressOfReturnView(2023, true, lodgement, new DateTime(2023, 8, 2)));
+                // tax time's year is 2022-23 by default, a year whose return was received
+                _app.Device.WaitFor("Jul 2022 - Jun 2023 Tax return | 31/10/2023");
+                _app.Tap("Jul 2022 - Jun 2023 Tax return");
+                var screen = _app.Device.WaitFor("has been assessed");
 
                 Assert.Contains("Your 2022-23 tax return has been assessed", screen);
+                Assert.Contains("29 August 2023", screen);
                 Assert.Contains("$500.00 refund", screen);
 
                 Assert.StartsWith("== Notice of assessment ==", _app.Tap("View notice of assessment"));
-                Assert.True(File.Exists(Path.Combine(StoragePaths.NoticeOfAssessmentTempPath, "123.pdf")));
+                Assert.StartsWith("%PDF-", File.ReadAllText(Path.Combine(StoragePaths.NoticeOfAssessmentTempPath, "123.pdf")));
             }
         }
 
@@ -95,18 +106,24 @@ namespace PRIBEZA.App.Tests.App.SignedIn
         }
 
         [Fact]
-        public void Accounts_BalancesAndPaymentOptions()
+        public void Accounts_PaymentsOfRolesAndBalancesWithTheirOptions()
         {
             using (var preview = new PreviewSession(_app))
             {
-                preview.Open(() => new LandingView());
-                var screen = _app.Device.WaitFor("Income tax");
-                Assert.Contains("$250.00 DR", screen);
+                Assert.Contains("Super guarantee charge | $1,200.00", _app.Device.WaitFor("Payments"));
 
-                var options = _app.Tap("•••");
-                Assert.Contains("Make a payment", options);
-                Assert.Contains("View all transactions", options);
-                Assert.DoesNotContain("Make a payment", _app.Tap("Close"));
+                _app.Tap("Accounts");
+                var screen = _app.Device.WaitFor("Super guarantee charge");
+                Assert.Contains("Your accounts and balances", screen);
+                Assert.DoesNotContain("You have no accounts to show.", screen);
+                Assert.Contains("$250.00 DR", screen);
+                Assert.Contains("$1,200.00 DR", screen);
+
+                // the role's options link by its role
+                var lines = screen.Split('\n');
+                var role = Array.FindIndex(lines, x => x.EndsWith(". Super guarantee charge"));
+                Assert.Contains("View all transactions", _app.Send("tap " + lines[role + 1].Split('.')[0]));
+                Assert.Contains("web: https://online.pribeza.example/accounts/1002/roles/533/payment", _app.Tap("Make a payment"));
             }
         }
     }
