@@ -17,6 +17,7 @@ using PRIBEZA.App.Views.Deductions;
 using PRIBEZA.App.Views.Details;
 using PRIBEZA.App.Views.Others;
 using PRIBEZA.App.Views.Settings;
+using PRIBEZA.App.Views.SystemMessages;
 using PRIBEZA.App.Views.TaxRates;
 using PRIBEZA.App.Views.ToolsAndCalculators;
 using Xamarin.Forms;
@@ -45,6 +46,7 @@ namespace PRIBEZA.App.ViewModels.Dashboard
             MenuItemViewModel.MakeMenuItemSeparator(),
             MenuItemViewModel.MakeMenuItem<SettingsView>(SettingsView.PageTitle, "SettingsBlackImage"),
             MenuItemViewModel.MakeMenuItem<HelpAndSupportView>(HelpAndSupportView.PageTitle, "HeadsetBlackImage"),
+            MenuItemViewModel.MakeMenuItem<SystemMessagesListView>("Messages", "BellBlackImage"),
             MenuItemViewModel.MakeMenuItem<LinksMenuView>(LinksMenuView.PageTitle, "LinkBlackImage", null, null, null, null, false, true, false, false, false, false),
             MenuItemViewModel.MakeMenuItem<AboutMenuView>(AboutMenuView.PageTitle, "InformationBlackImage", null, null, null, null, false, true, false, false, false, false)
         };
@@ -57,6 +59,7 @@ namespace PRIBEZA.App.ViewModels.Dashboard
             MenuItemViewModel.MakeMenuItemSeparator(),
             MenuItemViewModel.MakeMenuItem<SettingsView>(SettingsView.PageTitle, "SettingsBlackImage"),
             MenuItemViewModel.MakeMenuItem<HelpAndSupportView>(HelpAndSupportView.PageTitle, "HeadsetBlackImage"),
+            MenuItemViewModel.MakeMenuItem<SystemMessagesListView>("Messages", "BellBlackImage"),
             MenuItemViewModel.MakeMenuItem<LinksMenuView>(LinksMenuView.PageTitle, "LinkBlackImage", null, null, null, null, false, true, false, false, false, false),
             MenuItemViewModel.MakeMenuItem<AboutMenuView>(AboutMenuView.PageTitle, "InformationBlackImage", null, null, null, null, false, true, false, false, false, false)
         };

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using PRIBEZA.App.Data;
 using Xunit;
@@ -26,6 +27,28 @@ namespace PRIBEZA.App.Tests.App.Start
             Assert.Equal(new[] { "== Welcome ==", "== Personalised view ==", "== Tax affairs ==", "== Deductions ==", "== Reporting & analytics ==", AppFixture.Dashboard }, titles);
 
             Assert.StartsWith(AppFixture.Dashboard, _app.Relaunch());
+        }
+
+        [Fact]
+        public void PublishedRemoteConfiguration_ShowsItsMessageAtStart_AndInMoreMessages()
+        {
+            var published = Path.Combine(_app.DataFolder, "remote_configuration.json");
+            File.WriteAllText(published, "{ \"feature_authentication_enabled\": \"false\" }");
+            try
+            {
+                _app.Relaunch();
+                _app.Device.WaitFor("== Login unavailable ==");
+                _app.Tap("[ Continue ]");
+                _app.Device.WaitFor(AppFixture.Dashboard);
+                _app.Tap("[ More ]");
+                Assert.Contains("Login is currently unavailable.", _app.Tap("(Messages)"));
+                Assert.StartsWith("== More ==", _app.Tap("[ Dismiss ]"));
+            }
+            finally
+            {
+                File.Delete(published);
+                _app.Relaunch();
+            }
         }
 
         [Fact]
