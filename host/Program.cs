@@ -9,7 +9,8 @@ namespace PRIBEZA.App.Host
     public static class Program
     {
         /// <summary>
-        /// Optional argument: a file to open the app with, imported at start as on the device.
+        /// Optional argument: a file to open the app with, imported at start as on the device, or
+        /// a link of the app's scheme, whose screen opens.
         /// </summary>
         public static void Main(string[] args)
         {

@@ -24,6 +24,8 @@ namespace PRIBEZA.App.Linux
         static partial void Describe(string importPath, ref Action register, ref Func<Application> createApp, ref Action<LinuxDevice> started)
         {
             register = Register;
+            // a link of the app's own scheme, as MainActivity's launch from a URI takes it
+            var link = Uri.TryCreate(importPath, UriKind.Absolute, out var uri) && uri.Scheme == new Uri(Common.Values.Deductions.UriValueBackup).Scheme ? uri : null;
             createApp = () =>
             {
                 var app = new App();
@@ -31,8 +33,13 @@ namespace PRIBEZA.App.Linux
                 StartupManager.QueueGoogleSecurityProviderCheckAction();
                 App.ScreenHeight = 2340;
                 App.ScreenWidth = 1080;
-                // a file the device was opened with is imported by the startup actions
-                if (!string.IsNullOrEmpty(importPath))
+                // a file the device was opened with is imported by the startup actions; a link
+                // opens its screen once the dashboard shows
+                if (link != null)
+                {
+                    _ = AppNavigation.NavigateToFromPribezaSchemeUri(link);
+                }
+                else if (!string.IsNullOrEmpty(importPath))
                 {
                     StartupManager.QueueImportDatabaseAction(importPath, false);
                 }

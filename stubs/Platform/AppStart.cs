@@ -11,8 +11,9 @@ namespace PRIBEZA.App.Linux
     public static partial class AppStart
     {
         /// <summary>
-        /// Starts the app as MainActivity does, optionally opened with a file to import, and
-        /// returns the running device once its first screen has settled.
+        /// Starts the app as MainActivity does, optionally opened with a file to import or a link
+        /// of the app's scheme to open, and returns the running device once its first screen has
+        /// settled.
         /// </summary>
         public static LinuxDevice Start(string importPath = null)
         {
@@ -32,14 +33,14 @@ namespace PRIBEZA.App.Linux
 
         /// <summary>
         /// Opens the app again on the running device, as a launch after it was closed does: a new
-        /// app and its start, over the same data folder.
+        /// app and its start, over the same data folder, optionally with a file or link.
         /// </summary>
-        public static void Relaunch(LinuxDevice device)
+        public static void Relaunch(LinuxDevice device, string importPath = null)
         {
             Action register = null;
             Func<Application> createApp = null;
             Action<LinuxDevice> started = null;
-            Describe(null, ref register, ref createApp, ref started);
+            Describe(importPath, ref register, ref createApp, ref started);
             device.UiThread.Invoke(() => createApp().SendStart());
             device.Settle();
         }

@@ -15,7 +15,7 @@ namespace PRIBEZA.App.Tests.App.Backup
 {
     /// <summary>
     /// Backing up the records, to a file and to the cloud drive, and restoring them: from a file
-    /// the app is opened with, and from the cloud drive.
+    /// the app is opened with, and from the cloud drive; the backup link the app is opened with.
     /// </summary>
     [Collection(AppCollection.Name)]
     public class BackupJobTests
@@ -90,6 +90,15 @@ namespace PRIBEZA.App.Tests.App.Backup
             Assert.StartsWith(AppFixture.Dashboard, _app.Tap("[ OK ]"));
             Assert.True(HasExpense("Boots kept in the backup"));
             DeleteExpense(expense);
+        }
+
+        [Fact]
+        public void OpeningTheAppWithTheBackupLink_OpensBackUp()
+        {
+            _app.ReturnToDashboard();
+            _app.Relaunch(PRIBEZA.App.Common.Values.Deductions.UriValueBackup);
+            _app.Device.WaitFor("== Back up ==");
+            _app.ReturnToDashboard();
         }
 
         [Fact]

@@ -84,11 +84,12 @@ namespace PRIBEZA.App.Tests.App.Start
         }
 
         /// <summary>
-        /// Opens the app again over the same data, as a later run does, and returns the screen.
+        /// Opens the app again over the same data, as a later run does (optionally with the host's
+        /// argument: a file or link), and returns the screen.
         /// </summary>
-        public string Relaunch()
+        public string Relaunch(string argument = null)
         {
-            AppStart.Relaunch(Device);
+            AppStart.Relaunch(Device, argument);
             return Device.Show();
         }
 
