@@ -68,6 +68,14 @@ namespace PRIBEZA.App.Servers
         /// </summary>
         public void Map(WebApplication app)
         {
+            // a signed-in call on the session host (not /cdn/ nor the session itself) needs a
+            // session this server created, ended by neither sign-out nor its 60 minutes
+            app.Use((context, next) => context.Request.Host.Host == SessionHost
+                && !context.Request.Path.StartsWithSegments("/cdn") && !context.Request.Path.StartsWithSegments("/api/v1/session")
+                && !(_sessions.TryGetValue(context.Request.Cookies[SessionCookie] ?? string.Empty, out var session) && DateTime.UtcNow - session.Created <= TimeSpan.FromMinutes(60))
+                ? Results.Unauthorized().ExecuteAsync(context)
+                : next());
+
             app.MapGet("/core2/connect/authorize", Authorize).RequireHost(AuthHost);
             app.MapPost("/core2/connect/token", Token).RequireHost(AuthHost);
             app.MapGet("/core2/.well-known/openid-configuration/jwks", () => Results.Json(_tokens.KeySet)).RequireHost(AuthHost);

@@ -35,7 +35,7 @@ namespace PRIBEZA.App.Session.Extensions
             }
             
             // skip uris of other hosts
-            if(value.GetHost().ToLower() != uri.GetLeftPart(UriPartial.Authority).ToLower())
+            if(new Uri(value.GetHost()).Host.ToLower() != uri.Host.ToLower())
             {
                 return false;
             }

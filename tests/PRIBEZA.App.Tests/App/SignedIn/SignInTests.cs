@@ -1,13 +1,17 @@
+using System;
+using System.Net;
+using PRIBEZA.App.Session.Exceptions;
 using PRIBEZA.App.Tests.App.Start;
 using PRIBEZA.App.Utilities;
 using Xunit;
+using AppSession = PRIBEZA.App.Session.Session;
 
 namespace PRIBEZA.App.Tests.App.SignedIn
 {
     /// <summary>
     /// Signing in from the dashboard on the sign-in stand-in: the browser login, the access
     /// strength notice, quick login set up with a credential, signing out, and quick login with
-    /// the biometric prompt.
+    /// the biometric prompt; a session the server does not hold ends at its answer.
     /// </summary>
     [Collection(AppCollection.Name)]
     public class SignInTests
@@ -61,6 +65,24 @@ namespace PRIBEZA.App.Tests.App.SignedIn
                 _app.Tap("Log out");
                 _app.Device.WaitFor("Log in");
                 ForgetSignIn();
+            }
+        }
+
+        [Fact]
+        public void SignedInCallInASessionTheServerDidNotCreate_IsRefused_AndEndsTheSession()
+        {
+            using (new StandInServer(new[] { "secure.portal.example" }))
+            {
+                var cookies = new CookieContainer();
+                cookies.Add(new Uri("https://secure.portal.example"), new Cookie("PribezaAuthenticationSessionId", "not-created"));
+                var call = _app.Device.UiThread.Invoke(async () =>
+                {
+                    await AppSession.SessionService.Create(cookies);
+                    await ServiceUtilities.Http.GetHttpClient(TimeSpan.FromSeconds(10)).GetAsync("https://secure.portal.example/api/v1/Clients/TFN/123456782/AccountSummaries");
+                });
+
+                Assert.IsType<SessionExpiredException>(Assert.Throws<AggregateException>(() => call.Wait(10000)).InnerException);
+                Assert.False(AppSession.HasSession);
             }
         }
 
