@@ -1,6 +1,7 @@
 using PRIBEZA.App.Extensions;
 using PRIBEZA.App.Utilities;
 using PRIBEZA.App.Exceptions;
+using PRIBEZA.App.Messages;
 using PRIBEZA.App.Session.Exceptions;
 using System;
 using System.Net.Http;
@@ -79,6 +80,13 @@ namespace PRIBEZA.App.ServiceClient
                 }
 
                 return response;
+            }
+            catch (Exception ex) when (ex is SessionExpiredException || ex is SessionUnavailableException)
+            {
+                // Session has already ended the session; listeners, such as Home, show the user
+                // signed out.
+                ServiceUtilities.Messenger?.Publish(new AuthenticationChangedMessage(this));
+                throw;
             }
             catch (Exception ex) when (ex is ISFException || ex is SessionExpiredException || ex is SessionUnavailableException)
             {

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
-using System.Net;
-using PRIBEZA.App.Session.Exceptions;
+using System.Net.Http;
 using PRIBEZA.App.Tests.App.Start;
 using PRIBEZA.App.Utilities;
 using Xunit;
@@ -12,8 +11,8 @@ namespace PRIBEZA.App.Tests.App.SignedIn
     /// <summary>
     /// Signing in from the dashboard on the sign-in stand-in: the browser login, the access
     /// strength notice, quick login set up with a credential, signing out, quick login with the
-    /// biometric prompt, and secure login in the settings, shown once signed in, turning it off;
-    /// a session the server does not hold ends at its answer.
+    /// biometric prompt, secure login in the settings, shown once signed in, turning it off, and a
+    /// session the server has ended signing the user out at its answer.
     /// </summary>
     [Collection(AppCollection.Name)]
     public class SignInTests
@@ -28,7 +27,7 @@ namespace PRIBEZA.App.Tests.App.SignedIn
         [Fact]
         public void BrowserLoginAndQuickLoginSetUp_ThenSignOut_ThenQuickLogin()
         {
-            using (new StandInServer(new[] { "auth.pribeza.example", "www.pribeza.example", "secure.portal.example" }, "--UserTfn", "123456782"))
+            using (var server = new StandInServer(new[] { "auth.pribeza.example", "www.pribeza.example", "secure.portal.example" }, "--UserTfn", "123456782"))
             {
                 if (_app.ReturnToDashboard().Contains("[ Log out ]"))
                 {
@@ -73,28 +72,19 @@ namespace PRIBEZA.App.Tests.App.SignedIn
                 Assert.Contains("switch: off", _app.Send("toggle " + line.Substring(0, line.IndexOf('.'))));
                 Assert.False(_app.Device.UiThread.Invoke(() => global::PRIBEZA.App.Auth.Configuration.Settings.LocalAuthenticationEnabled));
 
+                // a session the server has ended: the next signed-in call is refused, and Session's
+                // answer signs the user out
+                var session = _app.Device.UiThread.Invoke(() => AppSession.CookieContainer.GetCookies(new Uri("https://secure.portal.example"))["PribezaAuthenticationSessionId"].Value);
+                var end = new HttpRequestMessage(HttpMethod.Delete, $"http://localhost:{server.Port}/api/v1/session") { Headers = { Host = "secure.portal.example" } };
+                end.Headers.Add("Cookie", "PribezaAuthenticationSessionId=" + session);
+                new HttpClient().Send(end);
                 _app.ReturnToDashboard();
-                _app.Tap("Log out");
-                _app.Device.WaitFor("Log in");
-                ForgetSignIn();
-            }
-        }
-
-        [Fact]
-        public void SignedInCallInASessionTheServerDidNotCreate_IsRefused_AndEndsTheSession()
-        {
-            using (new StandInServer(new[] { "secure.portal.example" }))
-            {
-                var cookies = new CookieContainer();
-                cookies.Add(new Uri("https://secure.portal.example"), new Cookie("PribezaAuthenticationSessionId", "not-created"));
-                var call = _app.Device.UiThread.Invoke(async () =>
-                {
-                    await AppSession.SessionService.Create(cookies);
-                    await ServiceUtilities.Http.GetHttpClient(TimeSpan.FromSeconds(10)).GetAsync("https://secure.portal.example/api/v1/Clients/TFN/123456782/AccountSummaries");
-                });
-
-                Assert.IsType<SessionExpiredException>(Assert.Throws<AggregateException>(() => call.Wait(10000)).InnerException);
+                _app.Tap("Accounts");
+                _app.Device.WaitFor("Something went wrong");
+                _app.ReturnToDashboard();
+                Assert.StartsWith(AppFixture.Dashboard, _app.Device.WaitFor("[ Log in ]"));
                 Assert.False(AppSession.HasSession);
+                ForgetSignIn();
             }
         }
 
