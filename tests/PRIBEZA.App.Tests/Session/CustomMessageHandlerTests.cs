@@ -51,6 +51,9 @@ namespace PRIBEZA.App.Tests.Session
         {
             _client.Dispose();
             _server.Dispose();
+            // the flag outlives the test: the running app's requests to the session host see it
+            AppSession.SessionUnavailable = false;
+            AppSession.ClearSession().Wait();
         }
 
         [Fact]
