@@ -202,7 +202,7 @@ namespace PRIBEZA.App.Managers.BusinessPerformanceCheck
             var businessType = BusinessTypes.Value.Find(x => x.BusinessCode == financialModel.BusinessType);
             var months = financialModel.NumberOfMonthsFinancialData;
             var income = (decimal)financialModel.Income.GetValueOrDefault();
-            var turnover = Math.Round(income * MonthsInYear / months);
+            var turnover = Math.Round(income * MonthsInYear / months, MidpointRounding.AwayFromZero);
             var range = GetTurnoverRange(benchmark, turnover);
             var costOfSales = GetCostOfSales(financialModel);
             var expenses = costOfSales + Sum(financialModel.WageAmount, financialModel.VehicleExpense, financialModel.InterestExpense, financialModel.OtherExpense);
@@ -285,7 +285,7 @@ namespace PRIBEZA.App.Managers.BusinessPerformanceCheck
                 return null;
             }
 
-            return Math.Round(Sum(financialModel.CashAmount, financialModel.AmountOwedByClient, financialModel.CurrentStockOnHand) / liabilities, 2);
+            return Math.Round(Sum(financialModel.CashAmount, financialModel.AmountOwedByClient, financialModel.CurrentStockOnHand) / liabilities, 2, MidpointRounding.AwayFromZero);
         }
 
         /// <summary>
@@ -353,7 +353,7 @@ namespace PRIBEZA.App.Managers.BusinessPerformanceCheck
 
         private static double GetPercentage(decimal amount, decimal income)
         {
-            return income == 0 ? 0 : (double)Math.Round(amount * 100 / income);
+            return income == 0 ? 0 : (double)Math.Round(amount * 100 / income, MidpointRounding.AwayFromZero);
         }
 
         private static FormattedString GetRatioDescription(string subject, double value, double min, double max)

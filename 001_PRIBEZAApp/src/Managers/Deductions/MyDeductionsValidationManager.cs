@@ -25,17 +25,21 @@ namespace PRIBEZA.App.Managers.Deductions
 
         /// <summary>
         /// The vehicle's odometer trips on the date and its nearest odometer trips before and after,
-        /// with the readings the field type names: for a trip field (a logbook's close reading) the
-        /// start readings of the vehicle's logbooks, for a financial-year field the vehicle's
+        /// with the vehicle's logbook readings (each logbook's start reading on its start date and its
+        /// close reading on its end date); a financial-year field also has the vehicle's
         /// start-of-year readings of the other financial years.
         /// </summary>
         public static List<TripOdometerReadingModel> GetOdometerReadings(Guid vehicleId, DateTime date, TripOdometerReadingModel.FieldType fieldType)
         {
-            var readings = fieldType == TripOdometerReadingModel.FieldType.TripField
-                ? VehicleLogbookManager.Instance.GetVehicleLogbooks(vehicleId).Where(x => x.StartOdometer.HasValue && x.LogbookStartDate.HasValue)
-                    .Select(x => (Reading: x.StartOdometer, Date: x.LogbookStartDate.Value))
-                : ServiceContainer.Resolve<IFinancialYearOdometerReadingDatabase>().GetAllReadingsForVehicle(vehicleId).Where(x => x.StartOdometerReading.HasValue && x.FinancialYear != date.FinancialYear())
-                    .Select(x => (Reading: x.StartOdometerReading, Date: new DateTime(x.FinancialYear - 1, 7, 1)));
+            var readings = VehicleLogbookManager.Instance.GetVehicleLogbooks(vehicleId)
+                .SelectMany(x => new[] { (Reading: x.StartOdometer, Date: x.LogbookStartDate), (Reading: x.EndOdometer, Date: x.LogbookFinishDate) })
+                .Where(x => x.Reading.HasValue && x.Date.HasValue).Select(x => (x.Reading, Date: x.Date.Value));
+            if (fieldType == TripOdometerReadingModel.FieldType.FinancialYearField)
+            {
+                readings = readings.Concat(ServiceContainer.Resolve<IFinancialYearOdometerReadingDatabase>().GetAllReadingsForVehicle(vehicleId).Where(x => x.StartOdometerReading.HasValue && x.FinancialYear != date.FinancialYear())
+                    .Select(x => (Reading: x.StartOdometerReading, Date: new DateTime(x.FinancialYear - 1, 7, 1))));
+            }
+
             return TripManager.Instance.GetTripsOdometerReadings(vehicleId, date)
                 .Concat(readings.Select(x => new TripOdometerReadingModel { StartReading = x.Reading, EndReading = x.Reading, TripDate = x.Date })).ToList();
         }

@@ -67,8 +67,8 @@ namespace PRIBEZA.App.Managers.TaxTimeLifecycle
         }
 
         /// <summary>
-        /// Validates a non-lodgment advice for the year: it validates when no advice comes back
-        /// with a message.
+        /// Validates a non-lodgment advice for the year: it validates when the answer lists an
+        /// advice for the year with no message; an empty list or none means no advice.
         /// </summary>
         private static async Task<bool> IsLodgementNotNecessary(int financialYear)
         {
@@ -89,7 +89,8 @@ namespace PRIBEZA.App.Managers.TaxTimeLifecycle
 
             var response = await ServiceUtilities.TaxTimeLifecycleServiceClient.GetNonLodgmentAdvice(request);
             var model = await response.DeserializeAndValidateResponseModel<UpdateRnnFrnnForNlaResponseModel>(ValidationMode.IgnoreProcessMessages);
-            return model.Response.NonLodgmentAdvices?.All(x => x.MessageCode == null) ?? true;
+            var endOfYear = financialYear.GetEndOfFinancialYearDateTime().Date;
+            return model.Response.NonLodgmentAdvices?.Any(x => x.MessageCode == null && x.AccountPeriodEndDate?.Date == endOfYear) ?? false;
         }
     }
 }

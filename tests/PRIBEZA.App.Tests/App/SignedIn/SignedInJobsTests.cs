@@ -106,11 +106,13 @@ namespace PRIBEZA.App.Tests.App.SignedIn
         }
 
         [Fact]
-        public void Accounts_PaymentsOfRolesAndBalancesWithTheirOptions()
+        public void Accounts_PaymentsOfAccountsAndRolesAndBalancesWithTheirOptions()
         {
             using (var preview = new PreviewSession(_app))
             {
                 Assert.Contains("Super guarantee charge | $1,200.00", _app.Device.WaitFor("Payments"));
+                Assert.Contains("web: https://online.pribeza.example/accounts/140/1001/payment", _app.Tap("Income tax \"Example User\" | $250.00"));
+                _app.Send("back");
 
                 _app.Tap("Accounts");
                 var screen = _app.Device.WaitFor("Super guarantee charge");

@@ -42,8 +42,14 @@ namespace PRIBEZA.App.Tests.App.SignedIn
                 client.Lodgements = "[{ \"returnProgressStatusCode\": \"0\" }]";
                 Assert.Equal(Status.LodgementReceived, (await TaxTimeLifecycleManager.GetLodgementStatus(2023, false)).Value);
 
-                // no return yet: an advice with no message validates, so lodging is not necessary
+                // no return yet: no advice listed, or one for another year, means none; the year's onboarding is next
                 client.Lodgements = "[]";
+                Assert.Equal(Status.OnboardingRequired, (await TaxTimeLifecycleManager.GetLodgementStatus(2023, false)).Value);
+                client.Advices = "[{ \"accountPeriodEndDate\": \"2022-06-30\" }]";
+                Assert.Equal(Status.OnboardingRequired, (await TaxTimeLifecycleManager.GetLodgementStatus(2023, false)).Value);
+
+                // an advice for the year with no message validates, so lodging is not necessary
+                client.Advices = "[{ \"accountPeriodEndDate\": \"2023-06-30\" }]";
                 Assert.Equal(Status.LodgementNotNecessary, (await TaxTimeLifecycleManager.GetLodgementStatus(2023, false)).Value);
 
                 // once seen, or not to be shown again for the year, the advice is skipped unasked
@@ -55,7 +61,7 @@ namespace PRIBEZA.App.Tests.App.SignedIn
 
                 // an advice with a message does not validate; the year's onboarding seen, the prefill check is next
                 Configuration.Settings.DoNotShowTTLCNLAAgainHistory = new TaxTimeLifecycleHistory();
-                client.Advices = "[{ \"messageCode\": 1 }]";
+                client.Advices = "[{ \"accountPeriodEndDate\": \"2023-06-30\", \"messageCode\": 1 }]";
                 Configuration.Settings.OnboardingHistory = new TaxTimeLifecycleHistory { { "2022-23", true } };
                 Assert.Equal(Status.LodgementExpected, (await TaxTimeLifecycleManager.GetLodgementStatus(2023, false)).Value);
                 Assert.False(TaxTimeLifecycleManager.HasSeenOnboarding("2023-24"));

@@ -67,6 +67,15 @@ namespace PRIBEZA.App.Tests.App.Tools
         }
 
         [Fact]
+        public void PercentagesAndRatiosRoundHalvesUp()
+        {
+            var result = BusinessPerformanceCheckManager.Instance.CalculateResult(Benchmark(FinancialYear.FY2020, BusinessCode.Autom001),
+                new FinancialModel { BusinessType = BusinessCode.Autom001, NumberOfMonthsFinancialData = 12, Income = 200000, OtherExpense = 153000 });
+            Assert.Equal(77, result.ExpenseRatio);
+            Assert.Equal(1.01m, BusinessPerformanceCheckManager.GetWorkingCapitalRatio(new FinancialModel { CashAmount = 2010, AmountOwedByYou = 2000 }));
+        }
+
+        [Fact]
         public void RatiosAreBelowWithinOrAboveTheRange_BoundsIncluded_AndNoneWithoutARange()
         {
             Assert.Equal(RatioRange.Low, BusinessPerformanceCheckManager.GetRatioRange(34, 35, 44));

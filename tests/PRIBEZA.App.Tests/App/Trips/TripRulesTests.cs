@@ -95,11 +95,11 @@ namespace PRIBEZA.App.Tests.App.Trips
         }
 
         [Fact]
-        public void ClosingReading_IsBoundedByTheLogbooksStart_AndAStartOfYearReadingByTheOtherYears()
+        public void OdometerReadings_AreBoundedByTheVehiclesLogbooks_AndAStartOfYearReadingAlsoByTheOtherYears()
         {
-            VehicleLogbookManager.Instance.SaveVehicleLogbook(new VehicleLogbookModel { VehicleID = _car.PK, LogbookStartDate = new DateTime(2024, 1, 1), StartOdometer = 45000m });
-            FinancialYearOdometerReadingManager.Instance.SaveFinancialYearOdometerReading(new FinancialYearOdometerReadingModel { VehicleId = _car.PK, FinancialYear = 2024, StartOdometerReading = 40000m });
+            VehicleLogbookManager.Instance.SaveVehicleLogbook(new VehicleLogbookModel { VehicleID = _car.PK, LogbookStartDate = new DateTime(2024, 1, 1), StartOdometer = 45000m, LogbookFinishDate = new DateTime(2024, 6, 1), EndOdometer = 48250m });
             FinancialYearOdometerReadingManager.Instance.SaveFinancialYearOdometerReading(new FinancialYearOdometerReadingModel { VehicleId = _car.PK, FinancialYear = 2025, StartOdometerReading = 50000m });
+            FinancialYearOdometerReadingManager.Instance.SaveFinancialYearOdometerReading(new FinancialYearOdometerReadingModel { VehicleId = _car.PK, FinancialYear = 2026, StartOdometerReading = 60000m });
 
             string Bounds(DateTime date, TripOdometerReadingModel.FieldType field)
             {
@@ -107,9 +107,11 @@ namespace PRIBEZA.App.Tests.App.Trips
                 return MyDeductionsValidationManager.GetReadingsMessageDetails(MyDeductionsValidationManager.GetNewAvailableReadings(MyDeductionsValidationManager.GetOdometerReadings(_car.PK, date, field), date, true), ref found, false);
             }
 
-            Assert.Equal("Odometer reading must be at least 45000", Bounds(new DateTime(2024, 5, 1), TripOdometerReadingModel.FieldType.TripField));
+            Assert.Equal("Odometer reading must be between 45000 and 48250", Bounds(new DateTime(2024, 5, 1), TripOdometerReadingModel.FieldType.TripField));
+            // a new logbook's start reading: at least the closed logbook's close reading, up to the next year's start
+            Assert.Equal("Odometer reading must be between 48250 and 60000", Bounds(new DateTime(2024, 12, 5), TripOdometerReadingModel.FieldType.FinancialYearField));
             // the year's own reading, which the field edits, does not bound it
-            Assert.Equal("Odometer reading must be at least 40000", Bounds(new DateTime(2024, 7, 1), TripOdometerReadingModel.FieldType.FinancialYearField));
+            Assert.Equal("Odometer reading must be between 48250 and 60000", Bounds(new DateTime(2024, 7, 1), TripOdometerReadingModel.FieldType.FinancialYearField));
         }
 
         [Fact]

@@ -7,6 +7,7 @@ using PRIBEZA.App.Messages;
 using PRIBEZA.App.Models;
 using PRIBEZA.App.Resx;
 using PRIBEZA.App.Utilities;
+using PRIBEZA.App.ViewModels.Deductions.OnBoarding;
 using PRIBEZA.App.Views.Deductions;
 using PRIBEZA.App.Views.Deductions.BackupShare.Cloud;
 using PRIBEZA.App.Views.Deductions.Personalisation;
@@ -54,17 +55,8 @@ namespace PRIBEZA.App.ViewModels.Deductions.BackupShare.Cloud
                         // kill the messenger
                         ServiceUtilities.Messenger.Unsubscribe<CloudStatusChangedMessage>(CloudStatusChangedToken);
 
-                        // onboarding go to Personalisation or My Deductions
-                        if (ClientTypeManager.Instance.HasSetProfile())
-                        {
-                            await AppNavigation.PushPageDismissModal(new MyDeductionsView(), false);
-                        }
-                        else
-                        {
-                            // Passes no argument to personalisation; the boolean flags are
-                            // forwarded as is.
-                            await AppNavigation.PushPage(new PersonalisationInitialiseView(null), true, false, false);
-                        }
+                        // onboarding ends: Personalisation or My Deductions in place of the guide
+                        await OnboardingHostViewModel.End();
                     }
                 }
             }
