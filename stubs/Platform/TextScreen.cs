@@ -347,7 +347,7 @@ namespace PRIBEZA.App.Linux
                     Add(lines, line, $"({(radio.IsChecked ? "o" : " ")}) {radio.Content}", line.Toggle);
                     return;
                 case Picker picker:
-                    Add(lines, line, $"picker '{picker.Title}': {picker.SelectedItem ?? (picker.SelectedIndex >= 0 ? picker.Items[picker.SelectedIndex] : "")}  [{string.Join(" | ", picker.Items.Select((x, i) => $"{i} {x}"))}]");
+                    Add(lines, line, $"picker '{picker.Title}': {(picker.SelectedIndex >= 0 && picker.SelectedIndex < picker.Items.Count ? picker.Items[picker.SelectedIndex] : "")}  [{string.Join(" | ", picker.Items.Select((x, i) => $"{i} {x}"))}]");
                     return;
                 case DatePicker datePicker:
                     Add(lines, line, $"date: {datePicker.Date:yyyy-MM-dd}");

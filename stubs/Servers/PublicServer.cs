@@ -1,7 +1,7 @@
 // Stands in for the services the app calls without sign-in, the signed-in feedback form and the
 // signed-in user's (empty) accounts and lodgments due: feedback (www.portal.example, and
-// secure.portal.example's client form), diagnostics (in.appcenter.ms), help content
-// (helpcontent.example) and codes tables (secure.portal.example).
+// secure.portal.example's client form), help content (helpcontent.example) and codes tables
+// (secure.portal.example).
 using System;
 using System.IO;
 using System.Text.Json;
@@ -14,7 +14,7 @@ using Microsoft.AspNetCore.StaticFiles;
 namespace PRIBEZA.App.Servers
 {
     /// <summary>
-    /// Keeps what feedback and diagnostics send in the data folder, and serves help content and
+    /// Keeps what feedback sends in the data folder, and serves help content and
     /// codes tables from their folders.
     /// </summary>
     public static class PublicServer
@@ -26,12 +26,6 @@ namespace PRIBEZA.App.Servers
         {
             app.MapPost("/api/v1/UserFeedback", (HttpRequest request) => Feedback(request, settings, null)).RequireHost("www.portal.example");
             app.MapPost("/api/v1/Clients/TFN/{tfn}/UserFeedback", (HttpRequest request, string tfn) => Feedback(request, settings, tfn)).RequireHost("secure.portal.example");
-
-            app.MapPost("/logs", async (HttpRequest request) =>
-            {
-                await Store(request, Path.Combine(settings.Data, "diagnostics"), DateTime.UtcNow.ToString("yyyyMMddHHmmssfff"), null);
-                return Results.Json(new { status = "Success" });
-            }).RequireHost("in.appcenter.ms");
 
             app.MapGet("/cdn/appcontent/ui/{**file}", (string file) => ServeFile(settings.HelpContent, file)).RequireHost("helpcontent.example");
             app.MapGet("/cdn/static-data/codes-tables/{**path}", (string path) => ServeFile(settings.CodesTables, path)).RequireHost("secure.portal.example");

@@ -35,7 +35,7 @@ namespace PRIBEZA.App.Servers
         public int Port { get; }
 
         /// <summary>
-        /// The folder that keeps what the server is sent: feedback, diagnostics and the issued
+        /// The folder that keeps what the server is sent: feedback and the issued
         /// credentials (default ~/.pribeza-servers).
         /// </summary>
         public string Data { get; }

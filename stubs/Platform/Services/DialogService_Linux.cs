@@ -21,9 +21,15 @@ namespace PRIBEZA.App.Linux.Services
             await SetOverlay(loadingText ?? string.Empty);
             if (task != null)
             {
-                await task;
-                await Task.Delay(millisecondsToDelayHidingOverlay);
-                await HideProgressOverlay();
+                try
+                {
+                    await task;
+                    await Task.Delay(millisecondsToDelayHidingOverlay);
+                }
+                finally
+                {
+                    await HideProgressOverlay();
+                }
             }
         }
 

@@ -43,7 +43,7 @@ namespace PRIBEZA.App.Tests.App.Start
         public int Port { get; }
 
         /// <summary>
-        /// The folder that keeps what the server is sent (feedback, diagnostics, credentials).
+        /// The folder that keeps what the server is sent (feedback, credentials).
         /// </summary>
         public string Data { get; }
 
