@@ -29,7 +29,7 @@ namespace PRIBEZA.App.Tests.App.SignedIn
         }
 
         [Fact]
-        public void TaxTime_FromHome_AdviceOnboardingPrefillCheckAndHowToLodge()
+        public void TaxTime_FromHome_OnboardingPrefillCheckAndHowToLodge()
         {
             // tax time's year published as the year just finished, whose return is not lodged yet
             var year = DateUtilities.DateTime.Now.FinancialYear() - 1;
@@ -51,8 +51,7 @@ namespace PRIBEZA.App.Tests.App.SignedIn
                     _app.Device.WaitFor($"Jul {year - 1} - Jun {year} Tax return | 31/10/{year}");
                     _app.Tap("Tax return");
 
-                    Assert.Contains("Non lodgment advice received", _app.Device.WaitFor("Non lodgment advice"));
-                    Assert.Contains($"Your tax return for {year.ToFinancialYearText(FinancialYearFormat.Short)}", _app.Tap("Continue"));
+                    Assert.Contains($"Your tax return for {year.ToFinancialYearText(FinancialYearFormat.Short)}", _app.Device.WaitFor("Get started"));
                     _app.Tap("Get started");
                     var summary = _app.Device.WaitFor("Information is ready");
 
