@@ -147,7 +147,7 @@ namespace PRIBEZA.App.Components
             propertyName: nameof(IsChecked),
             returnType: typeof(bool),
             declaringType: typeof(CheckboxComponent),
-            defaultBindingMode: BindingMode.OneWay);
+            defaultBindingMode: BindingMode.TwoWay);
 
         public bool IsChecked
         {
