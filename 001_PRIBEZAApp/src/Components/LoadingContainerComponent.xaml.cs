@@ -102,17 +102,24 @@ namespace PRIBEZA.App.Components
             {
                 Device.BeginInvokeOnMainThread(() =>
                 {
-                    // ForceReloadContent re-inserts Content on every show, even when the view
-                    // reference is unchanged.
-                    if (ReloadContent || ForceReloadContent)
+                    try
                     {
-                        RemoveContent();
-                        AddContent();
-                        ReloadContent = false;
-                    }
+                        // ForceReloadContent re-inserts Content on every show, even when the view
+                        // reference is unchanged.
+                        if (ReloadContent || ForceReloadContent)
+                        {
+                            RemoveContent();
+                            AddContent();
+                            ReloadContent = false;
+                        }
 
-                    Content.IsVisible = true;
-                    RemoveLoadingIndicator();
+                        Content.IsVisible = true;
+                        RemoveLoadingIndicator();
+                    }
+                    catch (Exception ex)
+                    {
+                        ex.LogError();
+                    }
                 });
             }
             catch (Exception ex)
