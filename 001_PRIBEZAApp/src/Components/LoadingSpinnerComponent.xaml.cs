@@ -42,7 +42,7 @@ namespace PRIBEZA.App.Components
 
             if (_spinnerStackLayout != null)
             {
-                _spinnerStackLayout.BackgroundColor = TransparentBackground ? Color.FromHex(TRANSPARENT_CODE + _backgroundColor.ToHex()) : _backgroundColor;
+                _spinnerStackLayout.BackgroundColor = TransparentBackground ? Color.FromHex(TRANSPARENT_CODE + _backgroundColor.ToHex().Substring(3)) : _backgroundColor;
                 // IsRunning is set to match the visibility here, and the notification checks below
                 // depend on it.
                 _spinnerStackLayout.IsVisible = _loadingSpinner.IsRunning = value;
