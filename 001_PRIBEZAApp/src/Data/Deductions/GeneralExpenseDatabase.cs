@@ -358,12 +358,8 @@ namespace PRIBEZA.App.Data.Deductions
 
         public int CountExpensesWithGstInRegistrationPeriods(int financialYear, List<DateRangeModel> gstRegisteredPeriods, bool withGst, CompletionInclusion completionInclusion = CompletionInclusion.All, DateRangeInclusion dateRangeInclusion = DateRangeInclusion.Inside)
         {
-            // Outside no periods matches nothing, the same as for income.
-            if (dateRangeInclusion == DateRangeInclusion.Outside && (gstRegisteredPeriods == null || !gstRegisteredPeriods.Any()))
-            {
-                return 0;
-            }
-
+            // With no periods there is no date condition, so Outside counts every expense, the
+            // same as for income.
             var sql = $@" SELECT COUNT(1)
                             FROM GeneralExpenseModel
                             WHERE {GetSqlCriterion(financialYear, completionInclusion)}

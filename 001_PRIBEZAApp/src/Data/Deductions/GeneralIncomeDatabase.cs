@@ -267,7 +267,12 @@ namespace PRIBEZA.App.Data.Deductions
             if (dateRangeInclusion == DateRangeInclusion.Outside && (gstRegisteredPeriods == null || !gstRegisteredPeriods.Any()))
             {
                 //If we're outside of the period(s) and they have no values, then everything passed in is "out of the period - i.e. true
-                return 0;
+                return DbAccessor.GetUserDatabaseConnection().ExecuteScalar<int>($@"
+                SELECT COUNT(1)
+                FROM GeneralIncomeModel
+                WHERE {GetSqlCriterion(financialYear, completionInclusion)}
+                AND {GetGstIncludedCriterion(withGst)}
+                ");
             }
 
             string query = $@"
