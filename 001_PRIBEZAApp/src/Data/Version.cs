@@ -32,6 +32,16 @@ namespace PRIBEZA.App.Data
             return new DatabaseVersion(SQLiteDatabaseType.UserDataDatabase, 0);
         }
 
+        private static int GetSupportedVersion(SQLiteDatabaseType databaseType)
+        {
+            var attribute = typeof(UpgradeScripts).GetMethods()
+                .Select(m => m.GetCustomAttribute<UpgradeAttribute>())
+                .Where(a => a != null && a.databaseType == databaseType)
+                .OrderByDescending(a => a.FromVersion)
+                .FirstOrDefault();
+            return attribute?.ToVersion ?? 0;
+        }
+
         public static DatabaseVersion GetPRIBEZAVersion(this SQLiteConnection connection, SQLiteDatabaseType databaseType)
         {
             var sql = $"PRAGMA user_version";
@@ -121,7 +131,7 @@ namespace PRIBEZA.App.Data
 
             if (isNew)
             {
-                var version = GetSupportedDatabaseVersion();
+                var version = new DatabaseVersion(databaseType, GetSupportedVersion(databaseType));
                 connection.SetPRIBEZAVersion(version.Version);
             }
             else
