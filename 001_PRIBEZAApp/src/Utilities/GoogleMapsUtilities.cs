@@ -99,9 +99,9 @@ namespace PRIBEZA.App.Utilities
                         var route = callback.Result?.Routes?.FirstOrDefault();
                         if (route != null)
                         {
-                            // DecodePolyline is an iterator, so its blank check and its decoding
-                            // run only when the caller enumerates the polyline, outside this try.
-                            var polyline = DecodePolyline(route.OverviewPolyline);
+                            // DecodePolyline is an iterator, so it is enumerated here to run its
+                            // blank check and its decoding inside this try.
+                            var polyline = DecodePolyline(route.OverviewPolyline).ToList();
                             var totalDistance = route.Legs.Sum(x => x.Distance.Value);
                             return new Models.DirectionsResult(polyline, totalDistance, Models.DirectionsStatus.OK);
                         }
