@@ -785,9 +785,8 @@ namespace PRIBEZA.App.ViewModels.Deductions
             using (new PerfTimerLogger(nameof(UpdateSummaryFields)))
             {
                 NumberOfVehicles = VehicleManager.Instance.GetAllVehiclesCount();
-                // This reads the raw setting rather than FinancialYear, so it gets the stored
-                // value as is.
-                var financialYear = Configuration.Settings.SelectedFinancialYear;
+                // This reads FinancialYear, so a stored 0 resolves to the current financial year.
+                var financialYear = FinancialYear;
 
                 HasUploadedForFY = DeductionsUploadRecordManager.Instance.RetrieveUploadRecordForFinancialYear(financialYear) is not null;
                 // PK 2 is sole trader, 1 is employee and 3 is general. Rows for all three must
