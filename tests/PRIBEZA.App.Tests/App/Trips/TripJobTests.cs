@@ -173,6 +173,19 @@ namespace PRIBEZA.App.Tests.App.Trips
             Assert.Equal(2.42m, trip.TotalDistance);
             Assert.Equal(Vehicle.PK, trip.VehicleId);
             Assert.False(trip.IsIncomplete());
+
+            // a GPS trip kept without its end location is given its reason from the incomplete trips
+            var unfinished = NewTrip(null, 7.5m);
+            unfinished.TripTrackingMethod = TripModel.TrackingMethod.GPS;
+            unfinished.EndLocation = null;
+            SaveTrip(unfinished);
+            var home = OpenHome();
+            _app.Send($"tap {home.Split('\n').Where(x => x.Contains("(Travelled")).Select(x => int.Parse(x.Substring(0, x.IndexOf('.')))).Last()}");
+            _app.Tap("(Incomplete");
+            _app.Tap($"({DateTime.Now:d MMM yyyy} | 7.5 km)");
+            Type(_app.Device.WaitFor("entry 'End location': \n"), "Reason for travel", "Depot run");
+            Assert.StartsWith("== Incomplete Trips ==", _app.Tap("[ Save ]"));
+            Assert.Null(Trip("Depot run").EndLocation);
         }
 
         [Fact]

@@ -720,7 +720,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
                     return false;
                 }
 
-                if (EndAddress.Value.Length > 150)
+                if (EndAddress.Value?.Length > 150)
                 {
                     EndAddress.ErrorText = AppText.VAL0007.FormatWith("End location", 150);
                     EndAddress.IsValid = false;
@@ -758,7 +758,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
                     return false;
                 }
 
-                if (TripDetails.Value.Length > 150)
+                if (TripDetails.Value?.Length > 150)
                 {
                     TripDetails.ErrorText = AppText.VAL0007.FormatWith("Reason for travel", 150);
                     TripDetails.IsValid = false;
