@@ -177,7 +177,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
             // anything else becomes a manual trip.
             if (IsEnterLocationMatchPrediction())
             {
-                AddressPrediction foundMatchAddress = PredictionAddresses.First();
+                AddressPrediction foundMatchAddress = PredictionAddresses.First(x => x.Address.RemoveSpacesAndCommas() == LocationInput.Value.RemoveSpacesAndCommas());
                 this.LocationPlaceId = foundMatchAddress.Id;
                 this.IsLocationFound = true;
             }
