@@ -24,8 +24,8 @@ namespace PRIBEZA.App.ViewModels.ListItems
         /// </summary>
         ~DateRangeListItemViewModel()
         {
-            StartDate.PropertyChanged -= StartDate_PropertyChanged;
-            EndDate.PropertyChanged   -= EndDate_PropertyChanged;
+            if (StartDate != null) StartDate.PropertyChanged -= StartDate_PropertyChanged;
+            if (EndDate != null) EndDate.PropertyChanged   -= EndDate_PropertyChanged;
         }
 
         public ValidatableObject<UploadGstRegistrationViewModel, DateTime> StartDate
