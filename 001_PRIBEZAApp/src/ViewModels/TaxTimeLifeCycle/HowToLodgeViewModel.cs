@@ -177,9 +177,9 @@ namespace PRIBEZA.App.ViewModels.TaxTimeLifeCycle
             // Deserialize and validate response. The existing "No links returned" message (40120) will be ignored.
             var clientLinkModel = await clientLinkResponse.DeserializeAndValidateResponseModel<GetClientLinkListResponseModel>(ValidationMode.IgnoreProcessMessages, new[] { "40120" });
 
-            // A link with no end date falls back to DateTime.MinValue and so counts as inactive.
+            // A link with no end date falls back to DateTime.MaxValue and so counts as active.
             // An end date equal to today's server date still counts as active.
-            return clientLinkModel.Response.ClientLinks.Any(x => x.ClientLinkEndDate.GetValueOrDefault(DateTime.MinValue) >= serverTime.Date); // End date is inclusive so it's active right up until the end of it
+            return clientLinkModel.Response.ClientLinks.Any(x => x.ClientLinkEndDate.GetValueOrDefault(DateTime.MaxValue) >= serverTime.Date); // End date is inclusive so it's active right up until the end of it
         }
 
         #region Command Handlers

@@ -61,6 +61,7 @@ namespace PRIBEZA.App.Tests.App.SignedIn
                     Assert.Contains("Example Bank", _app.Tap("Other information"));
                     _app.Send("back");
 
+                    // the preview's agent link has no end date, so it is ongoing and its details show
                     Assert.Contains("Prepare and lodge now", _app.Tap("Prepare tax return"));
                     _app.Tap("View agent details");
                     var agent = _app.Device.WaitFor("Example Tax Agents");
