@@ -291,6 +291,7 @@ namespace PRIBEZA.App.Auth
             catch (Exception e)
             {
                 ServiceUtilities.Logging.LogError(e);
+                taskCompletionSource.TrySetResult(false);
             }
         }
 
