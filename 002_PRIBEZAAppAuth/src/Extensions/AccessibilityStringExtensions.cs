@@ -150,13 +150,19 @@ namespace PRIBEZA.App.Auth.Extensions
                 }
                 else if (!string.IsNullOrEmpty(item.SearchText))
                 {
-                    // A null ReadoutText deletes every occurrence of SearchText.
-                    convertedText = convertedText.Replace(item.SearchText, item.ReadoutText);
+                    // Without ReadoutText the readout comes from GetReadoutText when it is set. A null
+                    // readout deletes every occurrence of SearchText.
+                    if (string.IsNullOrEmpty(readoutText) && item.GetReadoutText != null)
+                    {
+                        readoutText = item.GetReadoutText.Invoke(item.SearchText);
+                    }
+
+                    convertedText = convertedText.Replace(item.SearchText, readoutText);
                 }
                 else
                 {
                     readoutText = item.GetReadoutText == null ? item.ReadoutText : item.GetReadoutText.Invoke(item.SearchText);
-                    if (!string.IsNullOrEmpty(readoutText))
+                    if (!string.IsNullOrEmpty(readoutText) && !string.IsNullOrEmpty(item.SearchText))
                     {
                         convertedText = convertedText.Replace(item.SearchText, readoutText);
                     }
