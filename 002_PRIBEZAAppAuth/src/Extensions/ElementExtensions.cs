@@ -12,7 +12,7 @@ namespace PRIBEZA.App.Auth.Extensions
             {
                 // Parent types are compared exactly, so subclasses of ContentPage do not stop the
                 // walk. Any error, including a null element, is logged and gives null.
-                while (element.Parent != null && element.Parent.GetType() != typeof(ContentPage))
+                while (element.GetType() != typeof(ContentPage) && element.Parent != null)
                 {
                     element = element.Parent;
                 }
