@@ -173,7 +173,7 @@ namespace PRIBEZA.App.Servers
 
         /// <summary>
         /// A code grant whose code, client, redirect URI and verifier match the authorize request;
-        /// the challenge is the base64url SHA-256 of the base64url SHA-256 of the verifier.
+        /// the challenge is the base64url SHA-256 of the verifier (S256).
         /// </summary>
         private (string, string, string, string)? RedeemCode(IFormCollection form)
         {
@@ -184,7 +184,7 @@ namespace PRIBEZA.App.Servers
             }
 
             var verifier = (string)form["code_verifier"] ?? string.Empty;
-            var challenge = Base64UrlSha256(Base64UrlSha256(verifier));
+            var challenge = Base64UrlSha256(verifier);
 
             return challenge == code.Challenge ? (CodeIssuer, code.ClientId, _settings.UserSubject, code.Nonce) : null;
         }

@@ -67,7 +67,7 @@ namespace PRIBEZA.App.Auth.Managers
             return new AuthenticationContext
             {
                 ClientId = "https://mobileclient.example",
-                CodeChallenge = codeVerifier.ToBytes(Encoding.ASCII).ComputeSHA256Hash().EncodeBase64Url().ToBytes(Encoding.UTF8).ComputeSHA256Hash().EncodeBase64Url(),
+                CodeChallenge = codeVerifier.ToBytes(Encoding.ASCII).ComputeSHA256Hash().EncodeBase64Url(),
                 CodeChallengeMethod = "S256",
                 CodeVerifier = codeVerifier,
                 ForceAuthentication = true,

@@ -46,9 +46,8 @@ namespace PRIBEZA.App.Tests.Auth
 
             Assert.Equal(128, context.CodeVerifier.Length);
             Assert.Matches("^[A-Za-z0-9\\-._~]+$", context.CodeVerifier);
-            // The challenge is the base64url SHA-256 of the base64url SHA-256 of the verifier.
-            var once = Base64UrlEncoder.Encode(SHA256.HashData(Encoding.ASCII.GetBytes(context.CodeVerifier)));
-            Assert.Equal(Base64UrlEncoder.Encode(SHA256.HashData(Encoding.UTF8.GetBytes(once))), context.CodeChallenge);
+            // The challenge is the base64url SHA-256 of the verifier (S256).
+            Assert.Equal(Base64UrlEncoder.Encode(SHA256.HashData(Encoding.ASCII.GetBytes(context.CodeVerifier))), context.CodeChallenge);
 
             var query = context.ToString().Split('&').Select(x => x.Split('=', 2)).ToDictionary(x => x[0], x => Uri.UnescapeDataString(x[1]));
             Assert.Equal("https://mobileclient.example", query["client_id"]);
