@@ -28,13 +28,13 @@ namespace PRIBEZA.App.Auth.Droid.Activities
          {
             base.OnCreate(savedInstanceState);
 
+            // A sign-in result closes this activity, which also closes the tab opened over it.
+            _subscriptionToken = Messenger.Subscribe<AuthenticationResultMessage>(message => { Finish(); });
+
             // When the activity is being restored, the tab is already open, so opening it again is
             // skipped.
             if (savedInstanceState != null)
                return;
-
-            // A sign-in result closes this activity, which also closes the tab opened over it.
-            _subscriptionToken = Messenger.Subscribe<AuthenticationResultMessage>(message => { Finish(); });
 
             var url = Intent.GetStringExtra("Url");
             var uri = Android.Net.Uri.Parse(url);
@@ -93,6 +93,22 @@ namespace PRIBEZA.App.Auth.Droid.Activities
          {
             Logging.LogError(ex);
          }
+      }
+
+      protected override void OnDestroy()
+      {
+         try
+         {
+            if (_subscriptionToken != null)
+               Messenger.Unsubscribe<AuthenticationResultMessage>(_subscriptionToken);
+            _subscriptionToken = null;
+         }
+         catch (Exception ex)
+         {
+            Logging.LogError(ex);
+         }
+
+         base.OnDestroy();
       }
    }
 }
