@@ -83,7 +83,7 @@ namespace PRIBEZA.App.Auth.Droid.Renderers
 
 		private void UpdateDrawableBorder()
 		{
-			_drawable.SetStroke(_customButton.BorderWidth, _customButton.BorderColor.ToAndroid());
+			_drawable.SetStroke((int)_customButton.BorderWidth, _customButton.BorderColor.ToAndroid());
 		}
 
 		private void UpdateDrawableColor()
