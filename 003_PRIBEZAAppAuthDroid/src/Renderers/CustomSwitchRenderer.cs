@@ -50,8 +50,8 @@ namespace PRIBEZA.App.Auth.Droid.Renderers
             if (handleProperties.Any(hp => hp == propertyName))
                UpdateSwitchColors();
 
-            // _customSwitch is never assigned in the code shown, so this line depends on the field
-            // being set elsewhere before a toggle happens.
+            // _customSwitch is taken from the current element before a toggle is announced.
+            _customSwitch = Element as CustomSwitch;
             if (e.PropertyName == Xamarin.Forms.Switch.IsToggledProperty.PropertyName)
                AnnounceForAccessibility(_customSwitch.IsToggled ? _customSwitch.OnText : _customSwitch.OffText);
          }
