@@ -253,13 +253,19 @@ namespace PRIBEZA.App.Session.Extensions
                 // To handle exact text
                 else if (!string.IsNullOrEmpty(readoutItem.SearchText))
                 {
-                    outputText = outputText.Replace(readoutItem.SearchText, readoutItem.ReadoutText);
+                    // Without ReadoutText the readout comes from GetReadoutText when it is set.
+                    if (string.IsNullOrEmpty(readoutText) && readoutItem.GetReadoutText != null)
+                    {
+                        readoutText = readoutItem.GetReadoutText(readoutItem.SearchText);
+                    }
+
+                    outputText = outputText.Replace(readoutItem.SearchText, readoutText);
                 }
                 else
                 {
                     // If there is function for overriding the readout text get the overridden one
                     readoutText = readoutItem.GetReadoutText == null ? readoutItem.ReadoutText : readoutItem.GetReadoutText(readoutItem.SearchText);
-                    if (!string.IsNullOrEmpty(readoutText))
+                    if (!string.IsNullOrEmpty(readoutText) && !string.IsNullOrEmpty(readoutItem.SearchText))
                     {
                         outputText = outputText.Replace(readoutItem.SearchText, readoutText);
                     }
