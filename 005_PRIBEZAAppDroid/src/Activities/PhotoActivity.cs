@@ -80,9 +80,10 @@ namespace PRIBEZA.App.Droid.Activities
             }
             catch (Exception ex)
             {
-                // A failure here is only logged; Completed is not raised and the activity stays
-                // open.
+                // A failure here is logged and reported as NotSaved, which also closes the
+                // activity.
                 Logging.LogError(ex);
+                Finish(PhotoResult.NotSaved);
             }
         }
 
