@@ -345,10 +345,15 @@ namespace PRIBEZA.App.Droid
                 await AppNavigation.PopToRootPage();
                 StartupManager.QueueImportDatabaseAction(importDatabasePath, moveSource);
             }
+            else if (!string.IsNullOrEmpty(importDatabasePath))
+            {
+                // already on the startup page, so just queue the import for the startup actions below
+                StartupManager.QueueImportDatabaseAction(importDatabasePath, moveSource);
+            }
             else
             {
-                // Runs when there is no import, or when the startup page is already current; for a
-                // file that is not an import this is deep link navigation.
+                // Runs when there is no import; for a link that is not an import this is deep
+                // link navigation.
                 HandleLaunchFromUri(uri);
             }
 
