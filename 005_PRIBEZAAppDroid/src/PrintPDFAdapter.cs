@@ -58,10 +58,13 @@ namespace PRIBEZA.App.Droid
                 {
                     output.Write(buf, 0, bytesRead);
                     if (cancellationSignal.IsCanceled)
-                        callback.OnWriteCancelled();
+                        break;
                 }
 
-                callback.OnWriteFinished(new PageRange[] { PageRange.AllPages });
+                if (cancellationSignal.IsCanceled)
+                    callback.OnWriteCancelled();
+                else
+                    callback.OnWriteFinished(new PageRange[] { PageRange.AllPages });
             }
             catch (System.Exception ex)
             {
