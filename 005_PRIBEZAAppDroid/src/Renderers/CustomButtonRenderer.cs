@@ -100,7 +100,7 @@ namespace PRIBEZA.App.Droid.Renderers
 
         private void UpdateDrawableBorder()
         {
-            _drawable.SetStroke(_customButton.BorderWidth, _customButton.BorderColor.ToAndroid());
+            _drawable.SetStroke((int)_customButton.BorderWidth, _customButton.BorderColor.ToAndroid());
         }
 
         /// <summary>
