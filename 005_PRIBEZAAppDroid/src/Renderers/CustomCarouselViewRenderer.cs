@@ -117,7 +117,7 @@ namespace PRIBEZA.App.Droid.Renderers
             try
             {
                 //Update the SelectedIndex
-                UpdateSelectedIndex();
+                Device.BeginInvokeOnMainThread(UpdateSelectedIndex);
             }
             catch (Java.Lang.Exception jle)
             {
@@ -158,6 +158,7 @@ namespace PRIBEZA.App.Droid.Renderers
                         _customView.LastTouched = DateUtilities.DateTime.Now;
                         _scrollStopTimer.Stop();
                         break;
+                    case MotionEventActions.Cancel:
                     case MotionEventActions.Up:
                         _motionDown = false;
 
