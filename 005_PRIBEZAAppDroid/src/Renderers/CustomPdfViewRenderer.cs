@@ -30,6 +30,8 @@ namespace PRIBEZA.App.Droid.Renderers
         /// </summary>
         private const string OUTPUT_FILENAME = "_pdfViewerOutput.pdf";
 
+        private File _pdfFile;
+
         public CustomPdfViewRenderer(Context context) : base(context)
         {
         }
@@ -116,6 +118,8 @@ namespace PRIBEZA.App.Droid.Renderers
                     var file = new File(Context, Context.GetFileStreamPath(OUTPUT_FILENAME));
 
                     Control?.SetAdapter(new Adapter(file));
+                    _pdfFile?.Close();
+                    _pdfFile = file;
                 }
             }
             catch (Exception ex)
@@ -147,8 +151,10 @@ namespace PRIBEZA.App.Droid.Renderers
             try
             {
                 base.Dispose(disposing);
-                // The copied file is deleted after base disposal; the PdfRenderer that reads it is
-                // not closed here.
+                // The copied file is deleted after base disposal, once the PdfRenderer that reads
+                // it is closed.
+                _pdfFile?.Close();
+                _pdfFile = null;
                 DeleteOutputFile();
             }
             catch (Exception ex)
@@ -269,6 +275,12 @@ namespace PRIBEZA.App.Droid.Renderers
             }
 
             public int PageCount => _renderer.PageCount;
+
+            // Closing the renderer also closes the file descriptor it owns
+            public void Close()
+            {
+                _renderer.Close();
+            }
 
             public Bitmap this[int i]
             {
