@@ -316,7 +316,7 @@ namespace PRIBEZA.App.Droid.Renderers
 
                                     NativeMap.CameraChange += NativeMap_CameraChange;
 
-                                    NativeMap.AnimateCamera(CameraUpdateFactory.NewLatLngZoom(centerCoordinate, 15));
+                                    NativeMap.AnimateCamera(CameraUpdateFactory.NewLatLngZoom(centerCoordinate, 15), new AnimateCameraCallback(animateCameraTaskCompletionSource));
 
                                     // Waits for the zoom animation to start moving the camera
                                     // before releasing the next queued draw.
@@ -365,6 +365,26 @@ namespace PRIBEZA.App.Droid.Renderers
             finally
             {
                 _semaphoreSlim.Release();
+            }
+        }
+
+        private class AnimateCameraCallback : Java.Lang.Object, GoogleMap.ICancelableCallback
+        {
+            private readonly TaskCompletionSource<bool> _taskCompletionSource;
+
+            public AnimateCameraCallback(TaskCompletionSource<bool> taskCompletionSource)
+            {
+                _taskCompletionSource = taskCompletionSource;
+            }
+
+            public void OnCancel()
+            {
+                _taskCompletionSource.TrySetResult(true);
+            }
+
+            public void OnFinish()
+            {
+                _taskCompletionSource.TrySetResult(true);
             }
         }
     }
