@@ -53,6 +53,7 @@ namespace PRIBEZA.App.Droid.Renderers
                 if (propertyName == Switch.IsToggledProperty.PropertyName)
                 {
                     // Screen readers hear the custom on or off text instead of a generic state.
+                    _customSwitch = (CustomSwitch)Element;
                     AnnounceForAccessibility(_customSwitch.IsToggled ? _customSwitch.OnText : _customSwitch.OffText);
                 }
             }
