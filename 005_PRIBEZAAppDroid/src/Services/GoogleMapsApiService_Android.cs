@@ -176,6 +176,8 @@ namespace PRIBEZA.App.Droid.Services
 			}
 			catch (Exception e)
 			{
+				_isInitialising = false;
+
 				if (!(e is TimeoutException))
 				{
 					ServiceUtilities.Logging.LogError(e, false);
@@ -278,7 +280,7 @@ namespace PRIBEZA.App.Droid.Services
 							{
 								// Latitude and longitude are interpolated straight into the script
 								// call as number literals.
-								_webView.LoadUrl($"javascript: Geocode('{id}', {latitude}, {longitude})");
+								_webView.LoadUrl(FormattableString.Invariant($"javascript: Geocode('{id}', {latitude}, {longitude})"));
 							}
 							catch (Exception e)
 							{
@@ -313,9 +315,9 @@ namespace PRIBEZA.App.Droid.Services
 				// Coordinates are sent as "latitude,longitude" text with the LatLong type. For
 				// example, 51.5 and -0.12 become "51.5,-0.12".
 				return await CalculateDirections(
-					$"{startLocationLatitude},{startLocationLongitude}",
+					FormattableString.Invariant($"{startLocationLatitude},{startLocationLongitude}"),
 					LocationType.LatLong,
-					$"{endLocationLatitude},{endLocationLongitude}",
+					FormattableString.Invariant($"{endLocationLatitude},{endLocationLongitude}"),
 					LocationType.LatLong);
 			}
 			catch (Exception e)
