@@ -232,9 +232,9 @@ namespace PRIBEZA.App.Droid.Services
             {
                 if (IsReceivingLocationUpdates)
                 {
-                    // Throws if the service has not connected yet. The error is caught, and
-                    // IsReceivingLocationUpdates then stays true.
-                    LocationUpdatesService.StopLocationUpdates();
+                    // Skipped if the service has not connected yet. OnServiceConnected then
+                    // sees the flag false and does not start the updates.
+                    LocationUpdatesService?.StopLocationUpdates();
 
                     if (_applicationStateChangedMessageToken != null)
                     {
@@ -427,7 +427,10 @@ namespace PRIBEZA.App.Droid.Services
                     _locationService.LocationUpdatesService.SetLocationService(_locationService);
                     // Starting updates again on each re-bind adds a new request. The same callback
                     // object is used each time.
-                    _locationService.LocationUpdatesService.StartLocationUpdates();
+                    if (_locationService.IsReceivingLocationUpdates)
+                    {
+                        _locationService.LocationUpdatesService.StartLocationUpdates();
+                    }
                 }
             }
             catch (Exception ex)
@@ -500,9 +503,9 @@ namespace PRIBEZA.App.Droid.Services
         {
             try
             {
-                // The client is created from the current activity, so the service expects an
-                // activity to exist when it is created.
-                _fusedLocationProviderClient = LocationServices.GetFusedLocationProviderClient(CrossCurrentActivity.Current.Activity);
+                // The client is created from the service itself, so no activity needs to exist
+                // when it is created.
+                _fusedLocationProviderClient = LocationServices.GetFusedLocationProviderClient(this);
                 _locationUpdatesCallback = new LocationUpdatesServiceCallback(this);
 
                 // The thread is started only to give the handler a looper. Location requests use
