@@ -19,6 +19,9 @@ namespace PRIBEZA.App.Droid.Services
         }
         private Context CurrentContext => Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity;
 
+        // Holds the page so it stays alive while it loads and its script runs.
+        private Android.Webkit.WebView _webView;
+
         /// <summary>
         /// Builds a page that loads the report's HTML and runs JavaScript on load to make the PDF;
         /// results come back through the bridge object.
@@ -27,7 +30,8 @@ namespace PRIBEZA.App.Droid.Services
         {
             try
             {
-                using Android.Webkit.WebView webView = new Android.Webkit.WebView(CurrentContext);
+                Android.Webkit.WebView webView = new Android.Webkit.WebView(CurrentContext);
+                _webView = webView;
                 var client = new WebViewClient();
                 var chromeClient = new WebChromeClient();
 
