@@ -34,13 +34,13 @@ namespace PRIBEZA.App.Views.TaxTimeLifeCycle
 		/// </summary>
 		[global::System.CodeDom.Compiler.GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
 		private void InitializeComponent() {
-			global::Xamarin.Forms.Internals.ResourceLoader.ResourceLoadingQuery _rlq;
+			global::Xamarin.Forms.Internals.ResourceLoader.ResourceLoadingQuery resourceLoader;
 			if (global::Xamarin.Forms.Internals.ResourceLoader.IsEnabled) {
-				_rlq = new global::Xamarin.Forms.Internals.ResourceLoader.ResourceLoadingQuery();
-				_rlq.AssemblyName = typeof(ProgressOfReturnView).GetTypeInfo().Assembly.GetName();
-				_rlq.ResourcePath = "Views/TaxTimeLifeCycle/ProgressOfReturnView.xaml";
-				_rlq.Instance = this;
-				if (global::Xamarin.Forms.Internals.ResourceLoader.CanProvideContentFor(_rlq)) {
+				resourceLoader = new global::Xamarin.Forms.Internals.ResourceLoader.ResourceLoadingQuery();
+				resourceLoader.AssemblyName = typeof(ProgressOfReturnView).GetTypeInfo().Assembly.GetName();
+				resourceLoader.ResourcePath = "Views/TaxTimeLifeCycle/ProgressOfReturnView.xaml";
+				resourceLoader.Instance = this;
+				if (global::Xamarin.Forms.Internals.ResourceLoader.CanProvideContentFor(resourceLoader)) {
 					__InitComponentRuntime();
 					return;
 				}
