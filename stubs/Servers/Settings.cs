@@ -41,7 +41,7 @@ namespace PRIBEZA.App.Servers
         public string Data { get; }
 
         /// <summary>
-        /// The folder of help content files (default the app's bundled 001_PRIBEZAApp/src/HelpContent).
+        /// The folder of help content files (default the app's bundled PRIBEZA.App/src/HelpContent).
         /// </summary>
         public string HelpContent { get; }
 
@@ -77,7 +77,7 @@ namespace PRIBEZA.App.Servers
         {
             for (var folder = new DirectoryInfo(AppContext.BaseDirectory); folder != null; folder = folder.Parent)
             {
-                var path = Path.Combine(folder.FullName, "001_PRIBEZAApp", "src", "HelpContent");
+                var path = Path.Combine(folder.FullName, "PRIBEZA.App", "src", "HelpContent");
                 if (Directory.Exists(path))
                 {
                     return path;
