@@ -1,6 +1,7 @@
-// Stands in for 005 MainActivity.OnCreate/OnStart/OnResume/OnStop/OnBackPressed and
-// 005 Droid.Dependencies.Register, with 003 Auth.Droid.Platform.OnCreate/OnResume: the same steps,
-// in the same order, with the Linux stand-ins of the device services.
+// Stands in for PRIBEZA.App.Droid's MainActivity.OnCreate/OnStart/OnResume/OnStop/OnBackPressed and
+// PRIBEZA.App.Droid's Dependencies.Register, with PRIBEZA.App.Auth.Droid's
+// Platform.OnCreate/OnResume: the same steps, in the same order, with the Linux stand-ins of the
+// device services.
 using System;
 using System.Diagnostics;
 using System.Linq;
@@ -58,7 +59,7 @@ namespace PRIBEZA.App.Linux
         {
             App.StartupTimer = Stopwatch.StartNew();
 
-            // Auth's platform services (003 Platform.OnCreate)
+            // Auth's platform services (PRIBEZA.App.Auth.Droid's Platform.OnCreate)
             Auth.Services.ServiceContainer.Setup();
             Auth.Services.ServiceContainer.RegisterSingleton<Auth.Services.Interfaces.IAccessiblityService>(() => new AccessibilityService_Linux());
             Auth.Services.ServiceContainer.RegisterSingleton<Auth.Services.Interfaces.IDeviceSettingsService>(() => new DeviceSettingsService_Linux());
@@ -70,7 +71,7 @@ namespace PRIBEZA.App.Linux
             Auth.Services.ServiceContainer.RegisterSingleton<Auth.Services.Interfaces.IHttpService>(() => new HttpService_Linux());
             Auth.Services.ServiceContainer.RegisterSingleton<Auth.Services.Interfaces.IScreenDisplayService>(() => new ScreenDisplayService_Linux());
 
-            // the device services (005 Dependencies.Register)
+            // the device services (PRIBEZA.App.Droid's Dependencies.Register)
             PRIBEZA.App.Dependencies.Setup();
             ServiceContainer.Register<IExportService, ExportService_Linux>();
             ServiceContainer.Register<ILocalNotificationService, LocalNotificationService_Linux>();

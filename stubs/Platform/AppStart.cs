@@ -1,5 +1,5 @@
-// Stands in for the Android app head (005 MainActivity): the start the host and the tests share.
-// What is the app's own (its services and its App class) is in AppStart.App.cs.
+// Stands in for the Android app head (PRIBEZA.App.Droid's MainActivity): the start the host and the
+// tests share. What is the app's own (its services and its App class) is in AppStart.App.cs.
 using System;
 using Xamarin.Forms;
 

@@ -1,4 +1,5 @@
-// Stands in for 003's AccessibilityService: Auth's side of the accessibility stand-in.
+// Stands in for PRIBEZA.App.Auth.Droid's AccessibilityService: Auth's side of the accessibility
+// stand-in.
 namespace PRIBEZA.App.Linux.Services
 {
     public partial class AccessibilityService_Linux : Auth.Services.Interfaces.IAccessiblityService

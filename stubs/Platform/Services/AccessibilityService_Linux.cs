@@ -1,4 +1,5 @@
-// Stands in for 005's AccessibilityService_Android: no screen reader runs on the text screen.
+// Stands in for PRIBEZA.App.Droid's AccessibilityService_Android: no screen reader runs on the text
+// screen.
 using PRIBEZA.App.Services.Interfaces;
 using Xamarin.Forms;
 

@@ -1,4 +1,5 @@
-// Stands in for 005's AnalyticsService_Android: events are accepted while enabled and sent nowhere.
+// Stands in for PRIBEZA.App.Droid's AnalyticsService_Android: events are accepted while enabled and
+// sent nowhere.
 using System.Collections.Generic;
 using PRIBEZA.App.Services.Interfaces;
 

@@ -1,6 +1,6 @@
-// Stands in for 005's AppPreferencesService_Android (shared preferences): the preferences are a
-// JSON file, "preferences.json" in the data folder, of keys and text values; other types are
-// stored as their JSON text.
+// Stands in for PRIBEZA.App.Droid's AppPreferencesService_Android (shared preferences): the
+// preferences are a JSON file, "preferences.json" in the data folder, of keys and text values;
+// other types are stored as their JSON text.
 using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json;

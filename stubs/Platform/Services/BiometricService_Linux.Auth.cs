@@ -1,5 +1,5 @@
-// Stands in for 003's BiometricService (Android biometric prompt): the machine's sensor is a
-// prompt on the text screen, answered to succeed or cancel.
+// Stands in for PRIBEZA.App.Auth.Droid's BiometricService (Android biometric prompt): the machine's
+// sensor is a prompt on the text screen, answered to succeed or cancel.
 using System.Threading.Tasks;
 using PRIBEZA.App.Auth.Services.Interfaces;
 using Xamarin.Forms;

@@ -1,4 +1,4 @@
-// Stands in for 005's BiometricService_Android: the machine names no biometric type.
+// Stands in for PRIBEZA.App.Droid's BiometricService_Android: the machine names no biometric type.
 using PRIBEZA.App.Services.Interfaces;
 
 namespace PRIBEZA.App.Linux.Services

@@ -1,6 +1,7 @@
-// Stands in for 003's BrowserService (Custom Tabs sign-in browser): the page is fetched through the
-// hosts map, following redirects, with its own cookies. A redirect back to the app hands the
-// address to Auth as 003's Platform.OnNewIntent does; any other end closes the browser.
+// Stands in for PRIBEZA.App.Auth.Droid's BrowserService (Custom Tabs sign-in browser): the page is
+// fetched through the hosts map, following redirects, with its own cookies. A redirect back to the
+// app hands the address to Auth as PRIBEZA.App.Auth.Droid's Platform.OnNewIntent does; any other
+// end closes the browser.
 using System;
 using System.Net;
 using System.Net.Http;

@@ -1,5 +1,5 @@
-// Stands in for 005's CloudBackupService_Android (Google Drive): the drive is the "cloud" folder
-// under the data folder; connecting creates it.
+// Stands in for PRIBEZA.App.Droid's CloudBackupService_Android (Google Drive): the drive is the
+// "cloud" folder under the data folder; connecting creates it.
 using System;
 using System.IO;
 using System.Linq;

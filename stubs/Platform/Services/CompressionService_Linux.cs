@@ -1,4 +1,5 @@
-// Stands in for 005's CompressionService_Android: zip files through System.IO.Compression.
+// Stands in for PRIBEZA.App.Droid's CompressionService_Android: zip files through
+// System.IO.Compression.
 using System;
 using System.IO;
 using System.IO.Compression;

@@ -1,5 +1,6 @@
-// Stands in for 003's CryptographyService: reads PKCS#12 data with .NET's certificate loader, and
-// makes keys as the device's runtime does (a CSP-style RSA key, which BouncyCastle can read back).
+// Stands in for PRIBEZA.App.Auth.Droid's CryptographyService: reads PKCS#12 data with .NET's
+// certificate loader, and makes keys as the device's runtime does (a CSP-style RSA key, which
+// BouncyCastle can read back).
 using System;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;

@@ -1,5 +1,5 @@
-// Stands in for 003's DeviceSettingsService (Android settings screens): opening a settings screen
-// is shown on the text screen.
+// Stands in for PRIBEZA.App.Auth.Droid's DeviceSettingsService (Android settings screens): opening
+// a settings screen is shown on the text screen.
 using PRIBEZA.App.Auth.Services.Interfaces;
 
 namespace PRIBEZA.App.Linux.Services

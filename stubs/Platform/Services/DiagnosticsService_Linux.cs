@@ -1,5 +1,5 @@
-// Stands in for 005's DiagnosticsService_Android (crash reporting): exceptions go to a log file
-// under the data folder instead of a reporting service.
+// Stands in for PRIBEZA.App.Droid's DiagnosticsService_Android (crash reporting): exceptions go to
+// a log file under the data folder instead of a reporting service.
 using System;
 using System.IO;
 using PRIBEZA.App.Services.Interfaces;

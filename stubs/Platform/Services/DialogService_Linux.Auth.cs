@@ -1,5 +1,5 @@
-// Stands in for 003's DialogService (Android progress dialog): the loading overlay is a line over
-// the page on the text screen.
+// Stands in for PRIBEZA.App.Auth.Droid's DialogService (Android progress dialog): the loading
+// overlay is a line over the page on the text screen.
 using Xamarin.Forms;
 
 namespace PRIBEZA.App.Linux.Services

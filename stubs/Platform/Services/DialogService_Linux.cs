@@ -1,5 +1,5 @@
-// Stands in for 005's DialogService_Android (toasts and the loading overlay); the dialogs
-// themselves come from the shared DialogService.
+// Stands in for PRIBEZA.App.Droid's DialogService_Android (toasts and the loading overlay); the
+// dialogs themselves come from the shared DialogService.
 using System.Threading.Tasks;
 using PRIBEZA.App.Services.Implementations;
 using Xamarin.Forms;

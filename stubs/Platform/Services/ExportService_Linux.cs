@@ -1,6 +1,6 @@
-// Stands in for 005's ExportService_Android (open a file in a viewer, print it): the file is handed
-// on as a copy in the data folder's "shared" folder, which the app does not clean, and the copy's
-// path is shown as opened or printed.
+// Stands in for PRIBEZA.App.Droid's ExportService_Android (open a file in a viewer, print it): the
+// file is handed on as a copy in the data folder's "shared" folder, which the app does not clean,
+// and the copy's path is shown as opened or printed.
 using System;
 using System.IO;
 using PRIBEZA.App.Services.Interfaces;

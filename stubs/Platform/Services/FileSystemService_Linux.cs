@@ -1,4 +1,5 @@
-// Stands in for 005's FileSystemService_Android: the app's folders under the data folder.
+// Stands in for PRIBEZA.App.Droid's FileSystemService_Android: the app's folders under the data
+// folder.
 using System.IO;
 using PRIBEZA.App.Services.Implementations;
 

@@ -1,4 +1,4 @@
-// Stands in for 005's FontService_Android: the same font names and size steps.
+// Stands in for PRIBEZA.App.Droid's FontService_Android: the same font names and size steps.
 using PRIBEZA.App.Services.Interfaces;
 using Xamarin.Forms;
 

@@ -1,5 +1,6 @@
-// Stands in for 005's GoogleMapsApiService_Android and GeocodingService_Android (Google Maps in a
-// web view): places come from a small list, routes are straight lines between two points.
+// Stands in for PRIBEZA.App.Droid's GoogleMapsApiService_Android and GeocodingService_Android
+// (Google Maps in a web view): places come from a small list, routes are straight lines between two
+// points.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,5 +1,6 @@
-// Stands in for 003's HttpService: Auth's client is built as there (no redirects, no session
-// handler; the first timeout asked for stays) and sends through the hosts map.
+// Stands in for PRIBEZA.App.Auth.Droid's HttpService: Auth's client is built as there (no
+// redirects, no session handler; the first timeout asked for stays) and sends through the hosts
+// map.
 using System;
 using System.Net.Http;
 

@@ -1,5 +1,6 @@
-// Stands in for 005's HttpService_Android: the client is built the same way (Session's cookie and
-// session handler, gzip) and sends its requests through the hosts map to this machine.
+// Stands in for PRIBEZA.App.Droid's HttpService_Android: the client is built the same way
+// (Session's cookie and session handler, gzip) and sends its requests through the hosts map to this
+// machine.
 using System;
 using System.Collections.Generic;
 using System.Net;

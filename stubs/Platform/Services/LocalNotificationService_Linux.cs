@@ -1,5 +1,5 @@
-// Stands in for 005's LocalNotificationService (Android alarms and notifications): a scheduled
-// notification is shown on the text screen when its time comes, while the app runs.
+// Stands in for PRIBEZA.App.Droid's LocalNotificationService (Android alarms and notifications): a
+// scheduled notification is shown on the text screen when its time comes, while the app runs.
 using System;
 using System.Collections.Generic;
 using System.Threading;

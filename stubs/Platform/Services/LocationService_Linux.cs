@@ -1,6 +1,6 @@
-// Stands in for 005's LocationService_Android (fused location provider and the tracking service):
-// the GPS replays a track file, one point a second. The file is named by the PRIBEZA_TRACK
-// environment variable, or is "track.csv" in the data folder; each line is
+// Stands in for PRIBEZA.App.Droid's LocationService_Android (fused location provider and the
+// tracking service): the GPS replays a track file, one point a second. The file is named by the
+// PRIBEZA_TRACK environment variable, or is "track.csv" in the data folder; each line is
 // "latitude,longitude[,accuracy in metres]".
 using System;
 using System.IO;

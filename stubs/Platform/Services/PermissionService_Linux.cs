@@ -1,4 +1,5 @@
-// Stands in for 005's PermissionService_Android: the user has granted every permission.
+// Stands in for PRIBEZA.App.Droid's PermissionService_Android: the user has granted every
+// permission.
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using PRIBEZA.App.Services.Interfaces;

@@ -1,5 +1,6 @@
-// Stands in for 005's PhotoService_Android (camera, gallery, photo viewer): the machine has no
-// camera, so taking or choosing a photo asks for the path of an image file, which is copied in.
+// Stands in for PRIBEZA.App.Droid's PhotoService_Android (camera, gallery, photo viewer): the
+// machine has no camera, so taking or choosing a photo asks for the path of an image file, which is
+// copied in.
 using System;
 using System.IO;
 using System.Threading.Tasks;

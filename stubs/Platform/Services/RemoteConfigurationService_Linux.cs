@@ -1,7 +1,7 @@
-// Stands in for 005's RemoteConfigurationService_Android (Firebase): what the operator publishes is
-// the file "remote_configuration.json" in the data folder, a JSON object of parameter keys and text
-// values ({ "feature_taxtimelifecycle_latest_year": "2024-25" }), laid over the defaults the app
-// declares at each fetch. With no file every parameter answers its default.
+// Stands in for PRIBEZA.App.Droid's RemoteConfigurationService_Android (Firebase): what the
+// operator publishes is the file "remote_configuration.json" in the data folder, a JSON object of
+// parameter keys and text values ({ "feature_taxtimelifecycle_latest_year": "2024-25" }), laid over
+// the defaults the app declares at each fetch. With no file every parameter answers its default.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;

@@ -1,6 +1,6 @@
-// Stands in for 005's SQLite_Android: the database files live in the app's files folder under the
-// data folder. The blank user database the Android package ships is an empty file here; the
-// upgrade and initialisation that follow build it, as on the device.
+// Stands in for PRIBEZA.App.Droid's SQLite_Android: the database files live in the app's files
+// folder under the data folder. The blank user database the Android package ships is an empty file
+// here; the upgrade and initialisation that follow build it, as on the device.
 using System;
 using System.IO;
 using System.Threading.Tasks;

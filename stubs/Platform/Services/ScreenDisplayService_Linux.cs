@@ -1,4 +1,4 @@
-// Stands in for 005's ScreenDisplayService: the screen has no notch, so no insets.
+// Stands in for PRIBEZA.App.Droid's ScreenDisplayService: the screen has no notch, so no insets.
 using PRIBEZA.App.Services.Interfaces;
 using Xamarin.Forms;
 

@@ -1,5 +1,5 @@
-// Stands in for 005's SecureStorageService_Android (encrypted preferences): values are kept in a
-// file only the user can read, under the data folder.
+// Stands in for PRIBEZA.App.Droid's SecureStorageService_Android (encrypted preferences): values
+// are kept in a file only the user can read, under the data folder.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,5 @@
-// Stands in for 005's SecurityService_Android: the machine's TLS provider is always in place.
+// Stands in for PRIBEZA.App.Droid's SecurityService_Android: the machine's TLS provider is always
+// in place.
 using System.Threading.Tasks;
 using PRIBEZA.App.Services.Interfaces;
 

@@ -1,5 +1,5 @@
-// Stands in for 005's ShareReportService_Android (print to PDF and share): the report is written
-// as an HTML file under the data folder and its path shown.
+// Stands in for PRIBEZA.App.Droid's ShareReportService_Android (print to PDF and share): the report
+// is written as an HTML file under the data folder and its path shown.
 using System;
 using System.IO;
 using PRIBEZA.App.Services.Interfaces;
