@@ -75,7 +75,7 @@ namespace PRIBEZA.App.Droid.Renderers
 
                     // On Android 10 the track colour is set after a short delay, through a colour
                     // filter instead of a tint.
-                    if ((int)Build.VERSION.SdkInt == (int)BuildVersionCodes.Q)
+                    if (Build.VERSION.SdkInt == BuildVersionCodes.Q)
                     {
                         WaitToUpdateTrackColor(customSwitch, customSwitch.OnColor.ToAndroid());
                     }
@@ -94,7 +94,7 @@ namespace PRIBEZA.App.Droid.Renderers
             {
                 Control.ThumbDrawable.Current.SetTint(customSwitch.OffThumbColor.ToAndroid());
 
-                if ((int)Build.VERSION.SdkInt == (int)BuildVersionCodes.Q)
+                if (Build.VERSION.SdkInt == BuildVersionCodes.Q)
                 {
                     WaitToUpdateTrackColor(customSwitch, customSwitch.OffColor.ToAndroid());
                 }

@@ -21,7 +21,7 @@ namespace PRIBEZA.App.Models
         /// ScreenClass comes from the page's runtime type, so a derived page is reported under its
         /// own class.
         /// </summary>
-        public AnalyticsContext(Page page, string screenName, FeatureName featureName, Dictionary<ParameterName, object> extraParameters = null) : this(((object)page).GetType(), screenName, featureName, extraParameters) { }
+        public AnalyticsContext(Page page, string screenName, FeatureName featureName, Dictionary<ParameterName, object> extraParameters = null) : this(page.GetType(), screenName, featureName, extraParameters) { }
 
         /// <summary>
         /// Only set in the constructor; the other members can change afterwards.

@@ -379,7 +379,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
                 // This must be taken before DataModel is overwritten below, because HasUpdated
                 // compares the screen with DataModel.
                 var hasUpdated = IsNewTrip || HasUpdated();
-                var tripUseType = (TripModel.TripUseType) TripType.GetEnumFromString<TripModel.TripUseType>();
+                var tripUseType = TripType.GetEnumFromString<TripModel.TripUseType>();
                 var clientType = GetClientType(tripUseType);
 
                 DataModel.ClientType = clientType;
@@ -470,7 +470,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
             // For a cancel or delete of a stored trip, the stored values are reported, not the
             // unsaved edits on screen.
             var tripItemOrDeleteCancel = DataModel.PK != Guid.Empty && (eventName == EventName.GPSTripCancel || eventName == EventName.GPSTripDelete);
-            var clientType = tripItemOrDeleteCancel ? DataModel.ClientType : GetClientType(((string)TripType).GetEnumFromString<TripModel.TripUseType>());
+            var clientType = tripItemOrDeleteCancel ? DataModel.ClientType : GetClientType(TripType.GetEnumFromString<TripModel.TripUseType>());
             var isManualProcess = tripItemOrDeleteCancel ? DataModel.IsManualProcess : IsManuallyEntered;
             var returnTripFlag = tripItemOrDeleteCancel ? DataModel.ReturnTripFlag : RecordReturnTrip;
             var multiTripCounter = tripItemOrDeleteCancel ? DataModel.MultiTripCounter : TripCount;
@@ -644,7 +644,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
                 var updated = DataModel.Date.Date != Date.Value.Date
                        || DataModel.Description != TripDetails.Value
                        || DataModel.IsManualProcess != IsManuallyEntered
-                       || manualTotalUpdated || DataModel.TripType != (TripModel.TripUseType) TripType.GetEnumFromString<TripModel.TripUseType>()
+                       || manualTotalUpdated || DataModel.TripType != TripType.GetEnumFromString<TripModel.TripUseType>()
                        || DataModel.ReturnTripFlag != RecordReturnTrip
                        || DataModel.MultiTripCounter != TripCount
                        || DataModel.CanClaimFlag != TravelClaim

@@ -228,7 +228,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
                     var originAddressType = string.IsNullOrEmpty(this.StartLocationPlaceId) ? LocationType.Address : LocationType.Id;
                     var endAddressType = string.IsNullOrEmpty(this.EndLocationPlaceId) ? LocationType.Address : LocationType.Id;
 
-                    var locationDirections = await ((IDirectionsService)ServiceUtilities.GoogleMapsApi).CalculateDirections(
+                    var locationDirections = await ServiceUtilities.GoogleMapsApi.CalculateDirections(
                         originAddress, originAddressType, destinationAddress, endAddressType);
                     
                     if (locationDirections.Status == DirectionsStatus.OK)
@@ -1125,7 +1125,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
             else
             {
                 var type = this.TripType.GetEnumFromString<TripModel.TripUseType>();
-                clientType = this.GetClientType((TripModel.TripUseType)type);
+                clientType = this.GetClientType(type);
                 manual = !this.IsAuto;
                 roundTrip = this.IsReturnTrip;
                 multiTripCount = this.MultiTripCounter;
@@ -1159,8 +1159,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
 
         private void PopulateDataModel()
         {
-            this.DataModel.ClientType = this.GetClientType((TripModel.TripUseType)
-                                                           this.TripType.GetEnumFromString<TripModel.TripUseType>());
+            this.DataModel.ClientType = this.GetClientType(this.TripType.GetEnumFromString<TripModel.TripUseType>());
             this.DataModel.Date = this.Date.Value;
             // An empty trip type is stored as Work.
             if (string.IsNullOrEmpty(this.TripType))
@@ -1169,8 +1168,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
             }
             else
             {
-                this.DataModel.TripType = (TripModel.TripUseType)
-                    this.TripType.GetEnumFromString<TripModel.TripUseType>();
+                this.DataModel.TripType = this.TripType.GetEnumFromString<TripModel.TripUseType>();
             }
 
             this.DataModel.StartLocation = this.StartAddress;
@@ -1349,7 +1347,7 @@ namespace PRIBEZA.App.ViewModels.Deductions.Trip
 
         public bool HasUpdated()
         {
-            var type = (TripModel.TripUseType)this.TripType.GetEnumFromString<TripModel.TripUseType>();
+            var type = this.TripType.GetEnumFromString<TripModel.TripUseType>();
 
             //true if start location has changed
             var startLocationHasChanged = true;
