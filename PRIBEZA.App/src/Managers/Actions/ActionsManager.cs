@@ -201,9 +201,9 @@ namespace PRIBEZA.App.Managers.Actions
                     lodgments.Where(x =>
                     {
                         // A period ending on the server date itself is not yet overdue.
-                        if (x.ClientAccountTypeCode == 140)
+                        if (x.ClientAccountTypeCode == Values.AccountTypeCodes.IncomeTax)
                         {
-                            return (x.FormTypeCode == 90030 || x.FormTypeCode == 91860) &&
+                            return (x.FormTypeCode == Values.FormTypeCodes.TaxReturnIndividuals || x.FormTypeCode == Values.FormTypeCodes.GenericIndividualTaxReturn) &&
                                 x.AccountPeriodEndDate.ToDateTime() < _serverTime.Date;
                         }
 
@@ -215,7 +215,7 @@ namespace PRIBEZA.App.Managers.Actions
                 {
                     // Within one financial year, the first return whose status is not 112 wins,
                     // falling back to the first one, so each year yields exactly one item.
-                    var selectedLodgment = lodgmentGroup.FirstOrDefault(x => x.FormStatusCode != 112);
+                    var selectedLodgment = lodgmentGroup.FirstOrDefault(x => x.FormStatusCode != Values.FormStatusCodes.Cancelled);
 
                     if (selectedLodgment == null)
                     {
@@ -233,7 +233,7 @@ namespace PRIBEZA.App.Managers.Actions
                 var overdueCurrentYearLodgments =
                     lodgments.Where(x =>
                     {
-                        if (x.ClientAccountTypeCode == 250 && x.RoleTypeCode == 950 && x.AccountPeriodEndDate.ToDateTime() < _serverTime.Date)
+                        if (x.ClientAccountTypeCode == Values.AccountTypeCodes.AdministrativeReporting && x.RoleTypeCode == Values.RoleTypeCodes.TaxablePaymentsAnnualReport && x.AccountPeriodEndDate.ToDateTime() < _serverTime.Date)
                         {
                             // The year difference includes 3, so the current year and the three
                             // before it are kept. For a current financial year of 2024, periods
@@ -256,12 +256,12 @@ namespace PRIBEZA.App.Managers.Actions
                     // The Join below is an inner join on account ID, so without this stub a type
                     // 250 lodgment with no summary would be dropped. The stub has no balance, so
                     // HasPayment never turns it into a payment.
-                    if (!accountSummaries.Any(x => x.ClientAccountID == lodgment.ClientAccountId && x.ClientAccountTypeCode == 250.ToString()))
+                    if (!accountSummaries.Any(x => x.ClientAccountID == lodgment.ClientAccountId && x.ClientAccountTypeCode == Values.AccountTypeCodes.AdministrativeReporting.ToString()))
                     {
                         accountSummaries.Add(new AccountSummaryDetailModel
                         {
                             ClientAccountID = lodgment.ClientAccountId,
-                            ClientAccountTypeCode = 250.ToString(),
+                            ClientAccountTypeCode = Values.AccountTypeCodes.AdministrativeReporting.ToString(),
                             AccountingTreatmentTypeConcatenateName = string.Empty,
                             ClientAccountSequenceNumber = lodgment.ClientAccountSequenceNumber ?? default(int)
                         });
@@ -272,11 +272,11 @@ namespace PRIBEZA.App.Managers.Actions
 
                 var noticeLodgments = lodgments.Where(x =>
                 {
-                    if (x.ClientAccountTypeCode == 6 || x.ClientAccountTypeCode == 55)
+                    if (x.ClientAccountTypeCode == Values.AccountTypeCodes.ActivityStatement || x.ClientAccountTypeCode == Values.AccountTypeCodes.ExciseDuty)
                     {
                         // No date check here: type 6 and 55 items stay until their status reaches
                         // 110, 111 or 112, whether due or not.
-                        return x.FormStatusCode != 110 && x.FormStatusCode != 111 && x.FormStatusCode != 112;
+                        return x.FormStatusCode != Values.FormStatusCodes.Processed && x.FormStatusCode != Values.FormStatusCodes.Suspended && x.FormStatusCode != Values.FormStatusCodes.Cancelled;
                     }
 
                     return false;
@@ -288,7 +288,7 @@ namespace PRIBEZA.App.Managers.Actions
 
                 var overduePriorYearLodgments = lodgments.Where(x =>
                 {
-                    if (x.ClientAccountTypeCode == 145 || x.ClientAccountTypeCode == 45)
+                    if (x.ClientAccountTypeCode == Values.AccountTypeCodes.FringeBenefitsTax || x.ClientAccountTypeCode == Values.AccountTypeCodes.GSTJointVenture)
                     {
                         return x.AccountPeriodEndDate.ToDateTime() < _serverTime.Date;
                     }
@@ -371,8 +371,8 @@ namespace PRIBEZA.App.Managers.Actions
                 LodgmentDueDate = dueDate,
                 PaymentDueDate = paymentDueDate,
                 DueDate = dueDate.ToFormattedDateTime(DateTimeFormat.Date),
-                IsOverdue = formTypeCode != 93385 && _serverTime.Date > dueDate.Date,
-                CanLodge = formTypeCode != 90150
+                IsOverdue = formTypeCode != Values.FormTypeCodes.TaxablePaymentsAnnualReport && _serverTime.Date > dueDate.Date,
+                CanLodge = formTypeCode != Values.FormTypeCodes.FBTReturn
             };
 
             switch (formTypeCode)
@@ -463,13 +463,13 @@ namespace PRIBEZA.App.Managers.Actions
         /// </summary>
         private void UpdateLodgment(LodgmentItem lodgment)
         {
-            if (lodgment.FormStatusCode == 113)
+            if (lodgment.FormStatusCode == Values.FormStatusCodes.Draft)
             {
                 lodgment.Action = MyTaxMode.Resume;
                 lodgment.IsAvailable = true;
             }
             else if (lodgment.AccountPeriodEndDate.FinancialYear() == TaxTimeLifecycleManager.FinancialYear &&
-                     (lodgment.FormTypeCode == 90030 || lodgment.FormTypeCode == 91860))
+                     (lodgment.FormTypeCode == Values.FormTypeCodes.TaxReturnIndividuals || lodgment.FormTypeCode == Values.FormTypeCodes.GenericIndividualTaxReturn))
             {
                 var status = RemoteConfigurationManager.GetFeatureStatus(RemoteConfigurationFeature.TaxTimeLifeCycle);
 
@@ -497,8 +497,8 @@ namespace PRIBEZA.App.Managers.Actions
         {
             foreach (var lodgment in lodgments)
             {
-                if (lodgment.FormTypeCode == 90030 || 
-                    lodgment.FormTypeCode == 91860)
+                if (lodgment.FormTypeCode == Values.FormTypeCodes.TaxReturnIndividuals || 
+                    lodgment.FormTypeCode == Values.FormTypeCodes.GenericIndividualTaxReturn)
                 {
                     // Re-evaluation is queued to the main thread, so the items change after this
                     // method returns. Only tax returns are touched because only their action
@@ -529,7 +529,7 @@ namespace PRIBEZA.App.Managers.Actions
         private string CreateMyTaxLink(LodgmentItem lodgment)
         {
             if (lodgment.AccountPeriodEndDate.FinancialYear() == TaxTimeLifecycleManager.FinancialYear && 
-                lodgment.FormStatusCode != 113 && 
+                lodgment.FormStatusCode != Values.FormStatusCodes.Draft && 
                 RemoteConfigurationManager.GetFeatureStatus(RemoteConfigurationFeature.TaxTimeLifeCycle) != RemoteConfigurationFeatureStatus.Disabled)
             {
                 return ActionsManager.TaxTimeLifecycleManagerLink;
@@ -543,7 +543,7 @@ namespace PRIBEZA.App.Managers.Actions
             }
             else
             {
-                var mode = lodgment.FormStatusCode == 113 ? MyTaxMode.Resume : MyTaxMode.Prepare;
+                var mode = lodgment.FormStatusCode == Values.FormStatusCodes.Draft ? MyTaxMode.Resume : MyTaxMode.Prepare;
                 return Common.Links.PRIBEZA.OnlineServices.CreateMyTaxLink(lodgment.AccountPeriodEndDate.Year, mode);
             }
         }
@@ -580,7 +580,7 @@ namespace PRIBEZA.App.Managers.Actions
 
             // Only a status 113 form passes its transaction ID, to resume it. Otherwise the link
             // is built from the period dates alone.
-            if (lodgment.FormStatusCode == 113)
+            if (lodgment.FormStatusCode == Values.FormStatusCodes.Draft)
             {
                 return Common.Links.PRIBEZA.OnlineServices.CreateResumeExciseLodgmentLink(lodgment.AccountId, startPeriod, endPeriod, lodgment.FormTransactionId);
             }
