@@ -377,23 +377,23 @@ namespace PRIBEZA.App.Managers.Actions
 
             switch (formTypeCode)
             {
-                case 90030:
-                case 91860:
+                case Values.FormTypeCodes.TaxReturnIndividuals:
+                case Values.FormTypeCodes.GenericIndividualTaxReturn:
                     lodgmentItem.FormType = "Tax Return";
                     lodgmentItem.Description = $"{lodgmentItem.AccountPeriod} Tax return";
                     break;
 
-                case 93385:
+                case Values.FormTypeCodes.TaxablePaymentsAnnualReport:
                     lodgmentItem.FormType = "Taxable Payments Annual report";
                     lodgmentItem.Description = $"{lodgmentItem.AccountPeriod} Taxable payments annual report";
                     break;
 
-                case 90150:
+                case Values.FormTypeCodes.FBTReturn:
                     lodgmentItem.FormType = "Fringe Benefits Tax Return";
                     lodgmentItem.Description = $"{lodgmentItem.AccountPeriod} Fringe benefits tax return";
                     break;
 
-                case 90140:
+                case Values.FormTypeCodes.ExciseDutyReturn:
                     lodgmentItem.FormType = "Excise Return";
                     // The excise period replaces AccountPeriod before the description is built, so
                     // both show the same text.
@@ -402,46 +402,46 @@ namespace PRIBEZA.App.Managers.Actions
                     break;
 
                 // Form IDs not listed leave Description null, and the caller drops such items.
-                case 90010:
+                case Values.FormTypeCodes.ActivityStatement:
                     switch (formId)
                     {
-                        case 1001:
-                        case 1003:
-                        case 1004:
-                        case 1006:
-                        case 1007:
-                        case 1021:
-                        case 1022:
-                        case 1023:
-                        case 1024:
-                        case 1025:
+                        case Values.ActivityStatementFormIds.FormA:
+                        case Values.ActivityStatementFormIds.FormC:
+                        case Values.ActivityStatementFormIds.FormD:
+                        case Values.ActivityStatementFormIds.FormF:
+                        case Values.ActivityStatementFormIds.FormG:
+                        case Values.ActivityStatementFormIds.FormU:
+                        case Values.ActivityStatementFormIds.FormV:
+                        case Values.ActivityStatementFormIds.FormW:
+                        case Values.ActivityStatementFormIds.FormX:
+                        case Values.ActivityStatementFormIds.FormY:
                             lodgmentItem.FormType = "Business Activity Statement";
                             lodgmentItem.Description = $"{lodgmentItem.AccountPeriod} Business activity statement";
                             break;
-                        case 1002:
-                        case 1018:
+                        case Values.ActivityStatementFormIds.FormB:
+                        case Values.ActivityStatementFormIds.FormR:
                             lodgmentItem.FormType = "PAYG Instalment Notice";
                             lodgmentItem.Description = $"PAYG instalment notice {lodgmentItem.AccountPeriod}";
                             break;
-                        case 1009:
-                        case 1010:
+                        case Values.ActivityStatementFormIds.FormI:
+                        case Values.ActivityStatementFormIds.FormJ:
                             lodgmentItem.FormType = "Instalment Activity Statement";
                             lodgmentItem.Description = $"{lodgmentItem.AccountPeriod} Instalment activity statement";
                             break;
-                        case 1014:
+                        case Values.ActivityStatementFormIds.FormN:
                             lodgmentItem.FormType = "PAYG Instalment Notice";
                             lodgmentItem.Description = $"{endPeriod:yyyy} PAYG instalment notice";
                             break;
-                        case 1016:
-                        case 1026:
+                        case Values.ActivityStatementFormIds.FormP:
+                        case Values.ActivityStatementFormIds.FormZ:
                             lodgmentItem.FormType = "Annual GST Return";
                             lodgmentItem.Description = $"{lodgmentItem.AccountPeriod} Annual GST return";
                             break;
-                        case 1019:
+                        case Values.ActivityStatementFormIds.FormS:
                             lodgmentItem.FormType = "GST Instalment Notice";
                             lodgmentItem.Description = $"{lodgmentItem.AccountPeriod} GST instalment notice";
                             break;
-                        case 1020:
+                        case Values.ActivityStatementFormIds.FormT:
                             lodgmentItem.FormType = "GST & PAYG Instalment Notice";
                             lodgmentItem.Description = $"{lodgmentItem.AccountPeriod} GST & PAYG instalment notice";
                             break;
@@ -512,14 +512,14 @@ namespace PRIBEZA.App.Managers.Actions
         {
             switch (lodgment.FormTypeCode)
             {
-                case 90030:
-                case 91860:
+                case Values.FormTypeCodes.TaxReturnIndividuals:
+                case Values.FormTypeCodes.GenericIndividualTaxReturn:
                     return CreateMyTaxLink(lodgment);
-                case 93385:
+                case Values.FormTypeCodes.TaxablePaymentsAnnualReport:
                     return Common.Links.PRIBEZA.OnlineServices.TaxablePaymentsAnnualReport;
-                case 90010:
+                case Values.FormTypeCodes.ActivityStatement:
                     return CreateActivityStatementLink(lodgment);
-                case 90140:
+                case Values.FormTypeCodes.ExciseDutyReturn:
                     return CreateExciseReturnLink(lodgment);
                 default:
                     return string.Empty;
