@@ -250,8 +250,9 @@ namespace PRIBEZA.App.Auth.ViewModels
                         // If a passcode already existed when this subscription started, the change
                         // must be biometric enrolment. Otherwise the passcode was just set up.
                         AnalyticsUtilities.SendEvent(EventName.StatusUpdate, new Dictionary<ParameterName, object> { { ParameterName.Type, hasPasscodeSet ? "Biometric Identity Enrolled" : "Device Passcode Set Up" } });
-                        // This uses PopAsync while the skip and cancel paths use PopModalAsync, so
-                        // it closes a different navigation level.
+                        // PopAsync closes only this screen, back to the quick login offer beneath
+                        // it, whose Continue and Skip complete the task; skip and cancel here close
+                        // the whole modal instead.
                         await NavigationUtilities.PopAsync();
                     }
                 });
