@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using PRIBEZA.App.Data;
 using PRIBEZA.App.Data.Deductions;
 using PRIBEZA.App.Data.Interfaces;
 using PRIBEZA.App.Models.Deductions;
@@ -67,13 +68,17 @@ namespace PRIBEZA.App.Tests.App.Data
             AddTrip(new DateTime(2023, 8, 3), 4m, TripModel.TripUseType.Private);
             AddTrip(new DateTime(2023, 8, 4), 3m, description: "");
             AddTrip(new DateTime(2023, 8, 5), 100m, TripModel.TripUseType.SoleTrader);
+            // a trip kept with no total distance is incomplete, and the latest incomplete one
+            var noDistance = AddTrip(new DateTime(2023, 8, 6), 0m);
+            DbAccessor.GetUserDatabaseConnection().Execute("UPDATE TripModel SET TotalDistance = NULL, CreatedDate = ? WHERE _id = ?", DateTime.Now.Ticks, noDistance.ToString());
 
             var results = _trips.GetDistancesByCompleteAndPrivate(2024, new List<TripModel.TripUseType> { TripModel.TripUseType.Work, TripModel.TripUseType.Private }).ToList();
 
             Assert.Equal(20m, results.Single(x => x.Value == "Complete").Value2);
             Assert.Equal(2, results.Single(x => x.Value == "Complete").Value3);
             Assert.Equal(4m, results.Single(x => x.Value == "Private").Value2);
-            Assert.Equal(1, results.Single(x => x.Value == "Incomplete").Value3);
+            Assert.Equal(2, results.Single(x => x.Value == "Incomplete").Value3);
+            Assert.Equal(noDistance, _trips.GetLatestIncompleteTrip(2024).PK);
         }
 
         [Fact]
