@@ -4,6 +4,7 @@ using System.Windows.Input;
 using PRIBEZA.App.Attributes;
 using PRIBEZA.App.Common;
 using PRIBEZA.App.Contracts;
+using PRIBEZA.App.Converters;
 using PRIBEZA.App.Utilities;
 using PRIBEZA.App.ViewModels.AgentDetails;
 using PRIBEZA.App.Views.Common;
@@ -118,6 +119,7 @@ namespace PRIBEZA.App.Views.AgentDetails
 
             var communicationLink = CreateViewFullListLink();
             var otherLink = CreateViewFullListLink();
+            otherLink.SetBinding(IsVisibleProperty, nameof(AgentDetailsViewModel.IsCommunicationSegmentSelected), converter: new NotConverter());
 
             // The order of the children is their top-to-bottom order on screen.
             return new StackLayout

@@ -66,6 +66,8 @@ namespace PRIBEZA.App.Tests.App.SignedIn
                     _app.Tap("View agent details");
                     var agent = _app.Device.WaitFor("Example Tax Agents");
                     Assert.Contains("Notices of assessment", agent);
+                    // the communication segment's link shows, the other segment's does not
+                    Assert.Single(agent.Split('\n'), x => x.Contains("View the full list in Online services"));
                 }
             }
             finally
