@@ -341,6 +341,14 @@ namespace PRIBEZA.App.Data.Deductions
                 $@" DELETE FROM {nameof(VehicleLogbookModel)}
                             WHERE VehicleID = '{vehicleId}'
                     ";
+            if (inclusion == CompletionInclusion.Complete)
+            {
+                sql += $" AND {nameof(VehicleLogbookModel.LogbookFinishDate)} IS NOT NULL";
+            }
+            else if (inclusion == CompletionInclusion.Incomplete)
+            {
+                sql += $" AND {nameof(VehicleLogbookModel.LogbookFinishDate)} IS NULL";
+            }
 
             return DbAccessor.GetUserDatabaseConnection().Execute(sql);
         }
