@@ -97,6 +97,14 @@ namespace PRIBEZA.App.Droid.Renderers
             {
                 base.OnElementChanged(e);
 
+                if (e.OldElement != null)
+                {
+                    Control.StopTrackingTouch -= Control_StopTrackingTouch;
+                    Control.ProgressChanged -= Control_ProgressChanged;
+
+                    _onAccessibilityFocus -= OnAccessibilityFocused;
+                }
+
                 if (e.NewElement is PRIBEZA.App.Controls.CustomSlider newElement)
                 {
                     _customSlider = newElement;
@@ -128,15 +136,6 @@ namespace PRIBEZA.App.Droid.Renderers
                     }
 
                     ViewCompat.SetAccessibilityDelegate(Control, new SliderAccessibilityDelegate(_onAccessibilityFocus));
-                }
-
-
-                if (e.OldElement != null)
-                {
-                    Control.StopTrackingTouch -= Control_StopTrackingTouch;
-                    Control.ProgressChanged -= Control_ProgressChanged;
-
-                    _onAccessibilityFocus -= OnAccessibilityFocused;
                 }
             }
             catch (Exception ex)
