@@ -338,7 +338,7 @@ namespace PRIBEZA.App.Data.Deductions
             var sql = $@" SELECT TripModel.*
                             FROM TripModel
                             WHERE {GetFinancialYearSqlCriterion("TripModel.Date", financialYear)}
-                            AND (CASE WHEN ({AreTripsCompleteSqlCriterion()}) THEN 0 ELSE 1 END)
+                            AND {GetCompletionInclusionSqlCriterion(CompletionInclusion.Incomplete)}
                             ORDER BY CreatedDate DESC
                             LIMIT 1";
 
@@ -642,7 +642,7 @@ namespace PRIBEZA.App.Data.Deductions
             // 'Incomplete' rather than 'Private'.
             var sql = $@"
                 SELECT
-                    CASE WHEN(CASE WHEN ({AreTripsCompleteSqlCriterion()}) THEN 0 ELSE 1 END) THEN 'Incomplete'
+                    CASE WHEN({GetCompletionInclusionSqlCriterion(CompletionInclusion.Incomplete)}) THEN 'Incomplete'
                         ELSE CASE WHEN(TripType = {(int)TripModel.TripUseType.Private}) THEN 'Private'
                         ELSE 'Complete' END END AS Value,
                     SUM(COALESCE(CAST(TotalDistance as decimal), 0)) AS Value2,
